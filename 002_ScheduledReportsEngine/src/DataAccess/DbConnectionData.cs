@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using ManagedCommon.Utils.Tracing;
+
+namespace ScheduledReports.Engine.DataAccess
+{
+    /// <summary>
+    /// Holds the UID, PWD, ENG/SERVERNAME and DBF parts of a semicolon separated connection string,
+    /// with double quotes stripped from each value.
+    /// </summary>
+    public class DbConnectionData
+    {
+        public string Uid { get; set; }
+        public string Password { get; set; }
+        public string FileName { get; set; }
+        public string DataEngine { get; set; }
+        public string SybaseConnection { get; set; }
+        public string QbConnString { get; set; }
+        public bool IsValid { get; set; }
+
+        public DbConnectionData(string dbConnectionString, bool callFromQb)
+        {
+            IsValid = false;
+            Uid = Password = FileName = DataEngine = string.Empty;
+            QbConnString = dbConnectionString;
+            ProcessConnection(dbConnectionString, callFromQb);
+        }
+
+        private void ProcessConnection(string con, bool callFromQb)
+        {
+            // Splits on every ';', so a quoted value that itself holds a semicolon is cut in two.
+            // A null string throws here.
+            string[] separator = con.Split(';');
+            string DBCon = '\"'.ToString();
+            foreach (var temp in separator)
+            {
+                // Matching is by substring, not by key, so order matters: a part is claimed by the
+                // first test it passes. Only the text between the first and second '=' is kept.
+                if (temp.ToUpper().Contains("UID="))
+                {
+                    Uid = temp.Split('=')[1].Replace(DBCon, "");
+                }
+                else if (temp.ToUpper().Contains("PWD="))
+                {
+                    Password = temp.Split('=')[1].Replace(DBCon, "");
+                }
+                else if (temp.ToUpper().Contains("ENG=") || temp.ToUpper().Contains("SERVERNAME"))
+                {
+                    DataEngine = temp.Split('=')[1].Replace(DBCon, "");
+                }
+                else if (temp.ToUpper().Contains("DBF="))
+                {
+                    FileName = temp.Split('=')[1].Replace(DBCon, "");
+                }
+            }
+            // Set whenever parsing finishes, whether or not any key was found.
+            IsValid = true;
+        }
+    }
+}

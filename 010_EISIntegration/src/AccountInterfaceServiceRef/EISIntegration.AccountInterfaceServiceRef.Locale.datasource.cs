@@ -1,0 +1,17 @@
+namespace EISIntegration.AccountInterfaceServiceRef {
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.276")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://services.platform.intuit.com/v1.5/schema")]
+    public enum Locale {
+        
+        en_US,
+
+        en_CA,
+
+        fr_CA,
+
+        en_GB,
+    }
+}

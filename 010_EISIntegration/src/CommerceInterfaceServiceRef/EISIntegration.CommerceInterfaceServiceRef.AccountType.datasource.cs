@@ -1,0 +1,13 @@
+namespace EISIntegration.CommerceInterfaceServiceRef {
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.276")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://services.platform.intuit.com/v1.5/schema")]
+    public enum AccountType {
+        
+        business,
+
+        consumer,
+    }
+}

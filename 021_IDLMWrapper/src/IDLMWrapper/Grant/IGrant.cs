@@ -1,0 +1,15 @@
+using IxroRel;
+using IDLMWrapper.Utils;
+using ConfigEngine;
+using CommonEngine;
+
+namespace IDLMWrapper.Grant
+{
+    /// <summary>
+    /// Returns grants for every realm id in the array, filtered by the offering id.
+    /// </summary>
+    public interface IGrant
+    {
+        GrantListForGrant GetGrantList(string[] realmIds, string offeringIdFilter);
+    }
+}
