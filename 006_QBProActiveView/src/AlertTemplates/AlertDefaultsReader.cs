@@ -66,10 +66,10 @@ namespace QBProActiveView.AlertTemplates
 	<Alert>
       <ID>qb_memory_usage</ID>
       <AlertState>on</AlertState>
-      <Problem>Want FenriVex to work faster? Try restarting.</Problem>
-      <Solution>FenriVex is running slowly and needs to be restarted. Click 'Restart FenriVex' to restart now.</Solution>
+      <Header>Want FenriVex to work faster? Try restarting.</Header>
+      <Body>FenriVex is running slowly and needs to be restarted. Click 'Restart FenriVex' to restart now.</Body>
       <Type>Critical</Type>
-      <MsgButtonText>Restart FenriVex</MsgButtonText>
+      <ActionButtonText>Restart FenriVex</ActionButtonText>
       <Action>qbw:qb_memory_usage</Action>
 	  <AdditionalContentLinkText>Learn more</AdditionalContentLinkText>
 	  <AdditionalContentLink>http://kb.example/Articles/INF22947</AdditionalContentLink>
@@ -77,37 +77,37 @@ namespace QBProActiveView.AlertTemplates
       <Threshold>900000</Threshold>
 	  <IgnoreBtnText>Ignore</IgnoreBtnText>
 	  <RemindLaterBtnText>Remind me later</RemindLaterBtnText>
-	  <MinHeight>185</MinHeight>
-	  <RemindMeLater>12</RemindMeLater>
+	  <DialogMinHeight>185</DialogMinHeight>
+	  <RemindMeLaterInterval>12</RemindMeLaterInterval>
 	  <DialogTitle>Please Restart FenriVex</DialogTitle>
     </Alert>
 	<Alert>
       <ID>qb_recommended_memory</ID>
       <AlertState>on</AlertState>
-      <Problem>Want FenriVex to work faster? Install more memory.</Problem>
-      <Solution>FenriVex doesn't have enough memory to work effectively. Click 'Learn More' to find out what you can do.</Solution>
+      <Header>Want FenriVex to work faster? Install more memory.</Header>
+      <Body>FenriVex doesn't have enough memory to work effectively. Click 'Learn More' to find out what you can do.</Body>
 	  <AdditionalContentLinkText></AdditionalContentLinkText>
 	  <AdditionalContentLink></AdditionalContentLink>
       <MultiUserType>Critical</MultiUserType>
 	  <SingleUserType>NonCritical</SingleUserType>
-      <MsgButtonText>Learn More</MsgButtonText>
+      <ActionButtonText>Learn More</ActionButtonText>
       <Action>http://kb.example/Articles/HOW20420</Action>
-	  <MinHeight>165</MinHeight>
+	  <DialogMinHeight>165</DialogMinHeight>
 	  <!-- The threshold is in MB. If installed memory is less than the below threshold, the alert will be triggered -->
       <MultiUserThreshold>2000</MultiUserThreshold>
 	  <SingleUserThreshold>1000</SingleUserThreshold>
 	  <IgnoreBtnText>Cancel</IgnoreBtnText>
 	  <RemindLaterBtnText></RemindLaterBtnText>
-	  <RemindMeLater>12</RemindMeLater>
+	  <RemindMeLaterInterval>12</RemindMeLaterInterval>
 	  <DialogTitle>Maintenance Alert</DialogTitle>
     </Alert>
 	<Alert>
       <ID>low_install_disk_space</ID>
       <AlertState>on</AlertState>
-      <Problem>Want FenriVex to work faster? Free some hard drive space.</Problem>
-      <Solution>FenriVex is running slowly because your hard drive doesn't have enough free space. Click 'Learn More' to find out what you can do.</Solution>
+      <Header>Want FenriVex to work faster? Free some hard drive space.</Header>
+      <Body>FenriVex is running slowly because your hard drive doesn't have enough free space. Click 'Learn More' to find out what you can do.</Body>
       <Type>Critical</Type>
-      <MsgButtonText>Learn More</MsgButtonText>
+      <ActionButtonText>Learn More</ActionButtonText>
 	  <AdditionalContentLinkText></AdditionalContentLinkText>
 	  <AdditionalContentLink></AdditionalContentLink>
       <Action>http://kb.example/Articles/HOW20421</Action>
@@ -115,8 +115,8 @@ namespace QBProActiveView.AlertTemplates
       <Threshold>15</Threshold>
 	  <IgnoreBtnText>Ignore</IgnoreBtnText>
 	  <RemindLaterBtnText>Remind me later</RemindLaterBtnText>
-	  <MinHeight>165</MinHeight>
-	  <RemindMeLater>12</RemindMeLater>
+	  <DialogMinHeight>165</DialogMinHeight>
+	  <RemindMeLaterInterval>12</RemindMeLaterInterval>
 	  <DialogTitle>Maintenance Alert</DialogTitle>
     </Alert>
   </QBProactiveAlerts>

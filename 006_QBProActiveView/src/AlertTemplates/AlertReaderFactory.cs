@@ -49,13 +49,13 @@ namespace QBProActiveView.AlertTemplates
                 {
                     alertItem.ID = alert;
                     alertItem.Type = GetAlertType(currAlert);
-                    alertItem.ProblemText = currAlert.Problem;
-                    alertItem.SolutionText = currAlert.Solution;
+                    alertItem.ProblemText = currAlert.Header;
+                    alertItem.SolutionText = currAlert.Body;
                     alertItem.Action = currAlert.Action;
-                    alertItem.ButtonText = currAlert.MsgButtonText;
+                    alertItem.ButtonText = currAlert.ActionButtonText;
                     alertItem.AdditionalContentLinkText = currAlert.AdditionalContentLinkText;
-                    // Only an exact empty string hides the link; a missing element gives null,
-                    // which is not equal to "" and so shows as Visible.
+                    // Only an exact empty string hides the link; a missing element keeps the
+                    // schema's default "", so it is hidden too.
                     if ("" == currAlert.AdditionalContentLinkText)
                     {
                         alertItem.AdditionalContentLinkTextVisibility = "Hidden";
@@ -82,6 +82,10 @@ namespace QBProActiveView.AlertTemplates
                     else
                     {
                         alertItem.RemindLaterButtonVisibility = "Visible";
+                    }
+                    if (alert == AlertIDs.kstrQBIDPAlert)
+                    {
+                        IDPAlertConfigReader.AssignOnlineBackupTexts(currAlert, alertItem);
                     }
                     return;
                 }

@@ -101,6 +101,7 @@ namespace QBProActiveView.AlertTemplates
         }
     }
 
+#if QBPROACTIVE_V1_ALERT // the old alert schema; the build uses QBProactiveAlert.cs of 016_QBProActiveView
     [Serializable]
     [DesignerCategory("code")]
     [GeneratedCode("xsd", "2.0.50727.1432")]
@@ -242,4 +243,5 @@ namespace QBProActiveView.AlertTemplates
             set { dialogTitleField = value; }
         }
     }
+#endif
 }
