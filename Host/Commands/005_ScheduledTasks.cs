@@ -9,12 +9,12 @@ namespace Host.Commands
     /// <summary>
     /// 005 schedules. The host gives each schedule its clock: the kinds read "now" through GetCurrentTime, which they
     /// leave to be overridden, so the host's schedules answer with the time given on the command line.
-    /// Arguments: kind (daily, weekly, monthly), start, recurrence (weeks or months; daily ignores it), now, then
-    /// optionally the last status (Idle, Success, Fail), the retry count and the last attempt.
+    /// Arguments: kind (daily, weekly, monthly), start, recurrence (weeks or months; daily ignores it), then optionally
+    /// now (default: the clock), the last status (Idle, Success, Fail), the retry count and the last attempt.
     /// </summary>
     public static class ScheduledTasksCommands
     {
-        private const string Usage = "<daily|weekly|monthly> <start> <recurrence> <now> [Idle|Success|Fail [retries [last-attempt]]]";
+        public const string Usage = "<daily|weekly|monthly> <start> <recurrence> [now [Idle|Success|Fail [retries [last-attempt]]]]";
 
         public sealed class HostDailySchedule : DailySchedule
         {
@@ -56,11 +56,11 @@ namespace Host.Commands
         /// <summary>The schedule the command line describes (see the class comment).</summary>
         public static Schedule Create(string[] args)
         {
-            if (args.Length < 4)
+            if (args.Length < 3)
             {
                 throw new ArgumentException("usage: " + Usage);
             }
-            Schedule schedule = NewSchedule(args[0], ParseTime(args[3]));
+            Schedule schedule = NewSchedule(args[0], args.Length > 3 ? ParseTime(args[3]) : DateTime.Now);
             schedule.StartDateTime = ParseTime(args[1]);
             int recurrence = int.Parse(args[2], CultureInfo.InvariantCulture);
             if (schedule is WeeklySchedule)
