@@ -9,10 +9,16 @@ using SRModel;
 namespace Host.Commands
 {
     /// <summary>
-    /// 002 scheduled reports. The company name comes from the host (setting CompanyName of the host stand-in).
+    /// 002 scheduled reports. The company name comes from the host (setting CompanyName of the host stand-in); the
+    /// scheduler's messages go to the program's log through the engine's tracer.
     /// </summary>
     public static class ScheduledReportsCommands
     {
+        static ScheduledReportsCommands()
+        {
+            ScheduledTaskTrace.Tracer = new ScheduledReportsQBTrace();
+        }
+
         /// <summary>
         /// A scheduled report as the program builds it: the schedule of the 005 arguments, one report task with the
         /// e-mail setup's subject and body, the recipients (';'-separated), the PDF password and the reports
