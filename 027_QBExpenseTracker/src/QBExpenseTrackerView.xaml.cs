@@ -10,12 +10,12 @@ using ManagedCommon.Utils;
 using ManagedCommon.Utils.Tracing;
 using QBExpenseTracker.Controls;
 using QBExpenseTracker.Model;
-using QBExpenseTracker.Utils.Constant;
+using static QBExpenseTracker.Utils.Constant;
 using QBExpenseTracker.View;
 using QBExpenseTracker.View.CommonComponents;
 using QBExpenseTracker.ViewModel;
 using System.Windows.Threading;
-using QBExpenseTracker.DataAccess.QBExpenseTrackerEntityFactory;
+using static QBExpenseTracker.DataAccess.QBExpenseTrackerEntityFactory;
 using DataGridCell = Microsoft.Windows.Controls.DataGridCell;
 using DataGridRow = Microsoft.Windows.Controls.DataGridRow;
 
@@ -30,7 +30,7 @@ namespace QBExpenseTracker
         /// <summary>
         /// Message ids matched in WndProc; they must equal the values the host window sends.
         /// </summary>
-        public const int WM_CLOSE = 10;
+        public const int WM_CLOSE = 0x10;
         public const int WM_DESTROY = 0x002;
         public const int WM_QBW_GETHAPID = 1209;
 

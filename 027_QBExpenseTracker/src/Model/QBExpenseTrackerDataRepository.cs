@@ -9,7 +9,7 @@ using ManagedCommon.Utils;
 using ManagedCommon.Utils.Tracing;
 using System.Collections.ObjectModel;
 using System.Globalization;
-using QBMailEdit;
+using WpfQBMailEdit;
 using QBExpenseTracker.DataAccess;
 
 namespace QBExpenseTracker.Model
