@@ -50,6 +50,10 @@ namespace FenriVexFileManager.Forms
             this.ClientErrorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.panel2 = new System.Windows.Forms.Panel();
             this.ViewBackgroundWorker = new System.ComponentModel.BackgroundWorker();
+            this.GridContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.ViewUsernameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ClientContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.ViewUsernameToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.CentralPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.PasswordGridView)).BeginInit();
             this.ClientLoginPanel.SuspendLayout();
@@ -118,6 +122,7 @@ namespace FenriVexFileManager.Forms
             dataGridViewCellStyle5.SelectionForeColor = System.Drawing.Color.Black;
             this.PasswordGridView.RowsDefaultCellStyle = dataGridViewCellStyle5;
             this.PasswordGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.PasswordGridView.ContextMenuStrip = this.GridContextMenu;
             this.PasswordGridView.CellMouseEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.PasswordGridView_CellMouseEnter);
             this.PasswordGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.PasswordGridView_CellValueChanged);
             this.PasswordGridView.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.PasswordGridView_EditingControlShowing);
@@ -200,6 +205,7 @@ namespace FenriVexFileManager.Forms
             // 
             resources.ApplyResources(this.UsernameTextBox, "UsernameTextBox");
             this.UsernameTextBox.Name = "UsernameTextBox";
+            this.UsernameTextBox.ContextMenuStrip = this.ClientContextMenu;
             this.UsernameTextBox.TextChanged += new System.EventHandler(this.UsernameTextBox_TextChanged);
             // 
             // UserNameLabel
@@ -296,6 +302,30 @@ namespace FenriVexFileManager.Forms
             this.ViewBackgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.ViewBackgroundWorker_DoWork);
             this.ViewBackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.ViewBackgroundWorker_RunWorkerCompleted);
             // 
+            // GridContextMenu
+            // 
+            this.GridContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ViewUsernameToolStripMenuItem});
+            this.GridContextMenu.Name = "GridContextMenu";
+            // 
+            // ViewUsernameToolStripMenuItem
+            // 
+            this.ViewUsernameToolStripMenuItem.Name = "ViewUsernameToolStripMenuItem";
+            resources.ApplyResources(this.ViewUsernameToolStripMenuItem, "ViewUsernameToolStripMenuItem");
+            this.ViewUsernameToolStripMenuItem.Click += new System.EventHandler(this.ViewUsernameToolStripMenuItem_Click);
+            // 
+            // ClientContextMenu
+            // 
+            this.ClientContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ViewUsernameToolStripMenuItem1});
+            this.ClientContextMenu.Name = "ClientContextMenu";
+            // 
+            // ViewUsernameToolStripMenuItem1
+            // 
+            this.ViewUsernameToolStripMenuItem1.Name = "ViewUsernameToolStripMenuItem1";
+            resources.ApplyResources(this.ViewUsernameToolStripMenuItem1, "ViewUsernameToolStripMenuItem1");
+            this.ViewUsernameToolStripMenuItem1.Click += new System.EventHandler(this.ViewUsernameToolStripMenuItem1_Click);
+            // 
             // PasswordEditForm
             // 
             this.AcceptButton = this.ButtonOk;
@@ -352,5 +382,9 @@ namespace FenriVexFileManager.Forms
         private System.Windows.Forms.DataGridViewTextBoxColumn Column5;
         private System.Windows.Forms.Panel panel2;
         private System.ComponentModel.BackgroundWorker ViewBackgroundWorker;
+        private System.Windows.Forms.ContextMenuStrip GridContextMenu;
+        private System.Windows.Forms.ToolStripMenuItem ViewUsernameToolStripMenuItem;
+        private System.Windows.Forms.ContextMenuStrip ClientContextMenu;
+        private System.Windows.Forms.ToolStripMenuItem ViewUsernameToolStripMenuItem1;
     }
 }

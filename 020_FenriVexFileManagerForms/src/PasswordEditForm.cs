@@ -926,7 +926,6 @@ namespace FenriVexFileManager.Forms
                 
                 _selectedClientEntry.HasNoLogin = false;
                 _selectedClientEntry.IsDefaultLogin = true;
-                _selectedClientEntry.HasChanged = true;
 
                 // A valid shared login drops every file's override, so all files use it.
                 foreach (var info in _bindingList)
