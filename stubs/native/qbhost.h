@@ -14,5 +14,13 @@ int qbhost_flag(const char *key, int def);
 int qbhost_int(const char *key, int def);
 /* Appends one line to the record file named by QBHOST_LOG (default ./qbhost.log). */
 void qbhost_record(const char *fmt, ...);
+/* Stores key=value in the settings file (replacing the key's line, else appending it), as the host keeps a change. */
+void qbhost_store(const char *key, const char *value);
+
+/* BSTRs as Mono marshals them off Windows: UTF-16 text after a 4-byte byte-length prefix, freed by Mono with free()
+   on the block start. qbhost_bstr makes one from UTF-8 (NULL gives NULL); qbhost_bstr_utf8 gives a malloc'd UTF-8 copy
+   of one (NULL gives ""). */
+unsigned short *qbhost_bstr(const char *utf8);
+char *qbhost_bstr_utf8(const unsigned short *bstr);
 
 #endif

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
 
-namespace QBPayments.BizInterOps
+namespace QBBizObjects.BizInterOps.Payments
 {
     /// <summary>
     ///     This class is used by qbJavaScriptBridge (required by the Windows version).

@@ -1,9 +1,8 @@
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
-using QBPayments.PaymentsIdentity;
 
-namespace QBPayments.BizInterOps
+namespace QBBizObjects.BizInterOps.Payments
 {
     /// <summary>
     /// This function used for authenticating from QB Desktop .
@@ -29,10 +28,9 @@ namespace QBPayments.BizInterOps
         // Call to do the Authenticate
         public string authenticateURL(string url)
         {
-            // Authentication goes through the shared identity manager singleton, so every bridge
-            // object uses the same identity state.
-            PaymentsIdentityManager pm = PaymentsIdentityManager.Instance;
-            return pm.AuthenticateURL(url);
+            // Authentication goes through the shared identity manager singleton of the payments module, so every
+            // bridge object uses the same identity state.
+            return (string)new QBPaymentsModule().call_PaymentIdentityManagerMethod("AuthenticateURL", new object[] { url });
         }
     }
 }
