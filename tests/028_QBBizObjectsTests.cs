@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using QBBizObjects.BizInterOps;
@@ -9,17 +10,39 @@ using Xunit;
 
 namespace Tests
 {
-    public class QBBizObjectsTests
+    /// <summary>
+    /// The biz objects over the native host stand-in: its values come from QBHOST_* variables and a settings file of
+    /// the test's own, what they send it is read back from its log.
+    /// </summary>
+    [Collection("NativeHost")]
+    public class QBBizObjectsTests : IDisposable
     {
-        // The native host stand-in reads QBHOST_<key> before its settings file.
-        internal static void HostValue(string key, string value)
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "qbbizobjects-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> m_keys = new List<string> { "QBHOST_LOG", "QBHOST_SETTINGS" };
+
+        public QBBizObjectsTests()
         {
+            Directory.CreateDirectory(m_dir);
+            Environment.SetEnvironmentVariable("QBHOST_LOG", Path.Combine(m_dir, "host.log"));
+            Environment.SetEnvironmentVariable("QBHOST_SETTINGS", Path.Combine(m_dir, "host.settings"));
+        }
+
+        public void Dispose()
+        {
+            m_keys.ForEach(key => Environment.SetEnvironmentVariable(key, null));
+            Directory.Delete(m_dir, true);
+        }
+
+        private void HostValue(string key, string value)
+        {
+            m_keys.Add("QBHOST_" + key);
             Environment.SetEnvironmentVariable("QBHOST_" + key, value);
         }
 
-        internal static string HostLog()
+        private string HostLog()
         {
-            return File.Exists("qbhost.log") ? File.ReadAllText("qbhost.log") : string.Empty;
+            string path = Path.Combine(m_dir, "host.log");
+            return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
         }
 
         [Fact]
