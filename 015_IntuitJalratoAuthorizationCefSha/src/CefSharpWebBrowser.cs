@@ -251,6 +251,15 @@ namespace Intuit.Jalrato.Authorization.CefSharp
         }
 
         /// <summary>
+        /// Named after the program's process, so the name stays from one run to the next and two programs never
+        /// share a cache.
+        /// </summary>
+        private static string BuildCurrentProcessCacheFolderName()
+        {
+            return System.Diagnostics.Process.GetCurrentProcess().ProcessName;
+        }
+
+        /// <summary>
         /// The request context uses the same cache path as the global settings, so cookies set
         /// through this browser's cookie manager end up in the folder that was checked for
         /// migration.
