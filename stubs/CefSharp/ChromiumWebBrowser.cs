@@ -17,8 +17,7 @@ namespace CefSharp.Wpf
     public class ChromiumWebBrowser : DependencyObject, IWebBrowser, IDisposable
     {
         public static readonly DependencyProperty IsBrowserInitializedProperty = DependencyProperty.Register(
-            nameof(IsBrowserInitialized), typeof(bool), typeof(ChromiumWebBrowser),
-            new PropertyMetadata(false, (d, e) => ((ChromiumWebBrowser)d).IsBrowserInitializedChanged?.Invoke(d, e)));
+            nameof(IsBrowserInitialized), typeof(bool), typeof(ChromiumWebBrowser), new PropertyMetadata(false));
 
         private readonly Dictionary<string, object> m_layout = new Dictionary<string, object>();
         private readonly List<string> m_history = new List<string>();
@@ -31,7 +30,16 @@ namespace CefSharp.Wpf
         /// </summary>
         public ChromiumWebBrowser()
         {
-            Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => { if (!m_disposed) SetValue(IsBrowserInitializedProperty, true); }));
+            System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(CreateBrowser));
+        }
+
+        private void CreateBrowser()
+        {
+            if (m_disposed)
+                return;
+            SetValue(IsBrowserInitializedProperty, true);
+            // Raised here rather than from the property's metadata, which Mono's WindowsBase does not call back.
+            IsBrowserInitializedChanged?.Invoke(this, new DependencyPropertyChangedEventArgs(IsBrowserInitializedProperty, false, true));
         }
 
         public event DependencyPropertyChangedEventHandler IsBrowserInitializedChanged;

@@ -39,7 +39,9 @@ namespace CefSharp
         /// <summary>Sets the cookie for the URL; false when the cookie does not fit the URL (e.g. another domain).</summary>
         public Task<bool> SetCookieAsync(string url, Cookie cookie)
         {
-            var netCookie = new System.Net.Cookie(cookie.Name, cookie.Value, cookie.Path, cookie.Domain) { Secure = cookie.Secure };
+            var netCookie = new System.Net.Cookie(cookie.Name, cookie.Value, cookie.Path) { Secure = cookie.Secure };
+            if (!string.IsNullOrEmpty(cookie.Domain))
+                netCookie.Domain = cookie.Domain;
             if (cookie.Expires.HasValue)
                 netCookie.Expires = cookie.Expires.Value;
             try
