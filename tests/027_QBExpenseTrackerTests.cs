@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Host.Commands;
+using iAnywhere.Data.SQLAnywhere;
 using QBExpenseTracker.Model;
 using QBExpenseTracker.Utils;
 using QBExpenseTracker.ViewModel;
@@ -167,6 +168,57 @@ namespace Tests
             Assert.Equal(new[] { "", "1001", "B-1", "B-2", "B-9", "B-10", "PO-1" }, Repository.QBAllIncomeTransactionEntityCollectionCacheList.Select(t => t.Num));
             ExpenseTrackerHost.Apply(viewModel, "sort:num-desc");
             Assert.Equal(new[] { 104, 102, 101, 103, 107, 105, 106 }, Page());
+        }
+
+        [Fact]
+        public void BlockTotalsComeFromTheSqlOnTheCompanyFile()
+        {
+            string file = Path.Combine(m_dir, "company.db");
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            using (var connection = new SAConnection("DBF=" + file))
+            {
+                connection.Open();
+                Execute(connection, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "027_QBExpenseTracker", "ExpenseTrackerSchema.sql")));
+                foreach (string header in new[] { "estimate", "purchase_order", "bill", "bill_ccard", "bill_check" })
+                    Execute(connection, "INSERT INTO abmc_" + header + "_header VALUES (1)");
+                // Estimates: two open balances and one without (its amount counts); an inactive one does not count.
+                string estimate = "INSERT INTO abmc_estimate_lineitem VALUES (1, ?, ?, 0, 1, 0, ?)";
+                Execute(connection, estimate, 35, 30, 0);
+                Execute(connection, estimate, 20, 20, 0);
+                Execute(connection, estimate, 50, null, 0);
+                Execute(connection, estimate, 70, 70, 1);
+                string order = "INSERT INTO abmc_purchase_order_lineitem VALUES (1, ?, ?, 0, 1, 0, 0, ?)";
+                Execute(connection, order, 250, 200, 0);
+                Execute(connection, order, 300, null, 0);
+                Execute(connection, order, 900, 900, 1);
+                // Bills: one overdue with an inventory line (counted once per branch of the SQL), one due in a year.
+                string bill = "INSERT INTO abmc_bill_lineitem VALUES (1, ?, ?, ?, ?, '101', 9, 0, 1, 0, 0)";
+                Execute(connection, bill, 7, 100, 40, DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+                Execute(connection, bill, 8, 60, 60, DateTime.Today.AddYears(1).ToString("yyyy-MM-dd"));
+                Execute(connection, "INSERT INTO abmc_bill_inventory_lineitem VALUES (7, 40)");
+                // Paid: 30 days up to today count, older payments do not.
+                Execute(connection, "INSERT INTO abmc_bill_ccard_lineitem VALUES (1, 25, ?, '101', 15, 0, 1, 0)", DateTime.Today.AddDays(-5).ToString("yyyy-MM-dd"));
+                Execute(connection, "INSERT INTO abmc_bill_check_lineitem VALUES (1, ?, ?, '101', 0, 1, 0)", 75, today);
+                Execute(connection, "INSERT INTO abmc_bill_check_lineitem VALUES (1, ?, ?, '101', 0, 1, 0)", 500, DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd"));
+            }
+            Environment.SetEnvironmentVariable("QBHOST_DBConnectionString", "DBF=" + file);
+
+            ExpenseTrackerHost.Open("<AllTxnList/>", "<AllVendorData/>");
+
+            TransactionAmountCounts blocks = Repository.TransAmtCnt;
+            Assert.Equal(new[] { "3 ESTIMATES", "100.00", "2 PURCHASE ORDERS", "500.00", "3 OPEN BILLS", "200.00", "2 OVERDUE", "140.00", "2 PAID LAST 30 DAYS", "100.00" },
+                new[] { blocks.DisplayEstimateCount, blocks.EstimateAmount, blocks.DisplayPurchaseOrderCount, blocks.SalesOrderAmount, blocks.DisplayInvoiceCount,
+                    blocks.InvoiceAmount, blocks.DisplayOverDueInvoicesCount, blocks.OverDueInvoicesAmount, blocks.DisplayPaidItemCount, blocks.PaiditemAmount });
+        }
+
+        private static void Execute(SAConnection connection, string sql, params object[] values)
+        {
+            using (var command = new SACommand(sql, connection))
+            {
+                foreach (object value in values)
+                    command.Parameters.Add(new SAParameter { Value = value ?? DBNull.Value });
+                command.ExecuteNonQuery();
+            }
         }
 
         [Fact]
