@@ -655,7 +655,7 @@ namespace Intuit.Jalrato.Map.HelpSystem.HelpViewerPlugin
 
                             // ownerWindow is never assigned in this class, so it is always passed
                             // as zero.
-                            appShellHelper.GetHelpPluginControl(ownerWindow, ref browserControl); //get iHelp or LOE browser control
+                            appShellHelper.GetHelpPluginControl(ownerWindow, out browserControl); //get iHelp or LOE browser control
 
                             mainDockPanel.Children.Add(browserControl);
                             wpfBrowserControl = new System.Windows.Forms.Integration.ElementHost();

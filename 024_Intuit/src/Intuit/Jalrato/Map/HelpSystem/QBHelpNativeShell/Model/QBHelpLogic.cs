@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using Intuit.Jalrato.Map.HelpSystem.HelpUtilities.Configuration;
+using Intuit.Jalrato.Map.HelpSystem.HelpUtilities.TelemetryProviders;
 using Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell.Utils;
 
 namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell.Model

@@ -6,6 +6,8 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell.Utils
     public enum BookMarkType 
     {
         Article,
-        Search
+        Search,
+        Topic = Article,
+        Keyword = Search
     }
 }
