@@ -147,7 +147,7 @@ namespace Tests
         {
             ViewerFrameBase frame = Run("frame", "layout", "show");
             Rectangle screen = Screen.PrimaryScreen.Bounds;
-            Assert.True(frame.Visible);
+            Assert.True(m_viewer.IsVisibleOrMinimized());
             Assert.Equal(new Point(Convert.ToInt32(screen.Width * 0.6), Convert.ToInt32(screen.Height * 0.09)), frame.Location);
             Assert.Equal(frame.MinimumSize, frame.Size);
 
@@ -156,13 +156,16 @@ namespace Tests
             Run("size:30,40,600,900,normal");
             Assert.Contains("SetWindowPos", File.ReadAllText(m_log));
             Run("hide");
-            Assert.False(frame.Visible);
+            Assert.False(m_viewer.IsVisibleOrMinimized());
             Assert.Empty(m_told);
 
-            // A move of the user's is told.
+            // A move of the user's is told, until the client is released.
             Run("show");
             m_viewer.Invoke((Action)(() => frame.Location = new Point(50, 60)));
             Assert.Equal("FrameWindowState_Normal 50,60 600x900 True", m_told.Single());
+            Run("release");
+            m_viewer.Invoke((Action)(() => frame.Location = new Point(70, 80)));
+            Assert.Single(m_told);
         }
 
         [Fact]

@@ -20,7 +20,8 @@ namespace Host.Commands
     /// The help viewer as the program drives it: the viewer (its own thread), then the host's calls, each one step.
     /// Steps: frame, layout, topic:&lt;hap id&gt;, hapid:&lt;hap id&gt;, show, hide,
     /// size:&lt;left&gt;,&lt;top&gt;,&lt;width&gt;,&lt;height&gt;,normal|minimized|maximized, close (the page's close
-    /// button), shutdown, wait:&lt;ms&gt;. The values it reads are the help settings (QBHelp.settings or QBHELP_SETTINGS).
+    /// button), release (of the client), shutdown, wait:&lt;ms&gt;. The values it reads are the help settings
+    /// (QBHelp.settings or QBHELP_SETTINGS).
     /// </summary>
     public static class HelpViewerHost
     {
@@ -81,6 +82,9 @@ namespace Host.Commands
                     // The page calls its script object on the viewer's thread.
                     viewer.Invoke((Action)(() => QBHelpLogic.Instance.CloseQBHelp()));
                     break;
+                case "release":
+                    viewer.ReleaseClient();
+                    break;
                 case "shutdown":
                     viewer.Shutdown();
                     break;
@@ -136,7 +140,7 @@ namespace Host.Commands
             }
         }
 
-        [HostCommand("help-viewer", "help-viewer [frame|layout|topic:<hap id>|hapid:<hap id>|show|hide|size:<l>,<t>,<w>,<h>,<state>|close|shutdown|wait:<ms>]...", "024/029 help viewer: the viewer's frame, layout (V1 or V2 by SelfHelpV1State), topics, context, window and shutdown")]
+        [HostCommand("help-viewer", "help-viewer [frame|layout|topic:<hap id>|hapid:<hap id>|show|hide|size:<l>,<t>,<w>,<h>,<state>|close|release|shutdown|wait:<ms>]...", "024/029 help viewer: the viewer's frame, layout (V1 or V2 by SelfHelpV1State), topics, context, window and shutdown")]
         private static int HelpViewer(string[] args)
         {
             Viewer viewer = Start(new PrintingClient());
@@ -161,9 +165,10 @@ namespace Host.Commands
                         Console.WriteLine("  frame: not shown");
                         continue;
                     }
+                    bool shown = viewer.IsVisibleOrMinimized();
                     viewer.Invoke((Action)(() =>
                     {
-                        Console.WriteLine("  frame: {0}, {1} {2},{3} {4}x{5}, \"{6}\"", frame.Visible ? "visible" : "hidden", frame.FrameState, frame.Left, frame.Top, frame.Width, frame.Height, frame.Text);
+                        Console.WriteLine("  frame: {0}, {1} {2},{3} {4}x{5}, \"{6}\"", shown ? "visible" : "hidden or minimized", frame.FrameState, frame.Left, frame.Top, frame.Width, frame.Height, frame.Text);
                         UserControl control = BrowserControl(frame);
                         if (control != null)
                         {

@@ -77,7 +77,6 @@ namespace WindowsDesktopNativeShell.ViewModel
         public WindowOptions WindowOptions { get; set; }
         public IPlatformNativeProvider NativeProvider { get; set; }
         public NativeConfigProvider ConfigProvider { get; set; }
-        public bool IsAuthenticated { get; set; }
         public bool setLocalPluginJS { get; set; }
         public string localPluginRegisterDetails { get; set; }
         public int PositionLeft { get; set; }
