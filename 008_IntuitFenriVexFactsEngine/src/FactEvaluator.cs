@@ -108,15 +108,7 @@ namespace Intuit.FenriVex.FactsEngine
                 {
                     //Create individual AbmcCFFacts object that has the FactKey and FactValue and add it to the list
                     var abmcCFFact = new AbmcCFFacts();
-                    // Key is "Context_Identifier", or just the identifier when there is no
-                    // context; any dots become underscores, e.g. "A.b" with context "Ctx" gives
-                    // "Ctx_A_b".
-                    string factKey = string.IsNullOrEmpty(keyValue.Key.SourceTypeContext)
-                            ? keyValue.Key.IdentifierName
-                            : keyValue.Key.SourceTypeContext + "_" + keyValue.Key.IdentifierName;
-                    if (factKey.Contains("."))
-                        factKey=factKey.Replace('.', '_');
-                    abmcCFFact.FactKey = factKey;
+                    abmcCFFact.FactKey = keyValue.Key.GetPersistedFactName();
                     abmcCFFact.FactValue = keyValue.Value.Value;
                     //Populate it to empty.
                     abmcCFFact.FactType = string.Empty;

@@ -21,6 +21,15 @@ namespace Intuit.FenriVex.FactsEngine.Interfaces
 
         public string Query { get; private set; }
 
+        /// <summary>
+        /// A fact about the company's clients (group QBClientInfo): evaluated on every run and never stored in the
+        /// database.
+        /// </summary>
+        public bool IsQBClientInfo
+        {
+            get { return string.Equals(IdentifierGroup, "QBClientInfo", StringComparison.OrdinalIgnoreCase); }
+        }
+
         #endregion // Public Properties
 
         #region Public Constructors
@@ -88,6 +97,18 @@ namespace Intuit.FenriVex.FactsEngine.Interfaces
         {
             return string.Format("Identifier:{0} Description:{1} Group:{2} SourceTypeName:{3} SourceContext:{4} Query:{5}",
                 IdentifierName, IdentifierDescription, IdentifierGroup, SourceTypeName, SourceTypeContext, Query);
+        }
+
+        /// <summary>
+        /// The fact's key in the database: "Context_Identifier", or just the identifier when there is no context;
+        /// any dots become underscores, e.g. "A.b" with context "Ctx" gives "Ctx_A_b".
+        /// </summary>
+        public string GetPersistedFactName()
+        {
+            string factKey = string.IsNullOrEmpty(SourceTypeContext)
+                    ? IdentifierName
+                    : SourceTypeContext + "_" + IdentifierName;
+            return factKey.Replace('.', '_');
         }
         #endregion // Public Methods
     }

@@ -4,6 +4,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Mono.Data.Sqlite;
@@ -47,6 +48,20 @@ namespace iAnywhere.Data.SQLAnywhere
         public override string ServerVersion
         {
             get { return m_connection != null ? m_connection.ServerVersion : string.Empty; }
+        }
+
+        /// <summary>
+        /// How many seconds Open waits for a database file that another connection holds locked ("Connection
+        /// Timeout", default 30).
+        /// </summary>
+        public override int ConnectionTimeout
+        {
+            get
+            {
+                object timeout;
+                return new SAConnectionStringBuilder(m_connectionString).TryGetValue("Connection Timeout", out timeout)
+                    ? Convert.ToInt32(timeout, CultureInfo.InvariantCulture) : 30;
+            }
         }
 
         public override ConnectionState State
@@ -107,6 +122,7 @@ namespace iAnywhere.Data.SQLAnywhere
             }
             var sqlite = new SqliteConnectionStringBuilder();
             sqlite.DataSource = file;
+            sqlite.DefaultTimeout = ConnectionTimeout;
             m_connection = new SqliteConnection(sqlite.ToString());
             try
             {
