@@ -112,7 +112,7 @@ namespace ManagedConfigEngine.Utils.Downloader
             get
             {
                 return Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.CommonDocuments) ,
-                    @"Intuit\FenriVex");
+                    Path.Combine("Intuit", "FenriVex"));
             }
         }
 
