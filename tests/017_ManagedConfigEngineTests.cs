@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Host;
 using ManagedConfigEngine;
 using ManagedConfigEngine.Utils.Downloader;
@@ -9,17 +7,9 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("host settings")]
     public class ManagedConfigEngineTests
     {
-        private static string FreeLocalUrl(string path)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return "http://127.0.0.1:" + port + path;
-        }
-
         private static void Serve(string folder, string version, string value)
         {
             File.WriteAllText(Path.Combine(folder, "metadata.json"), "{ \"fileMetaData\": [ { \"Name\": \"config.json\", \"Version\": \"" + version + "\" } ] }");
@@ -29,10 +19,10 @@ namespace Tests
         [Fact]
         public void DownloadsWhenTheVersionChangesOrForcedAndFallsBackOffline()
         {
-            string dceUrl = FreeLocalUrl("/dce/");
-            Environment.SetEnvironmentVariable("QBHOST_QBEnvironment", "cfgtest");
-            Environment.SetEnvironmentVariable("QBHOST_cfgtest.DCE", dceUrl);
-            Environment.SetEnvironmentVariable("QBHOST_QBMajorVersion", "17");
+            string dceUrl = TestHost.FreeLocalUrl("/dce/");
+            TestHost.Set("QBEnvironment", TestHost.Environment);
+            TestHost.Set(TestHost.Environment + ".DCE", dceUrl);
+            TestHost.Set("QBMajorVersion", "17");
             string root = Path.Combine(Path.GetTempPath(), "dce" + Guid.NewGuid().ToString("N"));
             string folder = Path.Combine(root, "17");
             Directory.CreateDirectory(folder);
@@ -55,14 +45,14 @@ namespace Tests
                 Assert.Equal("same version", grantUrl());
 
                 Serve(folder, "2", "offline");
-                Environment.SetEnvironmentVariable("QBHOST_InternetConnected", "0");
+                TestHost.Set("InternetConnected", "0");
                 try
                 {
                     PendingWork.Run(download.DownloadFile);
                 }
                 finally
                 {
-                    Environment.SetEnvironmentVariable("QBHOST_InternetConnected", null);
+                    TestHost.Set("InternetConnected", null);
                 }
                 Assert.Equal("same version", grantUrl());
             }

@@ -1,12 +1,9 @@
-using CommonEngine;
 using System.Net.Http;
-using ConfigEngine;
 using ROAHelper;
 using System.Web.Script.Serialization;
 using System.Dynamic;
 using System.Net.Http.Headers;
 using System.Transactions;
-using IxroRel.Helper.Model;
 using IDLMWrapper.Utils;
 using IDLMWrapper.Account;
 using IDLMWrapper.Grant;

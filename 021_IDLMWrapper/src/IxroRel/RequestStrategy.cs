@@ -9,6 +9,7 @@ namespace IxroRel
     using ManagedCommon.Utils.Tracing;
     using ROAHelper.Model;
     using ROAHelper.Utils;
+    using ProxyToQb = ManagedCommon.Utils.ProxyToQb;
 
     /// <summary>
     /// Builds the HttpClient used for licensing and identity calls; each Initialize variant

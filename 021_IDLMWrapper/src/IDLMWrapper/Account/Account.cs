@@ -77,7 +77,7 @@ namespace IDLMWrapper.Account
             {
                 // Passes false, unlike the grant query; without an auth header no request is sent
                 // and null is returned.
-                if (!InitializeAuthHeader(isAppUserFulfilmentCall: false))
+                if (!InitializeAuthHeader(isGrantAPI: false))
                 {
                     return null;
                 }

@@ -1,7 +1,5 @@
 using IxroRel;
 using IDLMWrapper.Utils;
-using ConfigEngine;
-using CommonEngine;
 
 namespace IDLMWrapper.Grant
 {

@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using IxroRel;
 using IDLMWrapper.Utils;
-using ConfigEngine;
-using CommonEngine;
 using System.Net;
 using IDLMEnums.Utils;
 using IDLMWrapper.Account;

@@ -2,7 +2,6 @@ using IxroRel;
 using ManagedCommon.Utils.Tracing;
 using Newtonsoft.Json;
 using System;
-using static IxroRel.APIResponse;
 
 namespace IDLMWrapper.ResponseMapper
 {

@@ -6,7 +6,7 @@ using System.Web;
 
 namespace IDLMWrapper.ResponseMapper
 {
-    public class AccountProfile
+    public partial class AccountProfile
     {
         public static Realm AccountProfileToRealm(dynamic account)
         {

@@ -10,7 +10,7 @@ namespace IDLMWrapper.ResponseMapper
     /// the object in a static field and returns it, so each call overwrites the field, which is
     /// shared across all threads.
     /// </summary>
-    public class AccountProfile
+    public partial class AccountProfile
     {
         private static object account;
         private static object accountProfile;

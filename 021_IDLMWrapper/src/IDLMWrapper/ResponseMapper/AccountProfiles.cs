@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using IxroRel;
-using IxroRel.IDLM.Requests;
-using IxroRel.Utils;
 using IxroRel.IDLM.Utils;
 using ROAHelper.Utils;
 using Helper = IxroRel.IDLM.Utils.Helper;

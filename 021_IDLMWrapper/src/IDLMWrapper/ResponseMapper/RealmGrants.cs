@@ -5,6 +5,8 @@ using ManagedCommon.Utils.Tracing;
 
 namespace IDLMWrapper.ResponseMapper
 {
+    using Grant = IxroRel.Grant;
+
     /// <summary>
     /// Maps the dynamic realm-grant shape produced by getRealmGrants into a flat GrantListForGrant;
     /// both members are static and share state.

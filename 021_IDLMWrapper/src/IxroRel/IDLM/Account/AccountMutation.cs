@@ -61,7 +61,7 @@ namespace IxroRel.IDLM.Account
                     }
                     string realmId = string.Empty;
                     string stringResult = response.Content.ReadAsStringAsync().Result;
-                    dynamic anonymousObject = IDLMWrapper.ResponseMapper.AccountProfile.getCreatedRealmInfo();
+                    object anonymousObject = IDLMWrapper.ResponseMapper.AccountProfile.getCreatedRealmInfo();
                     dynamic retResult = JsonConvert.DeserializeAnonymousType(stringResult, anonymousObject);
 
                     if (retResult != null)
@@ -140,7 +140,7 @@ namespace IxroRel.IDLM.Account
                         return null;
                     }
                     string stringResult = response.Content.ReadAsStringAsync().Result;
-                    dynamic anonymousObject = IDLMWrapper.ResponseMapper.AccountProfile.getUpdatedAccountProfile();
+                    object anonymousObject = IDLMWrapper.ResponseMapper.AccountProfile.getUpdatedAccountProfile();
                     dynamic resultObj = JsonConvert.DeserializeAnonymousType(stringResult, anonymousObject);
                     if (resultObj != null)
                     {

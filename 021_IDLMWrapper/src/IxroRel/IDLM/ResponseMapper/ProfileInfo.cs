@@ -2,7 +2,6 @@ using ManagedCommon.Utils.Tracing;
 using Newtonsoft.Json;
 using System;
 using Newtonsoft.Json.Linq;
-using IxroRel.JC.Utils.Model;
 
 namespace IxroRel.IDLM.ResponseMapper
 {

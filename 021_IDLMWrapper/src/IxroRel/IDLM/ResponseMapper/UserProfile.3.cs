@@ -1,7 +1,3 @@
-using IxroRel.IDLM.Response;
-using IxroRel.IDLM.TwiceNext;
-using IxroRel.IDLM.TwiceNext.Group;
-using IxroRel.IDLM.TwiceNext.User;
 using IxroRel.IDLM.Utils;
 using ManagedCommon;
 using Newtonsoft.Json;

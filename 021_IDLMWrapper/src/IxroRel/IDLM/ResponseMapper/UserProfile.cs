@@ -7,7 +7,7 @@ namespace IxroRel.IDLM.ResponseMapper
     /// Every call builds a new template, so callers can fill or change one without touching the
     /// next. The static fields below keep only the most recent instance.
     /// </summary>
-    public class UserProfile
+    public partial class UserProfile
     {
         private static Object account;
         private static Object userProfile;

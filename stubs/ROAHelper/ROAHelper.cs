@@ -1,0 +1,140 @@
+// Stand-in for the vendor's sign-in library (ROAHelper): the signed-in user's session with the sign-in service (the
+// identity stand-in, stubs/IdentityService, at the environment's SIGNIN URL). It shows no sign-in page: the desktop
+// program has signed the user in (host value IAMUserId), and the library asks the service for that user's ticket.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Runtime.InteropServices;
+using Newtonsoft.Json.Linq;
+using ROAHelper.ConfigHelper;
+using ROAHelper.Model;
+
+namespace ROAHelper.Model
+{
+    public enum OfferingID
+    {
+        SharedProd,
+        QBDT,
+        WEBCONNECTOR
+    }
+
+    /// <summary>Whose session a call is for, and for which offering.</summary>
+    public class DRATETIAOptions
+    {
+        public DRATETIAOptions(string userId, bool showSignIn = false, object dependencies = null)
+        {
+            UserId = userId;
+        }
+
+        public string UserId { get; private set; }
+
+        public OfferingID OfferingId { get; set; }
+    }
+}
+
+namespace ROAHelper.ConfigHelper
+{
+    /// <summary>The service environment's base URLs (ManagedCommon's environment; none when it sets none).</summary>
+    public class QBEnvironment
+    {
+        public static QBEnvironment CreateQBEnvironment()
+        {
+            return new QBEnvironment();
+        }
+
+        public string ReadBaseURLForKey(string key)
+        {
+            var environment = ManagedCommon.QBEnvironment.QBEnvironment.CreateQBEnvironment();
+            return environment == null ? null : environment.ReadBaseURLForKey(key);
+        }
+    }
+}
+
+namespace ROAHelper.Utils
+{
+    /// <summary>The host's values the sign-in library reads.</summary>
+    public static class ProxyToQb
+    {
+        [DllImport("QBHost", EntryPoint = "QBHost_GetSetting", CallingConvention = CallingConvention.Cdecl)]
+        private static extern string GetHostValue(string key);
+
+        public static string GetIAMUserId()
+        {
+            return GetHostValue("IAMUserId");
+        }
+
+        /// <summary>The e-mail of the open company's master admin.</summary>
+        public static string GetMMAUserIdOfRealm()
+        {
+            return GetHostValue("MMAUserIdOfRealm");
+        }
+
+        public static string GetRealmId()
+        {
+            return GetHostValue("RealmId");
+        }
+
+        public static bool IsGuestUserWorkflowDisabledFromDCE()
+        {
+            return GetHostValue("GuestUserWorkflowDisabled") == "1";
+        }
+    }
+
+    /// <summary>Sessions of signed-in users with the sign-in service, one per user and offering.</summary>
+    public static class DRATETIAHelper
+    {
+        private static readonly Dictionary<string, JObject> s_sessions = new Dictionary<string, JObject>();
+
+        private static string SignInURL
+        {
+            get { return QBEnvironment.CreateQBEnvironment().ReadBaseURLForKey("SIGNIN") + "/signin/v1/tickets"; }
+        }
+
+        private static JObject Session(DRATETIAOptions options, bool refresh)
+        {
+            string key = options.UserId + "|" + options.OfferingId;
+            lock (s_sessions)
+            {
+                JObject session;
+                if (refresh || !s_sessions.TryGetValue(key, out session))
+                {
+                    if (string.IsNullOrEmpty(options.UserId))
+                        throw new InvalidOperationException("No user is signed in.");
+                    using (var client = new WebClient())
+                    {
+                        client.Headers[HttpRequestHeader.ContentType] = "application/json";
+                        session = JObject.Parse(client.UploadString(SignInURL, new JObject { ["userId"] = options.UserId, ["offeringId"] = options.OfferingId.ToString() }.ToString()));
+                    }
+                    s_sessions[key] = session;
+                }
+                return session;
+            }
+        }
+
+        /// <summary>The Authorization header of the user's session; null when there is none.</summary>
+        public static WebHeaderCollection GetOAuth2Header(DRATETIAOptions options)
+        {
+            try
+            {
+                var headers = new WebHeaderCollection();
+                headers.Add("Authorization", "Bearer " + Session(options, false)["ticket"]);
+                return headers;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>A new session for the user; throws when the sign-in service refuses.</summary>
+        public static void RefreshWebSessionSync(DRATETIAOptions options)
+        {
+            Session(options, true);
+        }
+
+        public static string GetAuthID(string iamUserId)
+        {
+            return (string)Session(new DRATETIAOptions(iamUserId), false)["authId"];
+        }
+    }
+}
