@@ -45,7 +45,7 @@ namespace Tests
         {
             string url = s_identityUrl.Value;
             Set("QBEnvironment", Environment);
-            foreach (string key in new[] { "DRATETIA", "GrantURL", "SIGNIN" })
+            foreach (string key in new[] { "DRATETIA", "GrantURL", "SIGNIN", "AUTHZ" })
                 Set(Environment + "." + key, url);
             Set(Environment + ".IDLM_URL", url + "/v2/graphql");
             Set("VersionString", "34.0");

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using IxroRel;
 using ManagedCommon.Utils.Tracing;
-using QdToIdsRoa;
 using System.Management;
 
 namespace DRATETIAIntegrator

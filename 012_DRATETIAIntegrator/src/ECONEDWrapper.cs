@@ -5,15 +5,16 @@ using System.Runtime.InteropServices;
 using System.Web.Script.Serialization;
 using System.Security.Cryptography;
 using System.Text;
+using DRATETIAIntegrator;
 
-namespace DRATETIAIntegrator
+namespace ECONEDWrapper
 {
     /// <summary>
     /// Wraps the two COM profile objects of the desktop application. A null iPI or iPI2 marks a
     /// failed or disabled COM connection, and the methods that check for it return an empty string,
     /// false or an empty object instead of calling COM.
     /// </summary>
-    class ECONEDWrapper
+    partial class ECONEDWrapper
     {
         private FenriVexInfoLib.ProfileInfo iPI;
         private FenriVexInfoLib.ProfileInfo2 iPI2;
@@ -50,11 +51,10 @@ namespace DRATETIAIntegrator
         {
             try
             {
-                Type type1 = Type.GetTypeFromCLSID(new System.Guid("FB359C2A-6927-4AD7-8F1B-B6472CA7CDE7"));
-                iPI = (FenriVexInfoLib.ProfileInfo)Activator.CreateInstance(type1);
+                // The interop types' coclasses carry these CLSIDs (FB359C2A-..., CBEF1FB5-...).
+                iPI = new FenriVexInfoLib.ProfileInfo();
 
-                Type type2 = Type.GetTypeFromCLSID(new System.Guid("CBEF1FB5-78FF-4B14-9B0F-275493FB589C"));
-                iPI2 = (FenriVexInfoLib.ProfileInfo2)Activator.CreateInstance(type2);
+                iPI2 = new FenriVexInfoLib.ProfileInfo2();
             }
             catch (System.Runtime.InteropServices.COMException)
             {

@@ -1,9 +1,7 @@
 using IDLMIntegrator;
 using IDLMWrapper;
 using Utils = IDLMEnums.Utils;
-using Microsoft.InteropServices;
 using IDLMEnums;
-using ROA;
 
 namespace DRATETIAIntegrator
 {
@@ -24,9 +22,9 @@ namespace DRATETIAIntegrator
         public static IIdentityLifeCycleManagement getInstance()
         {
             Utils.IDLMEnabled idlmOn = global::IDLMWrapper.Utils.Utils.GetIDLMEnabled();
-            if (idlmOn != Utils.IDLMEnabled.NotEnabled)
+            if (idlmOn != Utils.IDLMEnabled.Identity1_0)
             {
-                if (idlmOn == Utils.IDLMEnabled.ExternalIDLMEnabled)
+                if (idlmOn == Utils.IDLMEnabled.Identity2_0)
                 {
                     if (m_IDLMHandler == null)
                     {

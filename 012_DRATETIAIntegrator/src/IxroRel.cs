@@ -2,8 +2,9 @@ using IxroRel;
 using ManagedCommon.Utils.Tracing;
 using System;
 using System.Collections.Generic;
+using DRATETIAIntegrator;
 
-namespace DRATETIAIntegrator
+namespace IxroRel
 {
     public class IxroRel
     {

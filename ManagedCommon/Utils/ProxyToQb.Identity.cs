@@ -38,5 +38,29 @@ namespace ManagedCommon.Utils
         {
             return GetHostValue("PaymentUserAuthId");
         }
+
+        /// <summary>The company's employer id (host value EIN).</summary>
+        public string GetEIN()
+        {
+            return GetHostValue("EIN");
+        }
+
+        /// <summary>Whether payroll grants are kept on the identity service (host value EnableDRATETIAGrantForPayroll = 1).</summary>
+        public bool GetEnableDRATETIAGrantForPayroll()
+        {
+            return GetHostValue("EnableDRATETIAGrantForPayroll") == "1";
+        }
+
+        /// <summary>The payroll service's subscription number (host value PayrollSubscriptionNum).</summary>
+        public string GetPayrollSubscriptionNum()
+        {
+            return GetHostValue("PayrollSubscriptionNum");
+        }
+
+        /// <summary>The open company file's name without folder or extension (host value CompanyFileNameOnly).</summary>
+        public string GetCompanyFileNameOnly()
+        {
+            return GetHostValue("CompanyFileNameOnly");
+        }
     }
 }

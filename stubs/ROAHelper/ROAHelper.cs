@@ -137,4 +137,13 @@ namespace ROAHelper.Utils
             return (string)Session(new DRATETIAOptions(iamUserId), false)["authId"];
         }
     }
+
+    /// <summary>After the company's master admin changed, the user's sessions are renewed so that they carry the new role.</summary>
+    public class TokenAndUserInfoMngt
+    {
+        public void PerformAction(bool isMasterAdmin, string authId, string iamUserId)
+        {
+            DRATETIAHelper.RefreshWebSessionSync(new DRATETIAOptions(iamUserId));
+        }
+    }
 }

@@ -29,7 +29,7 @@ namespace IDLMIntegrator
            
             try
             {
-                Account account = new Account();
+                Account account = new Account(null);
                 account.email = iRealm.email;
                 account.companyName = iRealm.companyDisplayName;
                 Realm rlm = ((IAccount)account).CreateCompanyAccount();
@@ -49,7 +49,7 @@ namespace IDLMIntegrator
             
             try
             {
-                Account account = new Account();
+                Account account = new Account(null);
                 return new DRATETIAIntegrator.IRealm(await ((IAccount)account).GetCompanyAccountInfo(accountId));
             }
             catch (Exception e)
@@ -77,7 +77,7 @@ namespace IDLMIntegrator
                 if (realms == null)
                    return false;
 
-                IGrant grant=new Grant();
+                IGrant grant=new IDLMWrapper.Grant.Grant();
                 List<string> list = new List<string>();
                 foreach(Realm realm in realms.realm)
                 {
@@ -149,7 +149,7 @@ namespace IDLMIntegrator
             try
             {
                 Realm rlm = DRATETIAIntegrator.IDLMUtils.GetRealmFromIRealm(irm, false);
-                Account account = new Account();
+                Account account = new Account(null);
                 account.email = irm.email;
                 account.companyName = irm.companyDisplayName;
                 Realm updatedRealm = ((IAccount)account).UpdateCompanyAccount(rlm);
