@@ -27,22 +27,10 @@ namespace ManagedCommon.Utils
             return GetHostValue("ActiveSku");
         }
 
-        /// <summary>The open company's realm id as the payments features know it (host value PaymentAuthId).</summary>
-        public string GetPaymentAuthId()
-        {
-            return GetHostValue("PaymentAuthId");
-        }
-
         /// <summary>The payments user's auth id (host value PaymentUserAuthId).</summary>
         public string GetPaymentUserAuthId()
         {
             return GetHostValue("PaymentUserAuthId");
-        }
-
-        /// <summary>The company's employer id (host value EIN).</summary>
-        public string GetEIN()
-        {
-            return GetHostValue("EIN");
         }
 
         /// <summary>Whether payroll grants are kept on the identity service (host value EnableDRATETIAGrantForPayroll = 1).</summary>
