@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using DRATETIAIntegrator;
-using Newtonsoft.Json;
 using ROAHelper.Model;
 using ROAHelper.Utils;
 
@@ -10,11 +9,6 @@ namespace Host.Commands
 {
     internal static class DRATETIAIntegratorCommands
     {
-        private static void Print(object result)
-        {
-            Console.WriteLine(JsonConvert.SerializeObject(result, Formatting.Indented, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }));
-        }
-
         [HostCommand("dratetia", "dratetia company-info | sync [realmId] | realm-create | realm-update <realmId> | grant-create <realmId> <offeringId> | roles <realmId> | personas <realmId> | realms | mail <address>",
             "012 company-to-cloud: company info (host's profile file), sync (refused offline: CanWriteToDRATETIAServer), realm create/update with IDs written back, grants, role checks, personas, realm lists, mail-address check")]
         private static int Dratetia(string[] args)
@@ -35,26 +29,26 @@ namespace Host.Commands
                 switch (args[0])
                 {
                     case "company-info":
-                        Print(irm);
+                        IDLMWrapperCommands.Print(irm);
                         break;
                     case "sync":
                         Console.WriteLine("CanWriteToDRATETIAServer: " + integrator.CanWriteToDRATETIAServer());
-                        Print(integrator.SyncDataToCloud(args.Length > 1 ? args[1] : null, null));
+                        IDLMWrapperCommands.Print(integrator.SyncDataToCloud(args.Length > 1 ? args[1] : null, null));
                         break;
                     case "realm-create":
                         IDictionary<string, string> created = IDLMFactory.getInstance().CreateCompanyAccount(irm);
                         integrator.UpdateIDsIfRequired(created, ref irm);
-                        Print(created);
+                        IDLMWrapperCommands.Print(created);
                         break;
                     case "realm-update":
                         irm.realmId = args[1];
                         IDictionary<string, string> updated = IDLMFactory.getInstance().UpdateCompanyAccountInfo(irm);
                         integrator.UpdateIDsIfRequired(updated, ref irm);
-                        Print(updated);
+                        IDLMWrapperCommands.Print(updated);
                         break;
                     case "grant-create":
                         Console.WriteLine(IDLMFactory.m_ixroRel.CreateGrant(new IxroRel.Grant { realmId = args[1], offeringId = args[2], status = "ACTIVE", grantType = "OFFERING_APP_GRANT" }));
-                        Print(IDLMFactory.m_ixroRel.LookUpGrants(args[2], args[1]));
+                        IDLMWrapperCommands.Print(IDLMFactory.m_ixroRel.LookUpGrants(args[2], args[1]));
                         break;
                     case "roles":
                         Console.WriteLine("master admin: " + integrator.IsUserMasterAdminOfRealm(args[1]));
@@ -64,10 +58,10 @@ namespace Host.Commands
                         Console.WriteLine("part of realm: " + integrator.IsUserPartOfRealm(args[1]));
                         break;
                     case "personas":
-                        Print(IDLMFactory.getInstance().GetPersonas(args[1]));
+                        IDLMWrapperCommands.Print(IDLMFactory.getInstance().GetPersonas(args[1]));
                         break;
                     case "realms":
-                        Print(IDLMFactory.m_ixroRel.GetRealmsList(null, null, null, null));
+                        IDLMWrapperCommands.Print(IDLMFactory.m_ixroRel.GetRealmsList(null, null, null, null));
                         break;
                     default:
                         Console.Error.WriteLine("unknown operation " + args[0]);

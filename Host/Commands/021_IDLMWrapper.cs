@@ -13,7 +13,8 @@ namespace Host.Commands
 {
     internal static class IDLMWrapperCommands
     {
-        private static void Print(object result)
+        /// <summary>A result as indented JSON (the identity commands' output).</summary>
+        internal static void Print(object result)
         {
             Console.WriteLine(JsonConvert.SerializeObject(result, Formatting.Indented, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }));
         }

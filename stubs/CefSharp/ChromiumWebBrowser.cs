@@ -67,6 +67,15 @@ namespace CefSharp.Wpf
             return IsBrowserInitialized;
         }
 
+        /// <summary>The address last asked for; setting it loads that address.</summary>
+        public string Address
+        {
+            get { return m_address; }
+            set { m_address = value; Load(value); }
+        }
+
+        private string m_address;
+
         /// <summary>Loads the address in the background; a loaded page becomes the newest history entry.</summary>
         public void Load(string url)
         {

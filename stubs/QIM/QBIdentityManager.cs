@@ -19,5 +19,11 @@ namespace SetUp.QIM
         {
             return HostSettings.Value("QIM.UserAuthID") ?? string.Empty;
         }
+
+        /// <summary>The signed-in user's sign-in name (setting IAMUserId); empty when nobody is signed in.</summary>
+        public string GetCurrentIAMUser()
+        {
+            return HostSettings.Value("IAMUserId") ?? string.Empty;
+        }
     }
 }

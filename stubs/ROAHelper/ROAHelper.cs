@@ -5,12 +5,64 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using System.Windows.Controls;
 using Newtonsoft.Json.Linq;
 using ROAHelper.ConfigHelper;
 using ROAHelper.Model;
+using ROAHelper.Utils;
+
+namespace ROAHelper
+{
+    /// <summary>The sign-in widget's callback: the user signed in with these credentials.</summary>
+    public delegate int DelegateLoginSuccessful(object sender, OAuthCredentials creds);
+
+    /// <summary>What the host asks of a browser sign-in provider (the program's provider implements it).</summary>
+    public interface IRoaProvider
+    {
+        UserControl GetControl();
+        bool LoadWidgetWithCallback(UserControl roaControl, DRATETIAOptions dratetiaOptions, DelegateLoginSuccessful SaveOauth);
+        string GetHydratedURL(string pluginUrl);
+        WebBrowser GetEmbededBrowser();
+    }
+}
+
+namespace ROAHelper.View
+{
+    /// <summary>
+    /// The sign-in widget's control (WPF). The stand-in shows no sign-in page: loading the widget signs the host's
+    /// user in with the sign-in service and calls back with the session.
+    /// </summary>
+    public class IUSWPFUserControl : UserControl
+    {
+        public DRATETIAHelper.DelegateLoginSuccessful _cb;
+
+        public DRATETIAOptions DRATETIAOptions { get; set; }
+
+        public WebBrowser EmbBrowser { get; } = new WebBrowser();
+
+        public void LoadDRATETIAWidget()
+        {
+            DRATETIAHelper.RefreshWebSessionSync(DRATETIAOptions);
+            _cb?.Invoke(this, new OAuthCredentials { Authorization = DRATETIAHelper.GetOAuth2Header(DRATETIAOptions)["Authorization"] });
+        }
+    }
+}
 
 namespace ROAHelper.Model
 {
+    public enum DRATETIAStatusCode
+    {
+        Success,
+        Failure
+    }
+
+    /// <summary>The credentials of a signed-in session.</summary>
+    public class OAuthCredentials
+    {
+        public string Authorization;
+    }
+
     public enum OfferingID
     {
         SharedProd,
@@ -83,6 +135,8 @@ namespace ROAHelper.Utils
     /// <summary>Sessions of signed-in users with the sign-in service, one per user and offering.</summary>
     public static class DRATETIAHelper
     {
+        public delegate DRATETIAStatusCode DelegateLoginSuccessful(object sender, OAuthCredentials creds);
+
         private static readonly Dictionary<string, JObject> s_sessions = new Dictionary<string, JObject>();
 
         private static string SignInURL
@@ -130,6 +184,28 @@ namespace ROAHelper.Utils
         public static void RefreshWebSessionSync(DRATETIAOptions options)
         {
             Session(options, true);
+        }
+
+        /// <summary>
+        /// A URL of the sign-in service that takes the session's ticket and sends the browser on to the plugin URL.
+        /// </summary>
+        public static string GetHydrationURLWithUnscopedTicket(DRATETIAOptions options, string pluginUrl, string realmId)
+        {
+            return QBEnvironment.CreateQBEnvironment().ReadBaseURLForKey("SIGNIN") + "/signin/v1/hydrate?ticket=" + Session(options, false)["ticket"]
+                + "&realmId=" + Uri.EscapeDataString(realmId ?? string.Empty) + "&redirect=" + Uri.EscapeDataString(pluginUrl);
+        }
+
+        /// <summary>How long until the user's session ends (the sign-in service's expiry of the session's ticket).</summary>
+        public static Task<TimeSpan> GetTimeUntilAutomaticSignOut(DRATETIAOptions options)
+        {
+            return Task.Run(() =>
+            {
+                using (var client = new WebClient())
+                {
+                    var session = JObject.Parse(client.DownloadString(SignInURL + "/" + Session(options, false)["ticket"]));
+                    return ((DateTime)session["expiresAt"]).ToUniversalTime() - DateTime.UtcNow;
+                }
+            });
         }
 
         public static string GetAuthID(string iamUserId)
