@@ -28,7 +28,7 @@ namespace Tests
             Directory.CreateDirectory(folder);
             File.Delete(Path.Combine(FileDownload.MajorVersionFolder, FileDownload.CONFIG_JSON));
             FileDownload download = FileDownload.Instance;
-            Func<string> grantUrl = () => ConfigEngine.Instance.GetValue("GrantService", "GrantURL");
+            Func<string> grantUrl = () => ManagedConfigEngine.ConfigEngine.Instance.GetValue("GrantService", "GrantURL");
             using (new Stubs.FileServer.FileServer(dceUrl, root))
             {
                 Serve(folder, "1", "first");
@@ -57,7 +57,7 @@ namespace Tests
                 Assert.Equal("same version", grantUrl());
             }
             Directory.Delete(root, true);
-            Assert.Equal(string.Empty, ConfigEngine.Instance.GetValue("GrantService", "NoSuchKey"));
+            Assert.Equal(string.Empty, ManagedConfigEngine.ConfigEngine.Instance.GetValue("GrantService", "NoSuchKey"));
         }
     }
 }

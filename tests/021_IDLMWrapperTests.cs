@@ -90,7 +90,7 @@ namespace Tests
             Directory.CreateDirectory(folder);
             TestHost.Set("QBDataFolder", folder + "/");
             File.WriteAllText(Path.Combine(folder, "config.json"), "{ \"Version\": \"1\", \"Identity2.0\": { \"EnableIDLMFeature\": \"1\" } }");
-            ConfigEngine.Instance.InitConfigFile(Path.Combine(folder, "config.json"), false);
+            ManagedConfigEngine.ConfigEngine.Instance.InitConfigFile(Path.Combine(folder, "config.json"), false);
             Assert.Equal(IDLMEnums.Utils.IDLMEnabled.Identity2_0, IDLMWrapper.Utils.Utils.GetIDLMEnabled());
 
             File.WriteAllText(Path.Combine(folder, "qbw.ini"), "[IDENTITY2.0]\r\nEnableIDLMFeature=0\r\n");

@@ -1,5 +1,5 @@
 using System;
-using ManagedConfigEngine;
+
 using ManagedConfigEngine.Utils.Downloader;
 
 namespace Host.Commands
@@ -24,7 +24,7 @@ namespace Host.Commands
                 download.IsScheduledDownloadForced = args.Length > 3 && args[3] == "force";
                 PendingWork.Run(download.DownloadFile);
             }
-            Console.WriteLine(ConfigEngine.Instance.GetValue(args[1], args[2]));
+            Console.WriteLine(ManagedConfigEngine.ConfigEngine.Instance.GetValue(args[1], args[2]));
             return 0;
         }
     }

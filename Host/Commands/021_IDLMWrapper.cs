@@ -105,7 +105,7 @@ namespace Host.Commands
         private static int IdlmEnabled(string[] args)
         {
             if (args.Length > 0)
-                ConfigEngine.Instance.InitConfigFile(args[0], false);
+                ManagedConfigEngine.ConfigEngine.Instance.InitConfigFile(args[0], false);
             Console.WriteLine(IDLMWrapper.Utils.Utils.GetIDLMEnabled());
             return 0;
         }
