@@ -651,10 +651,7 @@ namespace OnlineBackup.Utilities
                     string newValue = MachineCount_GetMachineId();
                     //keyValue: NAME1|GUID1:NAME2|GUID2:NAME3|GUID3
                     int totalMachines = 0;
-                    // The list is kept and extended only when the status is not OK. An OK response
-                    // instead goes to the else branch, which replaces the whole list with just
-                    // this computer.
-                    if ((res != HttpStatusCode.OK) && (!string.IsNullOrEmpty(keyValue)))
+                    if ((res == HttpStatusCode.OK) && (!string.IsNullOrEmpty(keyValue)))
                     {
                         // The count is the number of ':'-separated entries. Example: "A|g1:B|g2"
                         // gives 2, and adding this computer makes 3.
@@ -769,9 +766,7 @@ namespace OnlineBackup.Utilities
 
                     //update machines_2 in quickbase preferences
                     HttpStatusCode res = CSUtils.SubmitRESTRequest("GET", QuickBaseDBPrefConsts.MACHINES_KEY_NAME, string.Empty, out keyValue);
-                    // The same non-OK status test as in HandleMultiPCUse decides whether the
-                    // fetched list is edited.
-                    if ((res != HttpStatusCode.OK) && (!string.IsNullOrEmpty(keyValue)))
+                    if ((res == HttpStatusCode.OK) && (!string.IsNullOrEmpty(keyValue)))
                     {
                         string newValue = MachineCount_GetMachineId();
 
@@ -783,11 +778,15 @@ namespace OnlineBackup.Utilities
                             int newValLen = newValue.Length;
                             // When the entry is not first in the list, the ':' before it is
                             // removed too. Example: removing "B|g2" from "A|g1:B|g2" starts one
-                            // character earlier and leaves "A|g1". When the entry is first, its
-                            // trailing ':' stays, so "A|g1:B|g2" becomes ":B|g2".
+                            // character earlier and leaves "A|g1". When the entry is first, the
+                            // ':' after it goes, so "A|g1:B|g2" becomes "B|g2".
                             if (index > 0)
                             {
                                 index--;
+                                newValLen++;
+                            }
+                            else if (newValLen < keyValue.Length)
+                            {
                                 newValLen++;
                             }
                             keyValue = keyValue.Remove(index, newValLen);
@@ -821,6 +820,10 @@ namespace OnlineBackup.Utilities
                                 if (index > 0)
                                 {
                                     index--;
+                                    newValLen++;
+                                }
+                                else if (newValLen < keyValue.Length)
+                                {
                                     newValLen++;
                                 }
                                 keyValue = keyValue.Remove(index, newValLen);
