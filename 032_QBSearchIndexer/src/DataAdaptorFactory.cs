@@ -1,11 +1,5 @@
 namespace QBSearchIndexer
 {
-    enum AdaptorTypes
-    {
-        SearchData,
-        SecurityData
-    }
-
     internal class DataAdaptorFactory
     {
         /// <summary>

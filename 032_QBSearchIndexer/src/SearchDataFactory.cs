@@ -2,12 +2,6 @@ using QBSearchIndexer.DataIndexer;
 
 namespace QBSearchIndexer
 {
-    enum IndexerTypes
-    {
-        SearchData, // Regular
-        SuggestionData
-    }
-
     internal class SearchDataFactory
     {
         /// <summary>

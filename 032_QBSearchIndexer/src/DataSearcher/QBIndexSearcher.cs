@@ -183,7 +183,7 @@ namespace QBSearchIndexer.DataSearcher
 
                 //process amount filter
 
-                if (filter != null && filter.FilterType != FilterType.NONE)
+                if (filter != null && filter.FilterType != FilterType.None)
                 {
                     if (filter.FilterType == FilterType.LesserThan)
                     {

@@ -195,7 +195,7 @@ namespace iAnywhere.Data.SQLAnywhere
                 throw new NotSupportedException("A SQLite company file runs SQL text only, CommandType " + CommandType);
             }
             SqliteCommand command = m_connection.SqliteConnection.CreateCommand();
-            command.CommandText = CommandText;
+            command.CommandText = SADialect.ToSqlite(CommandText, m_connection.SqliteConnection);
             command.CommandTimeout = CommandTimeout;
             if (m_transaction != null)
             {

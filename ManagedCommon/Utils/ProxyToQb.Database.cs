@@ -1,0 +1,14 @@
+namespace ManagedCommon.Utils
+{
+    public partial class ProxyToQb
+    {
+        /// <summary>
+        /// The connection string of the open company file's database (host value DbConnectionString, e.g.
+        /// <c>UID=...;PWD=...;DBN=...;ENG=...;DBF=...</c>); null when the host has none.
+        /// </summary>
+        public string GetDbConnectionString()
+        {
+            return GetHostValue("DbConnectionString");
+        }
+    }
+}
