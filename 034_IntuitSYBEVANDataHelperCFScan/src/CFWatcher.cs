@@ -112,7 +112,7 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             String fileName = e.FullPath;
             // Events from files being moved into the recycle bin are ignored so that deleting a
             // company file through the shell does not recreate its descriptor files.
-            if (fileName.Substring(0, fileName.LastIndexOf('\\')).Contains("$Recycle.Bin"))
+            if (fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar)).Contains("$Recycle.Bin"))
             {
                 return;
             }
@@ -129,9 +129,9 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             CFFinder objFinder = new CFFinder();
             CFFinder.cfReturnCodes retVal = CFFinder.cfReturnCodes.GeneralFailure;
             CFFinder.SetCompanyFilePermission(fileName);
-            // The parent folder is the path up to the last backslash; for C:\Data\Co.qbw it is
-            // C:\Data. A path with no backslash would throw here.
-            CFFinder.SetCompanyFilePermission(fileName.Substring(0, fileName.LastIndexOf('\\')));
+            // The parent folder is the path up to the last separator; for C:\Data\Co.qbw it is
+            // C:\Data. A path with no separator would throw here.
+            CFFinder.SetCompanyFilePermission(fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar)));
 
             // A failure is logged with its return code and stops only this step, so the DSN and
             // index steps still run.
@@ -162,7 +162,7 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             CFFinder objFinder = new CFFinder();
             CFFinder.cfReturnCodes retVal = CFFinder.cfReturnCodes.GeneralFailure;
             CFFinder.SetCompanyFilePermission(fileName);
-            CFFinder.SetCompanyFilePermission(fileName.Substring(0, fileName.LastIndexOf('\\')));
+            CFFinder.SetCompanyFilePermission(fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar)));
 
             if (CFFinder.cfReturnCodes.Success != (retVal = objFinder.CreateDSNFile(fileName)))
             {
@@ -220,7 +220,7 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             CFFinder objFinder = new CFFinder();
             CFFinder.cfReturnCodes retVal = CFFinder.cfReturnCodes.GeneralFailure;
             CFFinder.SetCompanyFilePermission(fileName);
-            CFFinder.SetCompanyFilePermission(fileName.Substring(0, fileName.LastIndexOf('\\')));
+            CFFinder.SetCompanyFilePermission(fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar)));
 
             if (CFFinder.cfReturnCodes.Success != (retVal = objFinder.FixSearchIndexDirectoryPermissions(fileName)))
             {
