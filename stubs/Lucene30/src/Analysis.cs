@@ -1,6 +1,5 @@
 // Stand-in for Lucene.Net 3.0.3 (stubs/Lucene30): the 3.0 analyzers, handing on to the Lucene.Net 4.8 ones.
 extern alias Lucene48;
-using System;
 using Version = Lucene.Net.Util.Version;
 
 namespace Lucene.Net.Analysis
@@ -8,7 +7,7 @@ namespace Lucene.Net.Analysis
     /// <summary>
     /// A 3.0 analyzer: holds the 4.8 analyzer that does the work.
     /// </summary>
-    public abstract class Analyzer : IDisposable
+    public abstract class Analyzer
     {
         internal readonly Lucene48::Lucene.Net.Analysis.Analyzer Inner;
 
@@ -20,11 +19,6 @@ namespace Lucene.Net.Analysis
         public void Close()
         {
             Inner.Dispose();
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
     }
 }

@@ -17,11 +17,6 @@ namespace Lucene.Net.Search
         {
             Inner = inner;
         }
-
-        public override string ToString()
-        {
-            return Inner.ToString();
-        }
     }
 
     public class IndexSearcher : IDisposable
@@ -61,7 +56,7 @@ namespace Lucene.Net.Search
         internal TopDocs(L48.TopDocs inner)
         {
             TotalHits = inner.TotalHits;
-            ScoreDocs = Array.ConvertAll(inner.ScoreDocs, scoreDoc => new ScoreDoc(scoreDoc.Doc, scoreDoc.Score));
+            ScoreDocs = Array.ConvertAll(inner.ScoreDocs, scoreDoc => new ScoreDoc(scoreDoc.Doc));
         }
 
         public int TotalHits { get; private set; }
@@ -70,14 +65,12 @@ namespace Lucene.Net.Search
 
     public class ScoreDoc
     {
-        public ScoreDoc(int doc, float score)
+        internal ScoreDoc(int doc)
         {
             Doc = doc;
-            Score = score;
         }
 
         public int Doc { get; private set; }
-        public float Score { get; private set; }
     }
 
     public abstract class Filter
