@@ -29,7 +29,7 @@ namespace Tests
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("QBHOST_DbConnectionString", null);
+            Environment.SetEnvironmentVariable("QBHOST_DBConnectionString", null);
             Directory.Delete(Folder, true);
         }
     }

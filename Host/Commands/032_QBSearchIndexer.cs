@@ -15,7 +15,7 @@ namespace Host.Commands
 {
     /// <summary>
     /// 032 company-file search. The Host plays the native core: it creates a company file (a SQLite file through
-    /// stubs/SQLAnywhere, from 032's CompanyFile.sql), tells the host stand-in which file is open (DbConnectionString),
+    /// stubs/SQLAnywhere, from 032's CompanyFile.sql), tells the host stand-in which file is open (DBConnectionString),
     /// takes the refresh lock and starts the indexer, and hands the searchers the index's key and IV from the file.
     /// </summary>
     public static class SearchIndexerCommands
@@ -248,7 +248,7 @@ namespace Host.Commands
             var builder = new SAConnectionStringBuilder();
             builder["DBN"] = Path.GetFileNameWithoutExtension(companyFile);
             builder["DBF"] = Path.GetFullPath(companyFile);
-            Environment.SetEnvironmentVariable("QBHOST_DbConnectionString", builder.ConnectionString);
+            Environment.SetEnvironmentVariable("QBHOST_DBConnectionString", builder.ConnectionString);
         }
 
         private static SAConnection OpenCompanyFile(string companyFile)
