@@ -1,5 +1,6 @@
 // Stand-in for the SQL Anywhere provider (stubs/SQLAnywhere): a SQL statement on an SAConnection, run by SQLite on
-// the company file. Parameters bind in order to the ? placeholders, or by name.
+// the company file. Parameters bind in order to the ? placeholders, or by name. A stored procedure's body is kept in the
+// company file's catalog table SYSPROCEDURE (proc_name, proc_defn) as SQLite SQL, and runs with the command's parameters.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -184,18 +185,45 @@ namespace iAnywhere.Data.SQLAnywhere
             return clone;
         }
 
+        /// <summary>
+        /// The body of the procedure that CommandText names, from the catalog table SYSPROCEDURE.
+        /// </summary>
+        private string ProcedureBody()
+        {
+            using (SqliteCommand lookup = m_connection.SqliteConnection.CreateCommand())
+            {
+                lookup.CommandText = "SELECT proc_defn FROM SYSPROCEDURE WHERE proc_name = @name";
+                lookup.Parameters.Add(new SqliteParameter("@name", CommandText));
+                string body;
+                try
+                {
+                    body = lookup.ExecuteScalar() as string;
+                }
+                catch (SqliteException ex)
+                {
+                    throw new SAException(ex.Message, ex);
+                }
+                if (body == null)
+                {
+                    throw new SAException("Procedure '" + CommandText + "' not found", null);
+                }
+                return body;
+            }
+        }
+
         private SqliteCommand CreateSqliteCommand()
         {
             if (m_connection == null)
             {
                 throw new InvalidOperationException("The command has no connection");
             }
-            if (CommandType != CommandType.Text)
+            if (CommandType != CommandType.Text && CommandType != CommandType.StoredProcedure)
             {
-                throw new NotSupportedException("A SQLite company file runs SQL text only, CommandType " + CommandType);
+                throw new NotSupportedException("A SQLite company file runs SQL text and stored procedures only, CommandType " + CommandType);
             }
+            string text = CommandType == CommandType.StoredProcedure ? ProcedureBody() : CommandText;
             SqliteCommand command = m_connection.SqliteConnection.CreateCommand();
-            command.CommandText = CommandText;
+            command.CommandText = text;
             command.CommandTimeout = CommandTimeout;
             if (m_transaction != null)
             {
