@@ -68,7 +68,8 @@ namespace Host.Commands
             BusinessGrowthModel model = repository.BusinessGrowthModelInstance;
             model.Initialize();
             Load(() => Refresh(repository, InsightsWidgetId.BusinessGrowth), model.BusinessGrowthDataModel);
-            if (args.Length > 3)
+            // The widget loads again when the filter changes.
+            if (args.Length > 3 && args[3] != model.FilterViewSelection)
             {
                 Load(() => model.FilterViewSelection = args[3], model.BusinessGrowthDataModel);
             }
@@ -101,7 +102,7 @@ namespace Host.Commands
             ExpenseTrackerModel model = repository.ExpenseTrackerModelInstance;
             model.Initialize();
             Load(() => Refresh(repository, InsightsWidgetId.ExpenseTracker), model.ExpenseTrackerData);
-            if (args.Length > 3)
+            if (args.Length > 3 && args[3] != model.FilterViewSelection)
             {
                 Load(() => model.FilterViewSelection = args[3], model.ExpenseTrackerData);
             }
@@ -145,6 +146,7 @@ namespace Host.Commands
             TopCustomersBySalesDataModel data = model.TopCustomersBySalesDataModel;
             model.Initialize();
             Load(() => Refresh(repository, InsightsWidgetId.TopCustomersBySales), data);
+            // This widget loads again whenever a filter is chosen.
             if (args.Length > 3)
             {
                 Load(() => model.FilterViewSelection = args[3], data);
