@@ -1,4 +1,3 @@
-extern alias WpfOnMono;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,7 +23,6 @@ namespace Tests
 
         public HomePageInsightsTests()
         {
-            WpfOnMono::WpfOnMono.PresentationFrameworkStandIn.Register();
             Directory.CreateDirectory(m_dir);
             Environment.SetEnvironmentVariable("QBHOST_SETTINGS", Path.Combine(m_dir, "qbhost.settings"));
             Environment.SetEnvironmentVariable("QBHOST_LOG", Path.Combine(m_dir, "qbhost.log"));

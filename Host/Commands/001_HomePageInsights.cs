@@ -1,4 +1,3 @@
-extern alias WpfOnMono;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,52 +16,13 @@ namespace Host.Commands
     /// 001's widgets. The Host does what the native host and the home page do: gives the insights repository the company
     /// file's connection string, today and the fiscal year start, lets a widget model read its saved state
     /// (Initialize), marks it dirty and refreshes it, waits for its data models to finish loading and prints the model.
-    /// Mono has no PresentationFramework, which the models' filter lists and the converters use: each command first lets
-    /// the stand-in (stubs/WpfOnMono) answer for it, then runs the widget in a method of its own.
+    /// Under Mono the models' filter lists and the converters run over the PresentationFramework stand-in.
     /// </summary>
     internal static class HomePageInsightsCommands
     {
         [HostCommand("insights-business-growth", "insights-business-growth <company-file> <today> [fiscal-start-month [filter]]",
             "001 business growth widget: this and the last period's income, growth, trend, labels, axis; a filter given is saved for the next run")]
         private static int BusinessGrowth(string[] args)
-        {
-            WpfOnMono::WpfOnMono.PresentationFrameworkStandIn.Register();
-            return ShowBusinessGrowth(args);
-        }
-
-        [HostCommand("insights-expense-tracker", "insights-expense-tracker <company-file> <today> [fiscal-start-month [filter]]",
-            "001 expense tracker widget: donut parts and net expense for the saved or given date filter")]
-        private static int ExpenseTracker(string[] args)
-        {
-            WpfOnMono::WpfOnMono.PresentationFrameworkStandIn.Register();
-            return ShowExpenseTracker(args);
-        }
-
-        [HostCommand("insights-income-tracker", "insights-income-tracker <company-file> <today>",
-            "001 income tracker widget: the figures kept from the last session, then open / overdue / paid invoices")]
-        private static int IncomeTracker(string[] args)
-        {
-            WpfOnMono::WpfOnMono.PresentationFrameworkStandIn.Register();
-            return ShowIncomeTracker(args);
-        }
-
-        [HostCommand("insights-top-customers", "insights-top-customers <company-file> <today> [fiscal-start-month [filter [click <bar> | report]]]",
-            "001 top customers by sales widget: the bars; a bar click or the report command goes to the host")]
-        private static int TopCustomers(string[] args)
-        {
-            WpfOnMono::WpfOnMono.PresentationFrameworkStandIn.Register();
-            return ShowTopCustomers(args);
-        }
-
-        [HostCommand("insights-labels", "insights-labels <yyyy-MM-dd>... | tooltip positive|negative|income-bar <value>",
-            "001 chart labels of dates (DateFormatter) and each label parsed back; or a tooltip converter's text")]
-        private static int Labels(string[] args)
-        {
-            WpfOnMono::WpfOnMono.PresentationFrameworkStandIn.Register();
-            return ShowLabels(args);
-        }
-
-        private static int ShowBusinessGrowth(string[] args)
         {
             InsightsRepository repository = OpenCompany(args);
             BusinessGrowthModel model = repository.BusinessGrowthModelInstance;
@@ -96,7 +56,9 @@ namespace Host.Commands
             return 0;
         }
 
-        private static int ShowExpenseTracker(string[] args)
+        [HostCommand("insights-expense-tracker", "insights-expense-tracker <company-file> <today> [fiscal-start-month [filter]]",
+            "001 expense tracker widget: donut parts and net expense for the saved or given date filter")]
+        private static int ExpenseTracker(string[] args)
         {
             InsightsRepository repository = OpenCompany(args);
             ExpenseTrackerModel model = repository.ExpenseTrackerModelInstance;
@@ -117,7 +79,9 @@ namespace Host.Commands
             return 0;
         }
 
-        private static int ShowIncomeTracker(string[] args)
+        [HostCommand("insights-income-tracker", "insights-income-tracker <company-file> <today>",
+            "001 income tracker widget: the figures kept from the last session, then open / overdue / paid invoices")]
+        private static int IncomeTracker(string[] args)
         {
             InsightsRepository repository = OpenCompany(args);
             IncomeTrackerModel model = repository.IncomeTrackerModelInstance;
@@ -139,7 +103,9 @@ namespace Host.Commands
                 model.DisplayPaidInvoiceCount, model.DisplayPaidInvoiceText, model.DisplayPaidInvoiceAmount, model.NoDataFound);
         }
 
-        private static int ShowTopCustomers(string[] args)
+        [HostCommand("insights-top-customers", "insights-top-customers <company-file> <today> [fiscal-start-month [filter [click <bar> | report]]]",
+            "001 top customers by sales widget: the bars; a bar click or the report command goes to the host")]
+        private static int TopCustomers(string[] args)
         {
             InsightsRepository repository = OpenCompany(args);
             TopCustomersBySalesModel model = repository.TopCustomersBySalesModel;
@@ -170,7 +136,9 @@ namespace Host.Commands
             return 0;
         }
 
-        private static int ShowLabels(string[] args)
+        [HostCommand("insights-labels", "insights-labels <yyyy-MM-dd>... | tooltip positive|negative|income-bar <value>",
+            "001 chart labels of dates (DateFormatter) and each label parsed back; or a tooltip converter's text")]
+        private static int Labels(string[] args)
         {
             if (args[0] == "tooltip")
             {
