@@ -31,9 +31,9 @@ namespace Tests
             using (var connection = new SAConnection("UID=dba;PWD=sql;DBF=" + m_company))
             {
                 connection.Open();
-                foreach (string script in new[] { "CompanyFile.sql", Path.Combine("001_HomePageInsights", "company.sql") })
+                foreach (string script in new[] { "CompanyFile.sql", "company.sql" })
                 {
-                    new SACommand(File.ReadAllText(Path.Combine(baseDir, script)), connection).ExecuteNonQuery();
+                    new SACommand(File.ReadAllText(Path.Combine(baseDir, "001_HomePageInsights", script)), connection).ExecuteNonQuery();
                 }
             }
         }

@@ -221,7 +221,7 @@ namespace iAnywhere.Data.SQLAnywhere
             {
                 throw new NotSupportedException("A SQLite company file runs SQL text and stored procedures only, CommandType " + CommandType);
             }
-            string text = CommandType == CommandType.StoredProcedure ? ProcedureBody() : SqlAnywhereDialect.ToSqlite(CommandText);
+            string text = CommandType == CommandType.StoredProcedure ? ProcedureBody() : SqlAnywhereDialect.ToSqlite(CommandText, m_connection.SqliteConnection);
             SqliteCommand command = m_connection.SqliteConnection.CreateCommand();
             command.CommandText = text;
             command.CommandTimeout = CommandTimeout;
