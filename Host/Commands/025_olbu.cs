@@ -14,8 +14,9 @@ namespace Host.Commands
 {
     /// <summary>
     /// Online backup (025). The first argument of most commands is the online backup's data folder: OLBUSettings.xml
-    /// there holds the account's DBid (left by the activation; without it nothing is exchanged with the account), and
-    /// OLBUDebug.properties names the service: QuickBaseStore=&lt;folder&gt; (the record store stand-in), or
+    /// there is the settings file the program writes; the account's DBid in it comes only from activating the paid
+    /// service, which is not here, so the preference and multi-PC jobs stop at the code's activation gate and exchange
+    /// nothing with the account. OLBUDebug.properties names the service: QuickBaseStore=&lt;folder&gt; (the record store stand-in), or
     /// IsRestAPIEnabled=true with RestAPIURL=http://127.0.0.1:&lt;port&gt;/&lt;path&gt;/, where the Host starts the REST
     /// stand-in, keeping its values in ./olbu-service. The wizard pages are WPF: the Host does what they do when shown
     /// and hidden.
@@ -30,6 +31,7 @@ namespace Host.Commands
         {
             using (Start(args[0]))
             {
+                PrintActivation();
                 if (args[1] == "save")
                 {
                     QuickBaseBackupPref.SaveFileSetPrefToQuickBase(List(args[2]), List(args[3]), List(args[4]));
@@ -60,6 +62,7 @@ namespace Host.Commands
         {
             using (Start(args[0]))
             {
+                PrintActivation();
                 DateTime time = args.Length > 2 && args[args.Length - 1] != "force" ? DateTime.Parse(args[args.Length - 1], CultureInfo.InvariantCulture) : DateTime.Now;
                 switch (args[1])
                 {
@@ -74,7 +77,6 @@ namespace Host.Commands
                         break;
                     case "add":
                         QuickBaseDBPref.HandleMultiPCUse();
-                        Console.WriteLine("total machines: " + ExpressionEvaluator.GetInstance().EvaluateExpression("TotalMachines"));
                         break;
                     case "remove":
                         QuickBaseDBPref.RemovePCFromAppList();
@@ -191,6 +193,13 @@ namespace Host.Commands
             OLBUPersistedSettings.DataFolder = folder;
             string url = OLBUDebugProperties.GetOLBUProperty("RestAPIURL");
             return string.IsNullOrEmpty(url) ? null : new PreferenceServer(url, ServiceFolder);
+        }
+
+        /// <summary>The account's DBid as the settings file holds it: without one the code exchanges nothing with the account.</summary>
+        private static void PrintActivation()
+        {
+            string dbid = OLBUPersistedSettings.GetInstance().DBid;
+            Console.WriteLine("DBid: " + (string.IsNullOrEmpty(dbid) ? "none (not activated: nothing is exchanged with the account)" : dbid));
         }
 
         /// <summary>A value as the account holds it: the REST endpoint's, else the record in the table.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the online-backup service's REST endpoint (the account's preference values and the server's
 // expressions): on a 127.0.0.1 URL, a PUT stores its body under the request's path and a GET of that path answers it
-// (404 when nothing was stored there). Values are kept as files in one folder.
+// (404 when nothing was stored there). A value's path begins with the account (the DBid that activation gives): one
+// with no account before the key reaches no account and is answered 404. Values are kept as files in one folder.
 using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -28,7 +29,11 @@ namespace Stubs.OnlineBackupService
             string path = Path.Combine(m_folder, Regex.Replace(System.Uri.UnescapeDataString(relative), @"[^\w-]", "_"));
             lock (m_lock)
             {
-                if (context.Request.HttpMethod == "PUT")
+                if (relative.StartsWith("/"))
+                {
+                    context.Response.StatusCode = 404;
+                }
+                else if (context.Request.HttpMethod == "PUT")
                 {
                     using (FileStream file = File.Create(path))
                         context.Request.InputStream.CopyTo(file);
