@@ -14,9 +14,9 @@ using ManagedCommon.Utils.Tracing;
 using QBPayments.Properties;
 using ManagedCommon.Utils.Tracking;
 
-namespace QBPayments
+namespace QBPayments.Deprecated
 {
-    public class QBPaymentsSignIn
+    public partial class QBPaymentsSignIn
     {
         /// <summary>
         /// QB QBPaymentsSignIn object

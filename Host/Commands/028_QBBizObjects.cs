@@ -77,15 +77,27 @@ namespace Host.Commands
         }
 
         [HostCommand("activex-external", "activex-external <key> | activex-external <SetterName> [value]",
-            "028 ActiveXWindowExternal: GetValueByKey and the status setters (through the payments module, 022)")]
+            "028 ActiveXWindowExternal: GetValueByKey and the status setters (through the payments module, 022; the identity stand-in answers its sign-in)")]
         private static int ActiveXExternal(string[] args)
         {
-            var external = new ActiveXWindowExternal();
-            var setter = typeof(ActiveXWindowExternal).GetMethod(args[0]);
-            if (setter == null)
-                Console.WriteLine(external.GetValueByKey(args[0]));
-            else
-                setter.Invoke(external, args.Skip(1).Cast<object>().ToArray());
+            using (IdentityStandIn.Start())
+            {
+                var external = new ActiveXWindowExternal();
+                var setter = typeof(ActiveXWindowExternal).GetMethod(args[0]);
+                if (setter == null)
+                    Console.WriteLine(external.GetValueByKey(args[0]));
+                else
+                    setter.Invoke(external, args.Skip(1).Cast<object>().ToArray());
+            }
+            return 0;
+        }
+
+        [HostCommand("authenticate-url", "authenticate-url <url>",
+            "028 AuthenticateFromQBDT: the page's URL signed in with the user's payments session (through 022's payments identity; the sign-in stand-in's hydration URL), empty with nobody signed in")]
+        private static int AuthenticateUrl(string[] args)
+        {
+            using (IdentityStandIn.Start())
+                Console.WriteLine(new AuthenticateFromQBDT().authenticateURL(args[0]));
             return 0;
         }
 

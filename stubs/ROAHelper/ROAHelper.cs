@@ -51,36 +51,74 @@ namespace ROAHelper.View
 
 namespace ROAHelper.Model
 {
+    /// <summary>A sign-in's outcome; ValidationSuccess / ValidationFailed are the caller's answer to a new session.</summary>
     public enum DRATETIAStatusCode
     {
         Success,
-        Failure
+        Failure,
+        ValidationSuccess,
+        ValidationFailed
     }
 
-    /// <summary>The credentials of a signed-in session.</summary>
+    /// <summary>The credentials of a signed-in session (or the OAuth1 keys of an older one, for migration).</summary>
     public class OAuthCredentials
     {
         public string Authorization;
+        public string AccessKey;
+        public string AccessKeySecret;
+        public string ConsumerKey;
+        public string ConsumerKeySecret;
     }
 
     public enum OfferingID
     {
         SharedProd,
         QBDT,
-        WEBCONNECTOR
+        WEBCONNECTOR,
+        PAYMENTS_QBW
     }
 
-    /// <summary>Whose session a call is for, and for which offering.</summary>
+    /// <summary>What the host program hands the library (nothing that the stand-in uses).</summary>
+    public interface IDependencies
+    {
+    }
+
+    /// <summary>
+    /// Where the caller keeps a session instead of the library (e.g. in the company file): the library saves the
+    /// session there after a sign-in and reads it back for each call.
+    /// </summary>
+    public interface ISecureStorage
+    {
+        void SaveData(string data);
+        string ReadData();
+        void DeleteData();
+    }
+
+    /// <summary>Whose session a call is for, and for which offering; the sign-in window's settings.</summary>
     public class DRATETIAOptions
     {
-        public DRATETIAOptions(string userId, bool showSignIn = false, object dependencies = null)
+        public DRATETIAOptions(string userId, bool showSignIn = false, IDependencies dependencies = null, ISecureStorage secureStorage = null)
         {
             UserId = userId;
+            SecureStorageObj = secureStorage;
         }
 
         public string UserId { get; private set; }
 
         public OfferingID OfferingId { get; set; }
+
+        /// <summary>Where the session is kept; null: the library keeps it.</summary>
+        public ISecureStorage SecureStorageObj { get; set; }
+
+        /// <summary>The e-mail the sign-in window starts with.</summary>
+        public string UserEmailID { get; set; }
+
+        public bool ShowSignupLink { get; set; }
+        public string APPID { get; set; }
+        public string FlowString { get; set; }
+        public string IppOAuth { get; set; }
+        public string DRATETIA_URL { get; set; }
+        public string OAUTH_CUSTOM_URL { get; set; }
     }
 }
 
@@ -146,23 +184,98 @@ namespace ROAHelper.Utils
 
         private static JObject Session(DRATETIAOptions options, bool refresh)
         {
+            if (options.SecureStorageObj != null)
+            {
+                // A stored session that the sign-in service has ended is renewed for its user, as a refresh token would.
+                string stored = options.SecureStorageObj.ReadData();
+                if (string.IsNullOrEmpty(stored))
+                    throw new InvalidOperationException("No session is stored.");
+                JObject kept = JObject.Parse(stored);
+                if (!IsLive((string)kept["ticket"]))
+                {
+                    kept = NewSession((string)kept["userId"], options.OfferingId);
+                    options.SecureStorageObj.SaveData(kept.ToString());
+                }
+                return kept;
+            }
             string key = options.UserId + "|" + options.OfferingId;
             lock (s_sessions)
             {
                 JObject session;
                 if (refresh || !s_sessions.TryGetValue(key, out session))
                 {
-                    if (string.IsNullOrEmpty(options.UserId))
-                        throw new InvalidOperationException("No user is signed in.");
-                    using (var client = new WebClient())
-                    {
-                        client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                        session = JObject.Parse(client.UploadString(SignInURL, new JObject { ["userId"] = options.UserId, ["offeringId"] = options.OfferingId.ToString() }.ToString()));
-                    }
+                    session = NewSession(options.UserId, options.OfferingId);
                     s_sessions[key] = session;
                 }
                 return session;
             }
+        }
+
+        /// <summary>Keeps a session for the options: in their storage, else in the library.</summary>
+        internal static void Keep(DRATETIAOptions options, JObject session)
+        {
+            if (options.SecureStorageObj != null)
+                options.SecureStorageObj.SaveData(session.ToString());
+            else
+                lock (s_sessions)
+                    s_sessions[options.UserId + "|" + options.OfferingId] = session;
+        }
+
+        /// <summary>A new session of the user with the sign-in service.</summary>
+        internal static JObject NewSession(string userId, OfferingID offeringId)
+        {
+            if (string.IsNullOrEmpty(userId))
+                throw new InvalidOperationException("No user is signed in.");
+            using (var client = new WebClient())
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/json";
+                JObject session = JObject.Parse(client.UploadString(SignInURL, new JObject { ["userId"] = userId, ["offeringId"] = offeringId.ToString() }.ToString()));
+                session["userId"] = userId;
+                return session;
+            }
+        }
+
+        private static bool IsLive(string ticket)
+        {
+            try
+            {
+                using (var client = new WebClient())
+                    client.DownloadString(SignInURL + "/" + ticket);
+                return true;
+            }
+            catch (WebException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Ends the options' session with the sign-in service and forgets it; false when there is none.</summary>
+        public static bool SignOut(DRATETIAOptions options)
+        {
+            string key = options.UserId + "|" + options.OfferingId;
+            JObject session = null;
+            if (options.SecureStorageObj != null)
+            {
+                string stored = options.SecureStorageObj.ReadData();
+                session = string.IsNullOrEmpty(stored) ? null : JObject.Parse(stored);
+                options.SecureStorageObj.DeleteData();
+            }
+            else
+                lock (s_sessions)
+                    if (s_sessions.TryGetValue(key, out session))
+                        s_sessions.Remove(key);
+            if (session == null)
+                return false;
+            try
+            {
+                using (var client = new WebClient())
+                    client.UploadString(SignInURL + "/" + session["ticket"], "DELETE", string.Empty);
+            }
+            catch (WebException)
+            {
+                // Already ended by the service.
+            }
+            return true;
         }
 
         /// <summary>The Authorization header of the user's session; null when there is none.</summary>

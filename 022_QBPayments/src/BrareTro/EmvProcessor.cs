@@ -1,5 +1,6 @@
 using Bbpos.BBDevice.ClassicDesktop;
 using ManagedCommon.Utils;
+using QBPayments.EmvLog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
-namespace BrareTro
+namespace QBPayments
 {
     public class EmvProcessor : BBDeviceControllerListener
     {

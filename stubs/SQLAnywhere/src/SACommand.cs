@@ -81,6 +81,12 @@ namespace iAnywhere.Data.SQLAnywhere
 
         public override int ExecuteNonQuery()
         {
+            int blockingTimeout;
+            if (m_connection != null && SqlAnywhereDialect.IsBlockingTimeoutOption(CommandText, out blockingTimeout))
+            {
+                m_connection.SqliteConnection.DefaultTimeout = blockingTimeout;
+                return 0;
+            }
             using (SqliteCommand command = CreateSqliteCommand())
             {
                 try

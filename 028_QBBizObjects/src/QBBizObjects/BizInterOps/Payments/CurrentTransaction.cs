@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
+using ManagedCommon.Utils;
 
 namespace QBBizObjects.BizInterOps.Payments
 {

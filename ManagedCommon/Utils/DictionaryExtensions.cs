@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace QBBizObjects
+namespace ManagedCommon.Utils
 {
     public static class DictionaryExtensions
     {
