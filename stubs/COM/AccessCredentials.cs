@@ -1,6 +1,6 @@
-// Stand-in for the native core's COM server NAAUTHTOOLLib: the access credentials object and the list of saved
-// credentials that the payments module's page scripts read (compiled into 022 beside AuthInfo). The host saves no
-// credentials for the payments pages, so the stand-in has none: reading one fails, as an index out of the list does.
+// Stand-in for the native core's COM server NAAUTHTOOLLib: the access credentials object (022's page bridge creates
+// one and reads nothing from it) and the interface of a list of saved credentials, read by index (compiled into 022
+// beside AuthInfo).
 namespace NAAUTHTOOLLib
 {
     public class AccessCredentials
