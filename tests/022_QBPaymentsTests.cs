@@ -407,6 +407,28 @@ namespace Tests
         }
 
         [Fact]
+        public void PageBridgesReadTheCompanysDataAndWriteTheHostsSettings()
+        {
+            HostValue("AuthInfo.AuthEnv", "PROD");
+            HostValue("AuthInfo.QBUserID", "7");
+            HostValue("IsMultiUserMode", "1");
+            HostValue("UsersCountInCompany", "3");
+            HostValue("QBUserLoginState", "2");
+            HostValue("DRATETIARealmId", "R-9");
+            var write = new QBPayments.BizInterOps.WriteQBDTData();
+            Assert.Equal(0, write.putAutoLoginStatus(0, true));
+            write.putRootId("ROOT-1");
+
+            var read = new QBPayments.BizInterOps.ReadQBDTData();
+            JObject environment = JObject.Parse(read.getEnvInfoJson("https://access.example", 0, 0));
+            Assert.Equal(new[] { "PROD", "false", "true", "3", "true", "7" },
+                new[] { "environment", "is_net_enabled", "multi_mode", "user_count", "is_auto_login", "qbdtUserId" }.Select(key => (string)environment[key]));
+            Assert.Equal("{\"objectversion\":\"1.0\",\"realmId\":\"R-9\",\"loginStatus\":\"2\"}", read.getMyCompanyInfoJson());
+            Assert.Contains("AuthInfo.RootID=ROOT-1", File.ReadAllText(Path.Combine(m_dir, "host.log")));
+            Assert.Equal("1.0", read.getObjectVersion());
+        }
+
+        [Fact]
         public void ConnectionStringIsReadPartByPart()
         {
             var fromHost = new DbConnectionData("UID=dba;PWD=\"s3cret\";ServerName=QB_engine_34;DBF=C:\\Data\\Harbor.qbw", true);

@@ -225,6 +225,18 @@ namespace Host.Commands
             return 0;
         }
 
+        [HostCommand("qbdt-data", "qbdt-data <ReadQBDTData or WriteQBDTData method> [argument]...",
+            "022 page-script bridges ReadQBDTData / WriteQBDTData: a method called as a page does (e.g. getEnvInfoJson \"\" 0 0, getMyCompanyInfoJson, putAutoLoginStatus 0 true, putRootId R1); reads from the AuthInfo stand-in (AuthInfo.*) and the host's values, writes kept or recorded by the host")]
+        private static int QBDTData(string[] args)
+        {
+            object bridge = typeof(QBPayments.BizInterOps.ReadQBDTData).GetMethod(args[0]) != null
+                ? (object)new QBPayments.BizInterOps.ReadQBDTData() : new QBPayments.BizInterOps.WriteQBDTData();
+            var method = bridge.GetType().GetMethod(args[0]);
+            var values = method.GetParameters().Select((parameter, i) => Convert.ChangeType(args[i + 1], parameter.ParameterType)).ToArray();
+            Console.WriteLine(method.Invoke(bridge, values));
+            return 0;
+        }
+
         [HostCommand("payments-db-connection", "payments-db-connection <connection string>",
             "022 company-file connection string (QBPayments.DataAccess.DbConnectionData): UID, PWD, ENG/SERVERNAME, DBF, the provider connection strings (from the host / not) and the data access layer's")]
         private static int DbConnection(string[] args)
