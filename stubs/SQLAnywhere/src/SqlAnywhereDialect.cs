@@ -5,6 +5,8 @@
 // - an owner-qualified name (QBAdminGroup.v_search_data) names the table or view itself: the owner is dropped (a
 //   qualifier that is a table or a SQLite database, as in cf_pref_attribute.preference_id, stays);
 // - GRANT and REVOKE give or take nothing: they run as a statement that does nothing.
+// Row locks: SQLite locks the whole file, so the lock hints go and the serializable transaction (BEGIN IMMEDIATE) holds
+// the lock; the connection's blocking timeout is how long a statement waits for another connection's lock.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -20,10 +22,27 @@ namespace iAnywhere.Data.SQLAnywhere
     {
         private static readonly Regex s_todayPlusDays = new Regex(@"\bTODAY\s*\(\s*\)\s*([+-])\s*(\d+)", RegexOptions.IgnoreCase);
         private static readonly Regex s_today = new Regex(@"\bTODAY\s*\(\s*\)|\bCURRENT\s+DATE\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_lockHints = new Regex(@"\s+WITH\s*\(\s*XLOCK\s*\)|\s+FOR\s+UPDATE\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_blockingTimeout = new Regex(@"^\s*SET\s+TEMPORARY\s+OPTION\s+blocking_timeout\s*=\s*'?(\d+)'?\s*;?\s*$", RegexOptions.IgnoreCase);
 
-        /// <summary>TODAY() and CURRENT DATE are today's date; TODAY() - 29 is the date 29 days before it.</summary>
+        /// <summary>
+        /// SET TEMPORARY OPTION blocking_timeout = n (milliseconds): true, with the wait in seconds, as SQLite counts it
+        /// (n rounded to the nearest second; 0: a locked file fails at once).
+        /// </summary>
+        public static bool IsBlockingTimeoutOption(string sql, out int seconds)
+        {
+            Match m = s_blockingTimeout.Match(sql ?? string.Empty);
+            seconds = m.Success ? (int)Math.Round(int.Parse(m.Groups[1].Value) / 1000.0, MidpointRounding.AwayFromZero) : 0;
+            return m.Success;
+        }
+
+        /// <summary>
+        /// TODAY() and CURRENT DATE are today's date; TODAY() - 29 is the date 29 days before it; WITH(XLOCK) and FOR UPDATE
+        /// go (the transaction holds the lock).
+        /// </summary>
         public static string ToSqlite(string sql)
         {
+            sql = s_lockHints.Replace(sql, string.Empty);
             sql = s_todayPlusDays.Replace(sql, m => string.Format("date('now','localtime','{0}{1} days')", m.Groups[1].Value, m.Groups[2].Value));
             return s_today.Replace(sql, "date('now','localtime')");
         }
