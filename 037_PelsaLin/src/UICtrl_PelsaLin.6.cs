@@ -954,6 +954,10 @@ namespace PelsaLin
 
         private void RestoreLayout()
         {
+            SaveLHSGridState();
+            RestoreLayoutMainUI();
+            RestoreLayoutLHS();
+            RestoreLHSGridStateWhenHandlingShowHideMatchedOrPrefilledTransactions();
         }
 
         #endregion
