@@ -31,7 +31,7 @@ namespace PelsaLin
         internal LinkLabel m_LinkChangeOLBMode;
         internal LinkLabel m_LinkMatchedTxnHelp;
         internal VerticalPalette m_ctrlGeneralLinks;
-        public OLBFIDataTable m_ctrlDownloadedTransactions;
+        internal OLBFIDataTable m_ctrlDownloadedTransactions;
         internal Label m_LabelRightSideTitle;
         internal LinkLabel m_LinkShowOptions;
         internal TransactionOptions m_ctrlTransactionOptions;
@@ -153,33 +153,31 @@ namespace PelsaLin
         /// <summary>Keeps the transaction selected before the list was filtered when it is still listed.</summary>
         private void RestoreLHSGridStateWhenHandlingShowHideMatchedOrPrefilledTransactions()
         {
-            m_bProcessing = true;
-            m_ctrlDownloadedTransactions.SetSelectedRow(m_strLHSLastSelectedItemIDBeforeRefresh);
-            if (!string.IsNullOrEmpty(m_strLHSLastSelectedItemIDBeforeRefresh) && GetLHSSelectedItemID() == m_strLHSLastSelectedItemIDBeforeRefresh)
-            {
-                m_bProcessing = false;
-                return;
-            }
-            RestoreFirstRowSelection();
+            RefreshLHSSelection(m_strLHSLastSelectedItemIDBeforeRefresh);
         }
 
         /// <summary>After the host took, deleted or unmatched transactions: the list, its counts and the selection.</summary>
         internal void RefreshLHSAfterChange(string strSelectID)
         {
-            m_bProcessing = true;
+            m_bProcessingExternal = true;
             SetFilteredTable();
             SetMatchedPreFillUnMatchedNumbers();
-            if (!string.IsNullOrEmpty(strSelectID))
-            {
-                m_ctrlDownloadedTransactions.SetSelectedRow(strSelectID);
-                if (GetLHSSelectedItemID() == strSelectID)
-                {
-                    DisplayRightSideUIForLHSSelectedItem(true);
-                    m_bProcessing = false;
-                    return;
-                }
-            }
-            RestoreFirstRowSelection();
+            m_bProcessingExternal = false;
+            RefreshLHSSelection(strSelectID);
+            if (GetLHSSelectedItemID() == strSelectID)
+                DisplayRightSideUIForLHSSelectedItem(true);
+        }
+
+        /// <summary>Selects the transaction when it is listed (the right-hand side is left as it is), else the first one.</summary>
+        private void RefreshLHSSelection(string strID)
+        {
+            m_bProcessingExternal = true;
+            if (!string.IsNullOrEmpty(strID))
+                m_ctrlDownloadedTransactions.SetSelectedRow(strID);
+            bool bFound = !string.IsNullOrEmpty(strID) && GetLHSSelectedItemID() == strID;
+            if (!bFound)
+                RestoreFirstRowSelection();
+            m_bProcessingExternal = false;
         }
 
         /// <summary>

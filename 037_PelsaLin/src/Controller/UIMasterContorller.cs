@@ -42,6 +42,8 @@ namespace PelsaLin
             m_DataProvider.RefreshQBAccountsDataBinding();
             m_DataProvider.ReadQBClasses();
             m_UICtrl = new UICtrl_PelsaLin(this);
+            // Selection changes while the list is built are not the user's; GetHandle selects the first row.
+            m_UICtrl.SetProcessing(true);
             foreach (IRightHandSideUI pane in new IRightHandSideUI[]
             {
                 new FirstTimePanel(m_UICtrl), new NoDataToDisplayUI(m_UICtrl), new MatchedTransactionUI(m_UICtrl), new ManualMatchUI(m_UICtrl),
@@ -258,6 +260,10 @@ namespace PelsaLin
                 DisplayShowOptions();
                 m_CurrentRHSPane.Show();
                 m_UICtrl.MoveRHSButtons();
+                // What the window fills in after the pane shows (the payee's accounts) is not the user's change: the
+                // starting point of the pane is taken again once that is done.
+                if (m_UICtrl.IsHandleCreated)
+                    m_UICtrl.BeginInvoke(new Action(m_UICtrl.SetInitialAndCurrentTransactionInfo));
             }
             finally
             {

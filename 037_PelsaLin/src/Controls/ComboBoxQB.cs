@@ -91,8 +91,6 @@ namespace PelsaLin
         public ComboBoxQB()
         {
             DropDownStyle = ComboBoxStyle.DropDown;
-            AutoCompleteMode = AutoCompleteMode.Append;
-            AutoCompleteSource = AutoCompleteSource.ListItems;
         }
 
         public void SetAddNewHandler(D_AddNew funcAddNew, ComboBoxUserData userData)

@@ -71,7 +71,11 @@ namespace PelsaLin
             m_BtnSelectItemsToDelete = PaneLayout.Place(buttons, new Button { Name = "m_BtnSelectItemsToDelete" }, 120, 5, 110, 24);
             Controls.Add(m_DataGridView);
             Controls.Add(buttons);
-            m_DataGridView.SelectionChanged += (sender, e) => RowSelectionChanged?.Invoke();
+            m_DataGridView.SelectionChanged += (sender, e) =>
+            {
+                if (!Disposing && !m_DataGridView.Disposing)
+                    RowSelectionChanged?.Invoke();
+            };
             m_DataGridView.DataBindingComplete += (sender, e) => ApplyColumnSettings();
             m_DataGridView.ColumnWidthChanged += (sender, e) =>
             {

@@ -6,6 +6,9 @@ namespace PelsaLin
 {
     public delegate void D_PaneEvent();
 
+    // A grid's Enter event means focus came from outside the grid: some runtimes (Mono) raise it again when a cell's
+    // editing control takes focus, which the window's grid-enter handlers (that start editing) must not see.
+
     /// <summary>
     /// The right-hand pane of a deposit: date, memo, the deposit lines, and the customer payments and open invoices
     /// the deposit can be linked to (tabs).
@@ -60,11 +63,11 @@ namespace PelsaLin
             m_BtnRemove = PaneLayout.Place(this, new Button { Text = "Remove line", Enabled = false }, 8, 320, 100, 24);
             m_LinkCashBack = PaneLayout.Place(this, new LinkLabel { Text = "Cash back" }, 420, 324, 90, 18);
 
-            m_DataGridViewDepositList.Enter += (sender, e) => DepositListEnter?.Invoke();
+            m_DataGridViewDepositList.Enter += (sender, e) => { if (!m_DataGridViewDepositList.IsCurrentCellInEditMode) DepositListEnter?.Invoke(); };
             m_DataGridViewDepositList.Leave += (sender, e) => DepositListLeave?.Invoke();
-            m_DataGridViewUndepositedFunds.Enter += (sender, e) => UndepositedFundsGridEnter?.Invoke();
+            m_DataGridViewUndepositedFunds.Enter += (sender, e) => { if (!m_DataGridViewUndepositedFunds.IsCurrentCellInEditMode) UndepositedFundsGridEnter?.Invoke(); };
             m_DataGridViewUndepositedFunds.Leave += (sender, e) => UndepositedFundsGridLeave?.Invoke();
-            m_DataGridViewOpenInvoices.Enter += (sender, e) => OpenInvoicesGridEnter?.Invoke();
+            m_DataGridViewOpenInvoices.Enter += (sender, e) => { if (!m_DataGridViewOpenInvoices.IsCurrentCellInEditMode) OpenInvoicesGridEnter?.Invoke(); };
             m_DataGridViewOpenInvoices.Leave += (sender, e) => OpenInvoicesGridLeave?.Invoke();
             m_DataGridViewDepositList.CurrentCellChanged += (sender, e) =>
             {
@@ -143,7 +146,7 @@ namespace PelsaLin
 
             m_ComboBoxQBNames.SelectedIndexChanged += (sender, e) => VendorComboBoxChanged?.Invoke();
             m_ComboBoxQBAccounts.SelectedIndexChanged += (sender, e) => AccountComboBoxChanged?.Invoke();
-            m_DataGridView.Enter += (sender, e) => BillPaymentGridEnter?.Invoke();
+            m_DataGridView.Enter += (sender, e) => { if (!m_DataGridView.IsCurrentCellInEditMode) BillPaymentGridEnter?.Invoke(); };
             m_DataGridView.Leave += (sender, e) => BillPaymentGridLeave?.Invoke();
             m_DataGridView.CellMouseClick += (sender, e) => BillPaymentGridMouseCellClicked?.Invoke(e.RowIndex, e.ColumnIndex);
             m_DataGridView.KeyDown += (sender, e) =>

@@ -72,7 +72,7 @@ namespace PelsaLin
             m_ComboBoxQBNames.TextChanged += (sender, e) => { if (m_ComboBoxQBNames.SelectedIndex != 0) PayeeNameChanged?.Invoke(); };
             m_ComboBoxQBNames.SelectionChangeCommitted += (sender, e) => m_FunHandlePossibleOpenBillsForChangedVendor?.Invoke();
             m_DataGridViewExpenses.Leave += (sender, e) => LeaveGrid?.Invoke();
-            m_DataGridViewExpenses.Enter += (sender, e) => GridCellEnter?.Invoke();
+            m_DataGridViewExpenses.Enter += (sender, e) => { if (!m_DataGridViewExpenses.IsCurrentCellInEditMode) GridCellEnter?.Invoke(); };
             m_DataGridViewExpenses.CurrentCellChanged += (sender, e) => SetRemoveButtonEnabled(m_DataGridViewExpenses.CurrentRow != null && !m_DataGridViewExpenses.CurrentRow.IsNewRow);
             m_BtnRemove.Click += (sender, e) => DoRemoveRowFromExpenseGrid();
             ShowDetailsLink.LinkClicked += (sender, e) => ShowDetailsGrid();
