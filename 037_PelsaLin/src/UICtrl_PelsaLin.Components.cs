@@ -137,8 +137,13 @@ namespace PelsaLin
             DoToggleShowHideTransactionOptions();
         }
 
-        /// <summary>Closes the host's window around this control.</summary>
-        internal void CloseQBFormPelsaLin()
+        /// <summary>Closes the host's window around this control once the message in hand (finish later) is done.</summary>
+        internal void DoClosePelsaLinAfterCurrentMessage()
+        {
+            BeginInvoke(m_FuncDoClosePelsaLin);
+        }
+
+        private void CloseQBFormPelsaLin()
         {
             Form form = FindForm();
             if (form != null)

@@ -29,7 +29,11 @@ namespace Tests.PelsaLinTests
             Environment.SetEnvironmentVariable("QBHOST_LOG", Path.Combine(Folder, "host.log"));
             Environment.SetEnvironmentVariable("QBHOST_PelsaLinFail", null);
             if (bResetLayout)
-                Settings.Reset();
+            {
+                foreach (SettingsProperty property in Settings.Properties)
+                    Settings[property.Name] = property.DefaultValue == null ? null : System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
+                Settings.Save();
+            }
             Ctrl = Controller.Initialize(File.ReadAllText(Path.Combine(Folder, "downloaded.xml")));
             m_BoxTimer.Tick += AnswerMessageBox;
             m_BoxTimer.Start();

@@ -460,6 +460,7 @@ namespace PelsaLin
 
         private void RemoveTransactions(IEnumerable<string> ids)
         {
+            m_UICtrl.SetProcessing(true);
             m_DataProvider.RemoveOLBTransactions(ids);
             m_UICtrl.RefreshLHSAfterChange(null);
         }
@@ -481,7 +482,7 @@ namespace PelsaLin
                 MessageBox.Show(strRenamed[0], Resource.StrCreateTransactionError);
         }
 
-        public void DoCloseQBFormPelsaLin() { m_UICtrl.CloseQBFormPelsaLin(); }
+        public void DoCloseQBFormPelsaLin() { m_UICtrl.DoClosePelsaLinAfterCurrentMessage(); }
 
         public void OnClosing(object sender, EventArgs e) { m_ProxyQBOLB.OnClosing(); }
 

@@ -287,9 +287,29 @@ namespace PelsaLin
     }
 
     /// <summary>A grid cell edited with a ComboBoxQB over one of the host's lists.</summary>
-    public class DataGridViewComboBoxQBCell : DataGridViewTextBoxCell
+    public class DataGridViewComboBoxQBCell : DataGridViewCell
     {
         public override Type EditType { get { return typeof(ComboBoxQBEditingControl); } }
+        public override Type ValueType { get { return typeof(string); } }
+        public override Type FormattedValueType { get { return typeof(string); } }
+
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            ((ComboBoxQBEditingControl)DataGridView.EditingControl).SetFormattedText(Convert.ToString(initialFormattedValue));
+        }
+
+        protected override void Paint(System.Drawing.Graphics graphics, System.Drawing.Rectangle clipBounds, System.Drawing.Rectangle cellBounds, int rowIndex,
+            DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle,
+            DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+        {
+            bool bSelected = (cellState & DataGridViewElementStates.Selected) != 0;
+            using (System.Drawing.Brush back = new System.Drawing.SolidBrush(bSelected ? cellStyle.SelectionBackColor : cellStyle.BackColor))
+                graphics.FillRectangle(back, cellBounds);
+            PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
+            TextRenderer.DrawText(graphics, Convert.ToString(formattedValue), cellStyle.Font, cellBounds, bSelected ? cellStyle.SelectionForeColor : cellStyle.ForeColor,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+        }
     }
 
     /// <summary>A grid column of list cells; ListName says which list (payee, account, class) it shows.</summary>

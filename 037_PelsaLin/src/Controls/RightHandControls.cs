@@ -47,8 +47,19 @@ namespace PelsaLin
             TabPage pageInvoices = new TabPage("Open invoices");
             m_TabControlLinkableTransactions.TabPages.Add(pagePayments);
             m_TabControlLinkableTransactions.TabPages.Add(pageInvoices);
-            m_DataGridViewUndepositedFunds = new DataGridViewCustomSort { Name = "m_DataGridViewUndepositedFunds", Dock = DockStyle.Fill, ReadOnly = true };
-            m_DataGridViewOpenInvoices = new DataGridViewCustomSort { Name = "m_DataGridViewOpenInvoices", Dock = DockStyle.Fill, ReadOnly = true };
+            m_DataGridViewUndepositedFunds = new DataGridViewCustomSort { Name = "m_DataGridViewUndepositedFunds", Dock = DockStyle.Fill, ReadOnly = true, AutoGenerateColumns = false };
+            m_DataGridViewUndepositedFunds.Columns.AddRange(new DataGridViewColumn[]
+            {
+                PaneLayout.TextColumn("Date", "Date", 75), PaneLayout.TextColumn("Name", "Received From", 150),
+                PaneLayout.TextColumn("Memo", "Memo", 150), PaneLayout.TextColumn("Amount", "Amount", 80),
+            });
+            m_DataGridViewUndepositedFunds.Columns.Add(new DataGridViewTextBoxColumn { Name = "RecNum", DataPropertyName = "RecNum", Visible = false });
+            m_DataGridViewOpenInvoices = new DataGridViewCustomSort { Name = "m_DataGridViewOpenInvoices", Dock = DockStyle.Fill, ReadOnly = true, AutoGenerateColumns = false };
+            m_DataGridViewOpenInvoices.Columns.AddRange(new DataGridViewColumn[]
+            {
+                PaneLayout.TextColumn("Date", "Date", 75), PaneLayout.TextColumn("Name", "Customer", 150),
+                PaneLayout.TextColumn("RefNumber", "Invoice", 100), PaneLayout.TextColumn("Amount", "Amount", 80),
+            });
             pagePayments.Controls.Add(m_DataGridViewUndepositedFunds);
             pageInvoices.Controls.Add(m_DataGridViewOpenInvoices);
             m_DataGridViewDepositList = PaneLayout.Place(this, new DataGridViewQBEntry { Name = "m_DataGridViewDepositList", AllowUserToAddRows = true }, 8, 194, 504, 120);
@@ -255,8 +266,16 @@ namespace PelsaLin
             m_TextBoxDepositAmount = PaneLayout.Place(this, new TextBox { ReadOnly = true }, 260, 68, 90, 22);
             m_RadioButtonLast30Days = PaneLayout.Place(this, new RadioButton { Text = "Last 30 days", Checked = true }, 8, 98, 120, 22);
             m_RadioButtonAll = PaneLayout.Place(this, new RadioButton { Text = "All" }, 140, 98, 80, 22);
-            m_DataGridView = PaneLayout.Place(this, new DataGridViewCustomSort { Name = "m_DataGridView", ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false }, 8, 128, 504, 160);
+            m_DataGridView = PaneLayout.Place(this, new DataGridViewCustomSort { Name = "m_DataGridView", ReadOnly = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, AutoGenerateColumns = false }, 8, 128, 504, 160);
+            m_DataGridView.Columns.AddRange(new DataGridViewColumn[]
+            {
+                PaneLayout.TextColumn("Date", "Date", 75), PaneLayout.TextColumn("Number", "No.", 60), PaneLayout.TextColumn("Name", "Payee", 180),
+                PaneLayout.TextColumn(UIData.strLHSDataColumnNamePayment, "Payment", 80), PaneLayout.TextColumn(UIData.strLHSDataColumnNameDeposit, "Deposit", 80),
+            });
+            m_DataGridView.Columns.Add(new DataGridViewTextBoxColumn { Name = "RecNum", DataPropertyName = "RecNum", Visible = false });
             m_DataGridView.SelectionChanged += (sender, e) => GridSelectionChanged?.Invoke();
+            // The register transaction to match is the user's pick: none is selected when the list is bound.
+            m_DataGridView.DataBindingComplete += (sender, e) => m_DataGridView.ClearSelection();
             m_RadioButtonAll.CheckedChanged += (sender, e) => { if (m_RadioButtonAll.Checked) ShowAllCheckBoxChanged?.Invoke(); };
             m_RadioButtonLast30Days.CheckedChanged += (sender, e) => { if (m_RadioButtonLast30Days.Checked) ThirtyDayCheckBoxChanged?.Invoke(); };
         }

@@ -148,7 +148,7 @@ namespace PelsaLin
                 m_UICtrl_PelsaLin.ManualMatchShowPayments();
             else
                 m_UICtrl_PelsaLin.ManualMatchShowDeposits();
-            if (!Match.m_RadioButtonLast30Days.Checked)
+            if (!Match.m_RadioButtonLast30Days.Checked || Match.m_RadioButtonAll.Checked)
                 return;
             BindingSource register = DataProvider.GetQBRegisterDataBinding();
             DateTime downloaded = GetDownloadedDate();
