@@ -62,9 +62,10 @@ namespace Tests.PelsaLinTests
             get { return List.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["ID"].Value.ToString()).ToArray(); }
         }
 
+        /// <summary>The user clicks the transaction in the list.</summary>
         public void Select(string strID)
         {
-            Ctrl.m_ctrlDownloadedTransactions.SetSelectedRow(strID);
+            List.CurrentCell = List.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["ID"].Value.Equals(strID)).Cells["Date"];
             Application.DoEvents();
         }
 

@@ -149,5 +149,161 @@ namespace Tests.PelsaLinTests
                 Assert.Contains("T3", w.ListedIDs);
             }
         }
+    
+        [Fact]
+        public void AddMultipleAddsTheTickedRowsAndConfirmsTheMatches()
+        {
+            using (var w = new BankFeedsWindow())
+            using (var dialog = new Form())
+            {
+                var addMultiple = (UICtrl_AddMultiple)Control.FromHandle(w.Ctrl.RunAddMultiple());
+                dialog.Controls.Add(addMultiple);
+                dialog.Show();
+                DataGridView rows = addMultiple.m_DataGridViewUnmatched;
+                Assert.Equal(4, rows.Rows.Count);
+                Assert.Equal(1, addMultiple.m_DataGridViewMatched.Rows.Count);
+                DataGridViewRow fuel = rows.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[UIData.strAddMultipleColumnNameUnmatchedDownloadedTxnID].Value.Equals("T4"));
+                Assert.Equal("Automobile", fuel.Cells[UIData.strAddMultipleColumnNameUnmatchedAccount].Value);
+                Assert.Equal(true, fuel.Cells["Select"].Value);
+                DataGridViewRow office = rows.Rows[0];
+                office.Cells["Select"].Value = true;
+                Assert.False(addMultiple.SaveSelected());
+                Assert.Equal(new[] { Resource.StrAddMultipleAccountsRequiredForMultipleTranscations }, w.Messages);
+                office.Cells[UIData.strAddMultipleColumnNameUnmatchedAccount].Value = "Accounts Payable";
+                Assert.False(addMultiple.SaveSelected());
+                Assert.Equal(Resource.StrAddMultipleValidateAccountCannotBeAPorAR, w.Messages.Last());
+                Assert.DoesNotContain("CreateMultipleTransactionsAddMultiple", w.HostLog);
+                office.Cells[UIData.strAddMultipleColumnNameUnmatchedAccount].Value = "Office Supplies";
+                Assert.True(addMultiple.SaveSelected());
+                Assert.Matches("CreateMultipleTransactionsAddMultiple .*<OLBTxnID>T1</OLBTxnID>.*<OLBTxnID>T4</OLBTxnID>", w.HostLog.Replace("\n", " "));
+                Assert.Contains("AcceptMultipleMatches <OLBIDs><OLBData><ID>T3</ID></OLBData></OLBIDs>", w.HostLog);
+                Assert.Equal(new[] { "T2", "T5" }, w.ListedIDs);
+            }
+        }
+
+        [Fact]
+        public void DeleteTakesTheTickedTransactionsOnlyOnceConfirmed()
+        {
+            using (var w = new BankFeedsWindow())
+            using (var dialog = new DeleteAcceptAllUI(w.Ctrl, "Checking"))
+            {
+                dialog.SetDataXPathNavigator(w.Controller.GetDataProvider().GetDownloadedTransactionsXPathNavigator());
+                Assert.Equal(5, dialog.m_DataGridView.Rows.Count);
+                dialog.m_DataGridView.Rows[0].Cells["Select"].Value = true;
+                dialog.m_DataGridView.Rows[1].Cells["Select"].Value = true;
+                w.Answers.Enqueue("No");
+                Assert.False(dialog.DeleteSelected(true));
+                Assert.DoesNotContain("DeleteDownloadedTransactions", w.HostLog);
+                w.Answers.Enqueue("Yes");
+                Assert.True(dialog.DeleteSelected(true));
+                Assert.Contains("DeleteDownloadedTransactions <OLBIDs><OLBData><ID>T1</ID></OLBData><OLBData><ID>T2</ID></OLBData></OLBIDs>", w.HostLog);
+                Assert.Equal(new[] { "T5" }, w.ListedIDs);
+                Assert.Equal("3", w.Ctrl.m_LabelTotalDownloadedTranscationsCount.Text);
+            }
+        }
+
+        [Fact]
+        public void AddNewNameAccountAndClassFromTheComboBoxes()
+        {
+            using (var w = new BankFeedsWindow())
+            {
+                SimpleTransaction txn = w.Ctrl.m_ctrlSimpleTransaction;
+                txn.m_ComboBoxQBNames.InvokeAddNew("Stores:Office Depot");
+                Assert.Contains("RunQBAddNewQBName <AddNewQBEdListItem><Request><ParentName>Stores</ParentName><ViewType>Any</ViewType><DefaultView>Vendor</DefaultView><UserInput>Office Depot</UserInput>", w.HostLog);
+                Assert.Equal("Stores:Office Depot", txn.GetPayeeName());
+                Assert.True(txn.m_ComboBoxQBNames.IsTextOnList());
+                txn.m_ComboBoxAccounts.InvokeAddNew("Bank Fees");
+                Assert.Contains("<DefaultView>Expense</DefaultView><UserInput>Bank Fees</UserInput>", w.HostLog);
+                Assert.Equal("Bank Fees", txn.m_ComboBoxAccounts.Text);
+                Assert.Contains("<LongName>Bank Fees</LongName>", File.ReadAllText(Path.Combine(w.Folder, "GetQBAccounts.xml")));
+
+                txn.ShowDetailsGrid();
+                DataGridView splits = txn.m_DataGridViewExpenses;
+                splits.Focus();
+                splits.CurrentCell = splits.Rows[0].Cells["Class"];
+                splits.BeginEdit(true);
+                var classCombo = (ComboBoxQB)splits.EditingControl;
+                Assert.True(classCombo.IsInsideGrid());
+                classCombo.InvokeAddNew("Wholesale");
+                Assert.Contains("RunQBAddNewQBClass", w.HostLog);
+                Assert.Equal("Wholesale", classCombo.Text);
+                Assert.NotNull(txn.m_DataGridViewExpenses.GetComboBoxDataTable("Class").Select("LongName = 'Wholesale'").SingleOrDefault());
+            }
+        }
+
+        [Fact]
+        public void TabWalksThePaneStateAndTheBillGridLetsGoOfAnUnpaidBill()
+        {
+            using (var w = new BankFeedsWindow())
+            {
+                SimpleTransaction txn = w.Ctrl.m_ctrlSimpleTransaction;
+                txn.m_ComboBoxQBNames.Focus();
+                Assert.True(w.Tab());
+                Assert.True(txn.m_ComboBoxAccounts.Focused);
+                Assert.True(w.Tab());
+                Assert.True(w.Ctrl.m_BtnAcceptAddToQB.Focused);
+                Assert.True(w.Tab(false));
+                Assert.True(txn.m_ComboBoxAccounts.Focused);
+
+                w.Select("T5");
+                w.Ctrl.m_ctrlTransactionOptions.SetSelection(2);
+                Assert.Equal(Resource.StrPayQBBill, w.Controller.GetCurrentRHSPaneType());
+                BillPaymentTable bills = w.Ctrl.m_ctrlBillPaymentTable;
+                bills.m_ComboBoxQBNames.SetFormattedText("Paper Supply");
+                DataGridView grid = bills.m_DataGridView;
+                Assert.Equal(1, grid.Rows.Count);
+                grid.Focus();
+                Assert.False(w.Tab());
+                grid.CurrentCell = grid.Rows[0].Cells[UIData.strLastColumnNameBillPayments];
+                Assert.True(w.Tab());
+                Assert.True(w.Ctrl.m_BtnAcceptAddToQB.Focused);
+            }
+        }
+
+        [Fact]
+        public void SplitsAreCheckedBeforeTheyAreSaved()
+        {
+            using (var w = new BankFeedsWindow())
+            {
+                SimpleTransaction txn = w.Ctrl.m_ctrlSimpleTransaction;
+                txn.ShowDetailsGrid();
+                DataGridView splits = txn.m_DataGridViewExpenses;
+                splits.Rows.Clear();
+                splits.Rows.Add("Accounts Payable", "20.00", "", "", "");
+                splits.Rows.Add("Accounts Receivable", "25.20", "", "", "");
+                Assert.False(w.Ctrl.ValidateTransactionInfo());
+                splits.Rows[1].Cells["Account"].Value = "Checking";
+                Assert.False(w.Ctrl.ValidateTransactionInfo());
+                splits.Rows[1].Cells["Account"].Value = "Retained Earnings";
+                w.Answers.Enqueue("Cancel");
+                Assert.False(w.Ctrl.ValidateTransactionInfo());
+                w.Answers.Enqueue("OK");
+                Assert.True(w.Ctrl.ValidateTransactionInfo());
+                Assert.Equal(new[] { Resource.StrWarningCantUseAPAndARtypes, Resource.StrValidationCurrentAccountMsg1 + "Checking" + Resource.StrValidationCurrentAccountMsg2,
+                    Resource.StrWarningUsingQBRetainedEarningsAccount, Resource.StrWarningUsingQBRetainedEarningsAccount }, w.Messages);
+                splits.Rows[0].Cells["Amount"].Value = "1.00";
+                w.Ctrl.DoAcceptOrAdd();
+                Application.DoEvents();
+                Assert.Equal(Resource.StrTotalAmountDoesNotMatch, w.Messages.Last());
+                Assert.DoesNotContain("CreateTransaction", w.HostLog);
+            }
+        }
+
+        [Fact]
+        public void ChangesAreKeptUnlessTheUserDiscardsThemWhenMovingOn()
+        {
+            using (var w = new BankFeedsWindow())
+            {
+                w.Ctrl.m_ctrlSimpleTransaction.m_TextBoxMemo.Text = "changed";
+                w.Answers.Enqueue("No");
+                w.Select("T2");
+                Assert.Equal(new[] { "Do you want to discard the changes you made to this transaction?" }, w.Messages);
+                Assert.Equal("T1", w.Ctrl.GetLHSSelectedItemID());
+                Assert.Equal("changed", w.Ctrl.m_ctrlSimpleTransaction.m_TextBoxMemo.Text);
+                w.Answers.Enqueue("Yes");
+                w.Select("T2");
+                Assert.Equal(Resource.StrDeposit, w.Controller.GetCurrentRHSPaneType());
+            }
+        }
     }
 }

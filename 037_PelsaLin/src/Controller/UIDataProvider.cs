@@ -222,7 +222,8 @@ namespace PelsaLin
             m_QBAccounts = ReadHostList("GetQBAccounts", m_ProxyQBOLB.GetQBAccounts, m_QBAccounts);
             m_QBAccountsBinding.DataSource = new DataView(m_QBAccounts);
             m_QBAccountsSplitTableBinding.DataSource = new DataView(m_QBAccounts);
-            m_QBAccountsAPBinding.DataSource = new DataView(m_QBAccounts, Resource.StrType + " = '" + Resource.StrAccountTypeAP + "'", null, DataViewRowState.CurrentRows);
+            m_QBAccountsAPBinding.DataSource = new DataView(m_QBAccounts);
+            m_QBAccountsAPBinding.Filter = Resource.StrType + " = '" + Resource.StrAccountTypeAP + "'";
         }
 
         public void ReadQBClasses()

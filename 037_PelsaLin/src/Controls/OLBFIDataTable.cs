@@ -51,6 +51,8 @@ namespace PelsaLin
         public Button m_BtnAddMultiple;
         public Button m_BtnSelectItemsToDelete;
         private BindingSource m_Binding;
+        private DataGridViewRow m_LastSelectedRow;
+        private bool m_bNotifyPending;
         // The grid makes its columns from the data again when it binds again (its window is created): the settings
         // made to them are kept here, by column name, and made again then.
         private readonly System.Collections.Generic.List<Action> m_ColumnSettings = new System.Collections.Generic.List<Action>();
@@ -73,8 +75,15 @@ namespace PelsaLin
             Controls.Add(buttons);
             m_DataGridView.SelectionChanged += (sender, e) =>
             {
-                if (!Disposing && !m_DataGridView.Disposing)
-                    RowSelectionChanged?.Invoke();
+                // Moving to another row raises the grid's event more than once (the selection cleared, the cell, the
+                // row): the list reports once the grid is done, and only for a row newly selected by the user.
+                if (Disposing || m_DataGridView.Disposing || m_bNotifyPending)
+                    return;
+                m_bNotifyPending = true;
+                if (IsHandleCreated)
+                    BeginInvoke(new Action(NotifyRowSelectionChanged));
+                else
+                    NotifyRowSelectionChanged();
             };
             m_DataGridView.DataBindingComplete += (sender, e) => ApplyColumnSettings();
             m_DataGridView.ColumnWidthChanged += (sender, e) =>
@@ -181,8 +190,12 @@ namespace PelsaLin
             return m_DataGridView.Rows.Count;
         }
 
+        /// <summary>The selected row: the current one when it is selected, else the first selected.</summary>
         public DataGridViewRow GetSelectedRow()
         {
+            DataGridViewRow row = m_DataGridView.CurrentRow;
+            if (row != null && row.Selected)
+                return row;
             return m_DataGridView.SelectedRows.Count > 0 ? m_DataGridView.SelectedRows[0] : null;
         }
 
@@ -195,6 +208,7 @@ namespace PelsaLin
         public void SelectNothing()
         {
             m_DataGridView.ClearSelection();
+            m_LastSelectedRow = null;
         }
 
         public void SetSelectedRow(string strID)
@@ -209,6 +223,17 @@ namespace PelsaLin
             }
         }
 
+        private void NotifyRowSelectionChanged()
+        {
+            m_bNotifyPending = false;
+            DataGridViewRow row = GetSelectedRow();
+            if (Disposing || row == null || row == m_LastSelectedRow)
+                return;
+            m_LastSelectedRow = row;
+            RowSelectionChanged?.Invoke();
+        }
+
+        /// <summary>Selects a row for the window (not a selection of the user's: it is not reported).</summary>
         private void SelectRow(DataGridViewRow row)
         {
             foreach (DataGridViewCell cell in row.Cells)
@@ -219,7 +244,7 @@ namespace PelsaLin
                     break;
                 }
             }
-            row.Selected = true;
+            m_LastSelectedRow = GetSelectedRow();
         }
 
         public void SetButton1Text(string strText) { m_BtnAddMultiple.Text = strText; }

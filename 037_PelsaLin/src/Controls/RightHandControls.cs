@@ -155,8 +155,8 @@ namespace PelsaLin
                 PaneLayout.TextColumn(UIData.strLastColumnNameBillPayments, "Amt. Paid", 80),
             });
 
-            m_ComboBoxQBNames.SelectedIndexChanged += (sender, e) => VendorComboBoxChanged?.Invoke();
-            m_ComboBoxQBAccounts.SelectedIndexChanged += (sender, e) => AccountComboBoxChanged?.Invoke();
+            m_ComboBoxQBNames.TextChanged += (sender, e) => { if (m_ComboBoxQBNames.IsTextOnList()) VendorComboBoxChanged?.Invoke(); };
+            m_ComboBoxQBAccounts.TextChanged += (sender, e) => { if (m_ComboBoxQBAccounts.IsTextOnList()) AccountComboBoxChanged?.Invoke(); };
             m_DataGridView.Enter += (sender, e) => { if (!m_DataGridView.IsCurrentCellInEditMode) BillPaymentGridEnter?.Invoke(); };
             m_DataGridView.Leave += (sender, e) => BillPaymentGridLeave?.Invoke();
             m_DataGridView.CellMouseClick += (sender, e) => BillPaymentGridMouseCellClicked?.Invoke(e.RowIndex, e.ColumnIndex);
