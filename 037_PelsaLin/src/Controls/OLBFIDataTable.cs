@@ -20,6 +20,28 @@ namespace PelsaLin
             return Place(parent, new Label { Text = strText, AutoSize = false }, x, y + 3, width, 18);
         }
 
+        /// <summary>
+        /// The head of an entry pane: a name or account and the downloaded amount, a second name or account, the date
+        /// and number, the memo; the pane's grid goes below (y 128). Returns the second field's caption.
+        /// </summary>
+        public static Label EntryFields(Control pane, string strFirst, ComboBoxQB first, string strSecond, ComboBoxQB second,
+            out TextBox amount, out DateTimePicker date, out TextBox number, out TextBox memo)
+        {
+            Caption(pane, strFirst, 8, 8);
+            Place(pane, first, 100, 8, 260, 22);
+            Caption(pane, "Amount", 390, 8, 50);
+            amount = Place(pane, new TextBox { ReadOnly = true, TextAlign = HorizontalAlignment.Right }, 440, 8, 72, 22);
+            Label secondCaption = Caption(pane, strSecond, 8, 38);
+            Place(pane, second, 100, 38, 260, 22);
+            Caption(pane, "Date", 8, 68);
+            date = Place(pane, new DateTimePicker { Format = DateTimePickerFormat.Short }, 100, 68, 120, 22);
+            Caption(pane, "Number", 240, 68, 60);
+            number = Place(pane, new TextBox(), 300, 68, 80, 22);
+            Caption(pane, "Memo", 8, 98);
+            memo = Place(pane, new TextBox(), 100, 98, 412, 22);
+            return secondCaption;
+        }
+
         public static DataGridViewTextBoxColumn TextColumn(string strName, string strHeader, int nWidth, bool bReadOnly = false)
         {
             return new DataGridViewTextBoxColumn { Name = strName, DataPropertyName = strName, HeaderText = strHeader, Width = nWidth, ReadOnly = bReadOnly };

@@ -132,18 +132,9 @@ namespace PelsaLin
         public BillPaymentTable()
         {
             Size = new Size(520, 300);
-            PaneLayout.Caption(this, "Vendor", 8, 8);
-            m_ComboBoxQBNames = PaneLayout.Place(this, new ComboBoxQB { Name = "m_ComboBoxQBNames" }, 100, 8, 260, 22);
-            PaneLayout.Caption(this, "Amount", 390, 8, 50);
-            m_Amount = PaneLayout.Place(this, new TextBox { ReadOnly = true, TextAlign = HorizontalAlignment.Right }, 440, 8, 72, 22);
-            PaneLayout.Caption(this, "A/P Account", 8, 38);
-            m_ComboBoxQBAccounts = PaneLayout.Place(this, new ComboBoxQB { Name = "m_ComboBoxQBAccounts" }, 100, 38, 260, 22);
-            PaneLayout.Caption(this, "Date", 8, 68);
-            m_DateTimePicker = PaneLayout.Place(this, new DateTimePicker { Format = DateTimePickerFormat.Short }, 100, 68, 120, 22);
-            PaneLayout.Caption(this, "Number", 240, 68, 60);
-            m_TextBoxNumber = PaneLayout.Place(this, new TextBox(), 300, 68, 80, 22);
-            PaneLayout.Caption(this, "Memo", 8, 98);
-            m_TextBoxMemo = PaneLayout.Place(this, new TextBox(), 100, 98, 412, 22);
+            m_ComboBoxQBNames = new ComboBoxQB { Name = "m_ComboBoxQBNames" };
+            m_ComboBoxQBAccounts = new ComboBoxQB { Name = "m_ComboBoxQBAccounts" };
+            PaneLayout.EntryFields(this, "Vendor", m_ComboBoxQBNames, "A/P Account", m_ComboBoxQBAccounts, out m_Amount, out m_DateTimePicker, out m_TextBoxNumber, out m_TextBoxMemo);
             m_DataGridView = PaneLayout.Place(this, new DataGridViewQBEntry { Name = "m_DataGridView", AutoGenerateColumns = false }, 8, 128, 504, 160);
             m_DataGridView.Columns.AddRange(new DataGridViewColumn[]
             {
@@ -205,18 +196,9 @@ namespace PelsaLin
         public CCPaymentTransaction()
         {
             Size = new Size(520, 160);
-            PaneLayout.Caption(this, "Paid from", 8, 8);
-            m_ComboBoxQBAccount = PaneLayout.Place(this, new ComboBoxQB { Name = "m_ComboBoxQBAccount" }, 100, 8, 260, 22);
-            PaneLayout.Caption(this, "Amount", 390, 8, 50);
-            m_Amount = PaneLayout.Place(this, new TextBox { ReadOnly = true, TextAlign = HorizontalAlignment.Right }, 440, 8, 72, 22);
-            PaneLayout.Caption(this, "Payee", 8, 38);
-            m_ComboBoxQBName = PaneLayout.Place(this, new ComboBoxQB { Name = "m_ComboBoxQBName" }, 100, 38, 260, 22);
-            PaneLayout.Caption(this, "Date", 8, 68);
-            m_DateTimePicker = PaneLayout.Place(this, new DateTimePicker { Format = DateTimePickerFormat.Short }, 100, 68, 120, 22);
-            PaneLayout.Caption(this, "Number", 240, 68, 60);
-            m_TextBoxNumber = PaneLayout.Place(this, new TextBox(), 300, 68, 80, 22);
-            PaneLayout.Caption(this, "Memo", 8, 98);
-            m_TextBoxMemo = PaneLayout.Place(this, new TextBox(), 100, 98, 412, 22);
+            m_ComboBoxQBAccount = new ComboBoxQB { Name = "m_ComboBoxQBAccount" };
+            m_ComboBoxQBName = new ComboBoxQB { Name = "m_ComboBoxQBName" };
+            PaneLayout.EntryFields(this, "Paid from", m_ComboBoxQBAccount, "Payee", m_ComboBoxQBName, out m_Amount, out m_DateTimePicker, out m_TextBoxNumber, out m_TextBoxMemo);
         }
 
         public string PayeeName

@@ -44,20 +44,11 @@ namespace PelsaLin
         public SimpleTransaction()
         {
             Size = new Size(520, 300);
-            PaneLayout.Caption(this, "Date", 8, 8);
-            m_DateTimePicker = PaneLayout.Place(this, new DateTimePicker { Format = DateTimePickerFormat.Short }, 100, 8, 120, 22);
-            PaneLayout.Caption(this, "Number", 240, 8, 60);
-            m_TextBoxNumber = PaneLayout.Place(this, new TextBox(), 300, 8, 80, 22);
-            PaneLayout.Caption(this, "Amount", 390, 8, 50);
-            m_Amount = PaneLayout.Place(this, new TextBox { ReadOnly = true, TextAlign = HorizontalAlignment.Right }, 440, 8, 72, 22);
-            PaneLayout.Caption(this, "Payee", 8, 38);
-            m_ComboBoxQBNames = PaneLayout.Place(this, new ComboBoxQB { Name = "m_ComboBoxQBNames" }, 100, 38, 280, 22);
-            m_LabelAccount = PaneLayout.Caption(this, "Account", 8, 68);
-            m_ComboBoxAccounts = PaneLayout.Place(this, new ComboBoxQB { Name = "m_ComboBoxAccounts" }, 100, 68, 280, 22);
-            PaneLayout.Caption(this, "Memo", 8, 98);
-            m_TextBoxMemo = PaneLayout.Place(this, new TextBox(), 100, 98, 412, 22);
-            ShowDetailsLink = PaneLayout.Place(this, new LinkLabel { Text = "Show details" }, 400, 70, 110, 18);
-            HideDetailsLink = PaneLayout.Place(this, new LinkLabel { Text = "Hide details" }, 400, 70, 110, 18);
+            m_ComboBoxQBNames = new ComboBoxQB { Name = "m_ComboBoxQBNames" };
+            m_ComboBoxAccounts = new ComboBoxQB { Name = "m_ComboBoxAccounts" };
+            m_LabelAccount = PaneLayout.EntryFields(this, "Payee", m_ComboBoxQBNames, "Account", m_ComboBoxAccounts, out m_Amount, out m_DateTimePicker, out m_TextBoxNumber, out m_TextBoxMemo);
+            ShowDetailsLink = PaneLayout.Place(this, new LinkLabel { Text = "Show details" }, 400, 40, 110, 18);
+            HideDetailsLink = PaneLayout.Place(this, new LinkLabel { Text = "Hide details" }, 400, 40, 110, 18);
             m_DataGridViewExpenses = PaneLayout.Place(this, new DataGridViewQBEntry { Name = "m_DataGridViewExpenses", AllowUserToAddRows = true }, 8, 128, 504, 130);
             m_DataGridViewExpenses.Columns.AddRange(new DataGridViewColumn[]
             {
