@@ -51,14 +51,14 @@ namespace PelsaLin
         public static extern void GetCompanyFileGuid(ref string strCompanyFileGuid);
     }
 }
-namespace WebClient
+namespace PelsaLin.WebClient
 {
     /// <summary>Feature codes the window reports to the host's usage tracking.</summary>
-    public class clsWebClient
+    internal class clsWebClient
     {
         public enum enumTrackingFeatureID : short
         {
-            clickSETTINGS_OLBMode = 1,
+            clickSETTINGS_OLBMode,
         }
     }
 }
