@@ -4,6 +4,11 @@ using System.Data.Objects;
 
 namespace TaskQueue
 {
+    /// <summary>The model of an SPA migration task, from which IWebRequestFactory builds its request.</summary>
+    public interface ISPATaskModel
+    {
+    }
+
     public enum TASK_TYPE
     {
         EMV_DOWNLOAD
