@@ -14,15 +14,15 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using EISIntegration.CommerceInterfaceServiceRef;
+using Stubs.FileServer;
 
 namespace EISCommerce
 {
-    public sealed class CommerceService : CommerceInterfaces, IDisposable
+    public sealed class CommerceService : LocalHttpServer, CommerceInterfaces
     {
         private const string ContractNamespace = "http://api.eis.services.platform.intuit.com/v2";
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
 
-        private readonly HttpListener m_listener = new HttpListener();
         private readonly Dictionary<string, Order> m_orders = new Dictionary<string, Order>();
         private readonly Dictionary<string, BillingProfile> m_profiles = new Dictionary<string, BillingProfile>();
         private readonly Dictionary<string, string> m_owners = new Dictionary<string, string>();
@@ -31,12 +31,9 @@ namespace EISCommerce
         private int m_lastId;
 
         /// <summary>Listens on the address (http://127.0.0.1:port/path/).</summary>
-        public CommerceService(Uri address)
+        public CommerceService(Uri address) : base(address.GetLeftPart(UriPartial.Path))
         {
-            string prefix = address.GetLeftPart(UriPartial.Path);
-            m_listener.Prefixes.Add(prefix.EndsWith("/") ? prefix : prefix + "/");
-            m_listener.Start();
-            m_listener.BeginGetContext(OnRequest, null);
+            Start();
         }
 
         /// <summary>For a test only: the user's orders and payments go through, as if the user had paid.</summary>
@@ -46,18 +43,8 @@ namespace EISCommerce
                 m_paidUsers.Add(userId);
         }
 
-        private void OnRequest(IAsyncResult result)
+        protected override void Handle(HttpListenerContext context)
         {
-            HttpListenerContext context;
-            try
-            {
-                context = m_listener.EndGetContext(result);
-                m_listener.BeginGetContext(OnRequest, null);
-            }
-            catch (Exception)
-            {
-                return; // stopped
-            }
             XElement reply;
             try
             {
@@ -271,10 +258,6 @@ namespace EISCommerce
 
         #endregion
 
-        public void Dispose()
-        {
-            m_listener.Close();
-        }
 
         private sealed class EisFault : Exception
         {

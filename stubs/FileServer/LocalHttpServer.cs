@@ -1,4 +1,5 @@
-// Base of the HTTP stand-ins of remote servers (this folder's file server, stubs/IdentityService): an HttpListener on a
+// Base of the HTTP stand-ins of remote servers (this folder's file server, stubs/IdentityService, EISCommerce,
+// OnlineBackupService, PaymentsServices, SPAService): an HttpListener on a
 // 127.0.0.1 URL answering each request on a background thread until disposed.
 using System;
 using System.Net;

@@ -8,24 +8,21 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using Newtonsoft.Json;
+using Stubs.FileServer;
 
 namespace SPAService
 {
-    public sealed class SPAMigrationService : IDisposable
+    public sealed class SPAMigrationService : LocalHttpServer
     {
-        private readonly HttpListener m_listener = new HttpListener();
         private readonly Dictionary<string, Dictionary<string, string>> m_records =
             new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 
-        public SPAMigrationService(int port)
+        public SPAMigrationService(int port) : base("http://127.0.0.1:" + port + "/spa/migration/")
         {
-            Url = "http://127.0.0.1:" + port + "/spa/migration/";
-            m_listener.Prefixes.Add(Url);
-            m_listener.Start();
-            m_listener.BeginGetContext(OnRequest, null);
+            Start();
         }
 
-        public string Url { get; }
+        public string Url => m_prefix;
 
         public void Add(string emailAddress, string status, string orderId, string merchantAccountNumber)
         {
@@ -37,18 +34,8 @@ namespace SPAService
                 };
         }
 
-        private void OnRequest(IAsyncResult result)
+        protected override void Handle(HttpListenerContext context)
         {
-            HttpListenerContext context;
-            try
-            {
-                context = m_listener.EndGetContext(result);
-                m_listener.BeginGetContext(OnRequest, null);
-            }
-            catch (Exception)
-            {
-                return; // stopped
-            }
             string authId = context.Request.Headers["authId"];
             string[] addresses = (context.Request.Headers["emailAddress"] ?? string.Empty).Split(',');
             if (string.IsNullOrEmpty(authId))
@@ -66,11 +53,6 @@ namespace SPAService
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
-        }
-
-        public void Dispose()
-        {
-            m_listener.Close();
         }
     }
 }
