@@ -36,12 +36,9 @@ namespace FenriVexInfoLib
     /// <summary>The profile file the host names.</summary>
     internal static class ProfileFile
     {
-        [DllImport("QBHost", EntryPoint = "QBHost_GetSetting", CallingConvention = CallingConvention.Cdecl)]
-        private static extern string GetHostValue(string key);
-
         private static string Path
         {
-            get { return GetHostValue("ProfileInfoFile"); }
+            get { return QBHostStandIn.HostSettings.Value("ProfileInfoFile"); }
         }
 
         public static JObject Read()

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using Newtonsoft.Json.Linq;
@@ -145,28 +144,25 @@ namespace ROAHelper.Utils
     /// <summary>The host's values the sign-in library reads.</summary>
     public static class ProxyToQb
     {
-        [DllImport("QBHost", EntryPoint = "QBHost_GetSetting", CallingConvention = CallingConvention.Cdecl)]
-        private static extern string GetHostValue(string key);
-
         public static string GetIAMUserId()
         {
-            return GetHostValue("IAMUserId");
+            return QBHostStandIn.HostSettings.Value("IAMUserId");
         }
 
         /// <summary>The e-mail of the open company's master admin.</summary>
         public static string GetMMAUserIdOfRealm()
         {
-            return GetHostValue("MMAUserIdOfRealm");
+            return QBHostStandIn.HostSettings.Value("MMAUserIdOfRealm");
         }
 
         public static string GetRealmId()
         {
-            return GetHostValue("RealmId");
+            return QBHostStandIn.HostSettings.Value("RealmId");
         }
 
         public static bool IsGuestUserWorkflowDisabledFromDCE()
         {
-            return GetHostValue("GuestUserWorkflowDisabled") == "1";
+            return QBHostStandIn.HostSettings.Value("GuestUserWorkflowDisabled") == "1";
         }
     }
 
