@@ -1,4 +1,5 @@
-/* Stand-in for the FeaturesBridge entry points of the identity parts (012, 021): the data folder and the login-sync log. */
+/* Stand-in for the FeaturesBridge entry points of the identity parts (012, 021) and the facts engine helpers (009):
+   the data folder and the login-sync log. */
 #include "qbhost.h"
 
 /* The program's data folder, ending with a separator (setting QBDataFolder). */
