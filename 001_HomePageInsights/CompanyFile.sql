@@ -24,9 +24,9 @@ INSERT INTO SYSPROCEDURE VALUES ('insights_business_growth',
         (SELECT COALESCE(SUM(amount), 0) AS total, COUNT(*) AS lines FROM txn_line JOIN account ON account.id = txn_line.account_id
           WHERE account.account_type = ''Income'' AND txn_date BETWEEN ? AND ?) AS last');
 
--- (start, end): spending per expense account, largest first.
+-- (start, end): spending per expense account, largest first (TOTAL is a real in every row, so no sum loses its cents).
 INSERT INTO SYSPROCEDURE VALUES ('insights_expense_tracker',
-'SELECT account.name, SUM(txn_line.amount) AS spent FROM txn_line JOIN account ON account.id = txn_line.account_id
+'SELECT account.name, TOTAL(txn_line.amount) AS spent FROM txn_line JOIN account ON account.id = txn_line.account_id
   WHERE account.account_type IN (''Expense'', ''CostOfGoodsSold'') AND txn_date BETWEEN ? AND ?
   GROUP BY account.id, account.name ORDER BY spent DESC');
 
@@ -42,7 +42,7 @@ INSERT INTO SYSPROCEDURE VALUES ('insights_paid_invoices',
 
 -- (start, end): the five customers with the most sales (income, as a positive amount), most first.
 INSERT INTO SYSPROCEDURE VALUES ('insights_top_customers_by_sales',
-'SELECT customer.id, customer.name, -SUM(txn_line.amount) AS sales FROM txn_line
+'SELECT customer.id, customer.name, -TOTAL(txn_line.amount) AS sales FROM txn_line
    JOIN account ON account.id = txn_line.account_id JOIN customer ON customer.id = txn_line.customer_id
   WHERE account.account_type = ''Income'' AND txn_date BETWEEN ? AND ?
   GROUP BY customer.id, customer.name ORDER BY sales DESC LIMIT 5');

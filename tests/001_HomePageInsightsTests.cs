@@ -134,8 +134,8 @@ namespace Tests
         {
             string thisMonth = Run("insights-expense-tracker", m_company, "2024-05-15");
             Assert.Contains("Filter: This Month (May 01, 2024 - May 15, 2024)", thisMonth);
-            Assert.Contains("Rent: 1,800.00\nCost of Goods Sold: 950.00\nSupplies: 300.00".Replace("\n", Environment.NewLine), thisMonth);
-            Assert.Contains("Money Out: 3,050.00", thisMonth);
+            Assert.Contains("Rent: 1,800.00\nCost of Goods Sold: 950.25\nSupplies: 300.00".Replace("\n", Environment.NewLine), thisMonth);
+            Assert.Contains("Money Out: 3,050.25", thisMonth);
 
             string lastMonth = Run("insights-expense-tracker", m_company, "2024-05-15", "1", "Last Month");
             Assert.Contains("Money Out: 1,800.00", lastMonth);
