@@ -136,7 +136,8 @@ namespace PelsaLin
                 table.Columns.Add("QBLongName");
                 table.Columns.Add(UIData.strQBLongAccountName);
             }
-            return new DataView(table, "QBLongName = '" + (strPayeeName ?? string.Empty).Replace("'", "''") + "'", null, DataViewRowState.CurrentRows);
+            // The view holds only this payee's rows (a copy), so a reader that resets its RowFilter gets the same rows.
+            return new DataView(new DataView(table, "QBLongName = '" + (strPayeeName ?? string.Empty).Replace("'", "''") + "'", null, DataViewRowState.CurrentRows).ToTable());
         }
 
         public bool IsRefreshNeededForThisPayee(string strPayeeName)
