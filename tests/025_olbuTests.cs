@@ -57,12 +57,16 @@ namespace Tests
             string service = Path.Combine(m_dir, "service");
             m_server = new PreferenceServer(url, service);
             Properties("IsRestAPIEnabled=true", "RestAPIURL=" + url);
+            File.WriteAllText(Path.Combine(OLBUPersistedSettings.DataFolder, "OLBUSettings.xml"), "<OLBUPersistedSettings><DBid /></OLBUPersistedSettings>");
             QuickBaseDBPref.UpdateActiveBackupEntry(DateTime.Now);
             Assert.False(QuickBaseDBPref.CheckForPossibleActiveBackup());
             Assert.False(QuickBaseDBPref.CheckAndUpdateActiveBackup(false, DateTime.Now));
             QuickBaseDBPref.HandleMultiPCUse();
             QuickBaseDBPref.RemovePCFromAppList();
             Assert.Empty(Directory.GetFiles(service));
+            Properties("QuickBaseStore=" + Path.Combine(m_dir, "store"));
+            QuickBaseDBPref.UpdateActiveBackupEntry(DateTime.Now);
+            Assert.False(Directory.Exists(Path.Combine(m_dir, "store")));
         }
 
         [Fact]

@@ -47,16 +47,16 @@ namespace Tests
         public void ScanGivesCompanyFilesTheirDescriptorsAndReportsTheOnesItWrote()
         {
             File.WriteAllText(PathOf("One.qbw"), "");
-            File.WriteAllText(PathOf(Path.Combine("b", "Two.qba")), "");
+            File.WriteAllText(PathOf(Path.Combine("b", "Two.QBA")), "");
             File.WriteAllText(PathOf(Path.Combine("b", "notes.txt")), "");
             // a descriptor left from elsewhere is rewritten
             File.WriteAllText(PathOf("One.qbw.ND"), "FilePath=/elsewhere/One.qbw");
 
             ArrayList altered = CFScanCommands.Scan(new[] { m_folder }, false, folder => { });
 
-            Assert.Equal(new[] { PathOf("One.qbw"), PathOf(Path.Combine("b", "Two.qba")) }, altered.ToArray());
+            Assert.Equal(new[] { PathOf("One.qbw"), PathOf(Path.Combine("b", "Two.QBA")) }, altered.ToArray());
             Assert.Contains("FilePath=" + PathOf("One.qbw"), File.ReadAllText(PathOf("One.qbw.ND")));
-            Assert.Contains("DBF=" + PathOf(Path.Combine("b", "Two.qba")), File.ReadAllText(PathOf(Path.Combine("b", "Two.qba.DSN"))));
+            Assert.Contains("DBF=" + PathOf(Path.Combine("b", "Two.QBA")), File.ReadAllText(PathOf(Path.Combine("b", "Two.QBA.DSN"))));
             // descriptors that hold the right file are left alone
             Assert.Empty(CFScanCommands.Scan(new[] { m_folder }, false, folder => { }));
         }

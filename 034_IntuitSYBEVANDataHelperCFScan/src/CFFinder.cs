@@ -139,7 +139,8 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             {
                 foreach (string fileType in _fileTypes)
                 {
-                    foreach (string companyFile in Directory.GetFiles(folder, fileType))
+                    // The extension matches ignoring case, as on Windows (Mono's search pattern keeps case off Windows).
+                    foreach (string companyFile in Array.FindAll(Directory.GetFiles(folder), f => f.EndsWith(fileType.TrimStart('*'), StringComparison.OrdinalIgnoreCase)))
                     {
                         if (_stopScanning)
                         {

@@ -1,6 +1,8 @@
 // Stand-in for the platform client of the online-backup service's remote record store (QuickBase-style tables of
 // records whose fields are numbered; field 3 is the record ID the store assigns). The store is a folder on this
-// machine: one XML file per table, holding what was added and edited, read back by queries.
+// machine: one XML file per table, holding what was added and edited, read back by queries. A table's name begins with
+// the account (the DBid that activation gives): one with no account before the table's alias reaches no account, so
+// nothing is stored in it and queries find nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,9 +50,11 @@ namespace Intuit.Platform.Client.Core
             }
         }
 
-        /// <summary>Adds a record to the table under the next record ID.</summary>
+        /// <summary>Adds a record to the table under the next record ID; false when the table names no account.</summary>
         public bool Add(string table, Record record)
         {
+            if (table.StartsWith("/"))
+                return false;
             lock (s_lock)
             {
                 List<Record> records = Load(table);
@@ -70,7 +74,7 @@ namespace Intuit.Platform.Client.Core
         private List<Record> Load(string table)
         {
             string path = TableFile(table);
-            if (!File.Exists(path))
+            if (table.StartsWith("/") || !File.Exists(path))
                 return new List<Record>();
             return XElement.Load(path).Elements("record")
                 .Select(r => new Record(r.Elements("field").Select(f => new KeyValuePair<string, string>((string)f.Attribute("id"), f.Value))))
