@@ -4,10 +4,10 @@ using ROAHelper;
 
 namespace Host.Commands
 {
-    internal static class FenriVexBrowserAuthUtilsCommands
+    public static class FenriVexBrowserAuthUtilsCommands
     {
         /// <summary>The program's sign-in provider, created by name as the host does (the class is internal).</summary>
-        internal static IRoaProvider CreateRoaProvider()
+        public static IRoaProvider CreateRoaProvider()
         {
             Type type = typeof(LeftNavigationPane.MyApplications.Model.QIMWrapper).Assembly.GetType("FenriVex.Browser.AuthUtils.QBDTRoaProvider", true);
             return (IRoaProvider)Activator.CreateInstance(type, true);

@@ -1,5 +1,5 @@
-// Stand-in for PresentationFramework's controls under Mono (see PresentationFramework.csproj): a user control and a
-// dock panel that keeps its children in order; nothing is laid out or drawn.
+// Stand-in for PresentationFramework's controls under Mono (see PresentationFramework.csproj): a user control, a web
+// browser and a dock panel that keeps its children in order; nothing is laid out or drawn.
 using System.Collections.Generic;
 
 namespace System.Windows
@@ -25,6 +25,10 @@ namespace System.Windows.Controls
     }
 
     public class DockPanel : Panel
+    {
+    }
+
+    public class WebBrowser : UIElement
     {
     }
 
