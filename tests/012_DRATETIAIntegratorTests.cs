@@ -124,14 +124,21 @@ namespace Tests
         }
 
         [Fact]
-        public void GrantsPersonasAndRealmListsThroughTheIdentityClients()
+        public void GrantsNeedARealmAdminAndThePartsClientPersonasAndRealmLists()
         {
             DRATETIAIntegratorClass integrator = Integrator();
             IRealm irm = integrator.ReadCompanyInfo(false);
             string realmId = CreateRealm(integrator, ref irm);
 
-            string grantId = IDLMFactory.m_ixroRel.CreateGrant(new IxroRel.Grant { realmId = realmId, offeringId = "Intuit.qbdt.wc", status = "ACTIVE" });
-            Assert.Equal(grantId, IDLMFactory.m_ixroRel.LookUpGrants("Intuit.qbdt.wc", realmId).grant.Single().grantId);
+            // A user with no role in the realm is refused by the admin check, before any grant lookup or creation.
+            string stranger = Guid.NewGuid().ToString("N") + "@example.com";
+            TestHost.Set("IAMUserId", stranger);
+            Assert.Equal(OfferingGrantIDStatus.ADMIN_ACCESS_NEEDED, integrator.CreateGrantforOffering(irm, DRATETIAHelper.GetAuthID(stranger), "Intuit.qbdt.wc"));
+            // The admin passes it; the part's grant client is made only once CanWriteToDRATETIAServer has resolved a
+            // public host name, so offline the creation fails.
+            TestHost.Set("IAMUserId", m_user);
+            Assert.Equal(OfferingGrantIDStatus.FAILURE, integrator.CreateGrantforOffering(irm, DRATETIAHelper.GetAuthID(m_user), "Intuit.qbdt.wc"));
+            Assert.Empty(IDLMFactory.m_ixroRel.LookUpGrants("Intuit.qbdt.wc", realmId).grant);
             Assert.Equal("MMa", IDLMFactory.getInstance().GetPersonas(realmId).persona.Single().qbnRole);
             Assert.Equal("Acme Tools", IDLMFactory.m_ixroRel.GetRealmsList(null, null, null, null).realm.Single().displayName[0]);
         }

@@ -47,7 +47,8 @@ namespace Host.Commands
                         IDLMWrapperCommands.Print(updated);
                         break;
                     case "grant-create":
-                        Console.WriteLine(IDLMFactory.m_ixroRel.CreateGrant(new IxroRel.Grant { realmId = args[1], offeringId = args[2], status = "ACTIVE", grantType = "OFFERING_APP_GRANT" }));
+                        irm.realmId = args[1];
+                        Console.WriteLine(integrator.CreateGrantforOffering(irm, DRATETIAHelper.GetAuthID(ROAHelper.Utils.ProxyToQb.GetIAMUserId()), args[2]));
                         IDLMWrapperCommands.Print(IDLMFactory.m_ixroRel.LookUpGrants(args[2], args[1]));
                         break;
                     case "roles":
