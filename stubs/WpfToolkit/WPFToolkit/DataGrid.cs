@@ -1,6 +1,7 @@
 // Stand-in for the WPF Toolkit's DataGrid (assembly WPFToolkit, xmlns http://schemas.microsoft.com/wpf/2008/toolkit):
 // the toolkit's names over the framework's own System.Windows.Controls.DataGrid, which grew out of it.
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://schemas.microsoft.com/wpf/2008/toolkit", "Microsoft.Windows.Controls")]
@@ -32,8 +33,27 @@ namespace Microsoft.Windows.Controls
         }
     }
 
+    /// <summary>
+    /// The toolkit's row: its template holds the toolkit's cells presenter, so its cells are the toolkit's DataGridCell.
+    /// </summary>
     public class DataGridRow : System.Windows.Controls.DataGridRow
     {
+        private static readonly ControlTemplate s_template = CreateTemplate();
+
+        public DataGridRow()
+        {
+            Template = s_template;
+        }
+
+        private static ControlTemplate CreateTemplate()
+        {
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            border.AppendChild(new FrameworkElementFactory(typeof(Primitives.DataGridCellsPresenter)));
+            var template = new ControlTemplate(typeof(DataGridRow)) { VisualTree = border };
+            template.Seal();
+            return template;
+        }
     }
 
     public class DataGridCell : System.Windows.Controls.DataGridCell
@@ -76,6 +96,18 @@ namespace Microsoft.Windows.Controls
         {
             get { return m_column.SortDirection; }
             set { m_column.SortDirection = value; }
+        }
+    }
+}
+
+namespace Microsoft.Windows.Controls.Primitives
+{
+    /// <summary>The toolkit's cells presenter: the framework's, making the toolkit's DataGridCell for each column.</summary>
+    public class DataGridCellsPresenter : System.Windows.Controls.Primitives.DataGridCellsPresenter
+    {
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new DataGridCell();
         }
     }
 }
