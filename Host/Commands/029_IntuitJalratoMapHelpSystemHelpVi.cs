@@ -28,23 +28,16 @@ namespace Host.Commands
         /// <summary>
         /// Creates the viewer and waits until its thread's window can take calls: the viewer's Load hides it and takes
         /// it off the taskbar, which makes a new window; under Mono, Load then runs once more and the window is made
-        /// a third time, and shown (Load hid it only the first time). The viewer is ready when its thread sees its
-        /// window, after Load, three times running; the Host then hides it again, as Load meant.
+        /// a third time, and shown (Load hid it only the first time). The viewer is ready when its window, after Load,
+        /// has stood for a while (200 ms); the Host only looks until then, as a call marshalled while the window is
+        /// remade can make it on the Host's thread, where no message loop runs. The Host then hides it, as Load meant.
         /// </summary>
         public static Viewer Start(IHelpSystemClient client)
         {
             Viewer viewer = new Viewer();
-            for (int ready = 0; ready < 3; Thread.Sleep(20))
+            for (int ready = 0; ready < 10; Thread.Sleep(20))
             {
-                try
-                {
-                    IAsyncResult check = viewer.IsHandleCreated ? viewer.BeginInvoke((Func<bool>)(() => viewer.IsHandleCreated && !viewer.ShowInTaskbar)) : null;
-                    ready = check != null && check.AsyncWaitHandle.WaitOne(200) && (bool)viewer.EndInvoke(check) ? ready + 1 : 0;
-                }
-                catch (InvalidOperationException)
-                {
-                    ready = 0;
-                }
+                ready = viewer.IsHandleCreated && !viewer.ShowInTaskbar ? ready + 1 : 0;
             }
             viewer.Invoke((Action)viewer.Hide);
             viewer.SetClient(client, IntPtr.Zero);
