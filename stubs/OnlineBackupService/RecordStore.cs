@@ -74,7 +74,7 @@ namespace Intuit.Platform.Client.Core
         private List<Record> Load(string table)
         {
             string path = TableFile(table);
-            if (table.StartsWith("/") || !File.Exists(path))
+            if (!File.Exists(path))
                 return new List<Record>();
             return XElement.Load(path).Elements("record")
                 .Select(r => new Record(r.Elements("field").Select(f => new KeyValuePair<string, string>((string)f.Attribute("id"), f.Value))))
