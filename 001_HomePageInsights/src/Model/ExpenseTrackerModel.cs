@@ -276,6 +276,7 @@ namespace HomePageInsights.Model
                 // New donut data can change the filter label and the placeholder check, so both
                 // are raised along with the collection.
                 NotifyPropertyChanged("FilterViewSelection");
+                NotifyPropertyChanged("ExpTrckrFilterText");
                 NotifyPropertyChanged("NoDataFound");
             
             }
