@@ -155,10 +155,11 @@ namespace ScheduledTasks
 
                 //for the case when month recurrence is like
                 //one, two, three...eleven
-                if (current < currentSchedule &&
+                while (current < currentSchedule &&
                     currentSchedule != StartDateTime)
                 {
-                    currentSchedule = StartDateTime.Value.AddMonths(monthRecurrence - MonthRecurrence);
+                    monthRecurrence -= MonthRecurrence;
+                    currentSchedule = StartDateTime.Value.AddMonths(monthRecurrence);
                 }
 
             }
@@ -241,14 +242,16 @@ namespace ScheduledTasks
                 if (monthDays > 0)
                 {
                     // When the gap from the current occurrence spans more than one period, the
-                    // estimate overshot by a recurrence and is pulled back.
+                    // estimate overshot and is pulled back a recurrence at a time.
                     count1 = days1 / monthDays;
                 }
 
-                if (count1 > 1)
+                while (count1 > 1)
                 {
                     //this is the case of monthRecurrence
-                    nextSchedule = StartDateTime.Value.AddMonths(monthRecurrence - MonthRecurrence);
+                    monthRecurrence -= MonthRecurrence;
+                    nextSchedule = StartDateTime.Value.AddMonths(monthRecurrence);
+                    count1 = nextSchedule.Value.Subtract(currentSchedule.Value).Days / monthDays;
                 }
 
             }
