@@ -125,10 +125,11 @@ namespace ScheduledTasks
                     currentScheduledTime = currentTime.Value.AddDays(-days);
                     currentScheduledTime = currentScheduledTime.Value.AddHours(-hours);
                 }
-                // Milliseconds are not cleared here, unlike NextOccurence, so the result can be up
-                // to a second past the hour mark.
+                // Minutes, seconds and milliseconds are cleared, as in NextOccurence, so the result
+                // lies exactly on the hour mark.
                 currentScheduledTime = currentScheduledTime.Value.AddMinutes(-currentScheduledTime.Value.Minute);
                 currentScheduledTime = currentScheduledTime.Value.AddSeconds(-currentScheduledTime.Value.Second);
+                currentScheduledTime = currentScheduledTime.Value.AddMilliseconds(-currentScheduledTime.Value.Millisecond);
             }
             else
             {
