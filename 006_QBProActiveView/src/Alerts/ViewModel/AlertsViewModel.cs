@@ -137,11 +137,15 @@ namespace QBProActiveView.Alerts.ViewModel
         }
 
         /// <summary>
-        /// Action must not be null; Contains throws on null, and an alert with no Action would
-        /// reach here with null.
+        /// A null action, as from an alert with no Action or no link, is ignored without error.
         /// </summary>
         private void ExecuteQbCommand(string action)
         {
+            if (action == null)
+            {
+                return;
+            }
+
             // Action associated to the alert or an Additional Content link may contain just link or link + QB command.
             // Hence, checking if the action contains QBW command. If yes we pass the actionString and QBW handler will take care of
             // launching the browser.
