@@ -315,9 +315,9 @@ namespace Intuit.FenriVex.FactsEngine.Helpers
                     QBDatabaseAccess.LogSourceName,
                     "FactEngine : An error occurred while updating facts table; Error:{0}",
                     ex.ToString());
+                return false;
             }
-            // Always true; a failed save is only logged, so callers cannot tell success from
-            // failure by this value.
+            // True only when the save completed; a failed save is logged and returns false.
             return true;
         }
     }
