@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Controls;
 using OLBUICustomControlLibrary.Resources;
 using ManagedCommon.Commands;
@@ -345,11 +346,11 @@ namespace OLBUICustomControlLibrary.WPF.ViewModel
             // The count check keeps an empty segment at "0*" rather than clamping it to the
             // minimum. Example: renamed 1 of a review group of 10 is 0.1, below 0.16, so it gets
             // "50".
-            WidthRuleAppld = TxnCntRuleAppld > 0 && relWidthRuleAppld < minimumWidthPercentage ? MinWidth3 : relWidthRuleAppld + "*";
-            WidthUnmatched = TxnCntUnmatched > 0 && relWidthUnmatched < minimumWidthPercentage ? MinWidth : relWidthUnmatched + "*";
-            WidthUnmatchedAndRuleAppld = countTotalToReview > 0 && countTotalToReviewWidth < minwidthPercentage ? minwidthUnmatchedRuleAppld : countTotalToReviewWidth + "*";
-            WidthAutoMatchd = TxnCntAutoMatchd > 0 && relWidthAutoMatchd < minimumWidthPercentage ? MinWidth : relWidthAutoMatchd + "*";
-            WidthManAdded = TxnCntManAdded > 0 && relWidthManAdded < minimumWidthPercentage ? MinWidth : relWidthManAdded + "*";
+            WidthRuleAppld = TxnCntRuleAppld > 0 && relWidthRuleAppld < minimumWidthPercentage ? MinWidth3 : relWidthRuleAppld.ToString(CultureInfo.InvariantCulture) + "*";
+            WidthUnmatched = TxnCntUnmatched > 0 && relWidthUnmatched < minimumWidthPercentage ? MinWidth : relWidthUnmatched.ToString(CultureInfo.InvariantCulture) + "*";
+            WidthUnmatchedAndRuleAppld = countTotalToReview > 0 && countTotalToReviewWidth < minwidthPercentage ? minwidthUnmatchedRuleAppld : countTotalToReviewWidth.ToString(CultureInfo.InvariantCulture) + "*";
+            WidthAutoMatchd = TxnCntAutoMatchd > 0 && relWidthAutoMatchd < minimumWidthPercentage ? MinWidth : relWidthAutoMatchd.ToString(CultureInfo.InvariantCulture) + "*";
+            WidthManAdded = TxnCntManAdded > 0 && relWidthManAdded < minimumWidthPercentage ? MinWidth : relWidthManAdded.ToString(CultureInfo.InvariantCulture) + "*";
 
             // Each button is shown only when its segment has at least one transaction.
             IsUnMatchedButtonVisible = TxnCntUnmatched > 0 ? true : false;
