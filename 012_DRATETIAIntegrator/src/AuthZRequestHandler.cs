@@ -67,6 +67,7 @@ namespace DRATETIAIntegrator
             {
                 // Get the UserID and AuthID and intuit_tid's
 
+                m_responseData.Initialize();
                 m_responseData.m_userID = ROAHelper.Utils.ProxyToQb.GetIAMUserId();
                 if (string.IsNullOrEmpty(m_responseData.m_userID))
                 {
@@ -126,8 +127,8 @@ namespace DRATETIAIntegrator
 
             m_authzNativeProcessor.CheckUserMasterAdminOfRealm(realmID);
             LogMessageToSplunk(realmID, "AuthZRequestHandler", "IsUserMasterAdminOfRealm");
-            // This may be a decision left by an earlier check if this one failed after a previous
-            // success on the same instance.
+            // The response data is reset at the start of each check, so this reflects only this
+            // check.
             return m_responseData.GetResponse();
         }
 
