@@ -77,8 +77,8 @@ namespace DRATETIAIntegrator
                 dict.Add(IDLMConstants.COMP_ADD_ID, pid);
             }
 
-            // An empty, non-null taxIdentifier array throws here on index 0.
-            if (returnRm.taxIdentifier != null && !String.IsNullOrEmpty(returnRm.taxIdentifier[0].taxIdentifierId))
+            // An empty taxIdentifier array is skipped.
+            if (returnRm.taxIdentifier != null && returnRm.taxIdentifier.Length > 0 && !String.IsNullOrEmpty(returnRm.taxIdentifier[0].taxIdentifierId))
             {
                 String taxId = returnRm.taxIdentifier[0].taxIdentifierId;
                 dict.Add(IDLMConstants.TAX_IDENTIFIER_ID, taxId);
@@ -99,7 +99,7 @@ namespace DRATETIAIntegrator
             Dictionary<string, string> CountryCode = new Dictionary<string, string>
             {
                 {"US", "USA"},
-                {"Australia", "AUT"},
+                {"Australia", "AUS"},
                 {"Brazil", "BRA"},
                 {"Canada", "CAN"},
                 {"China", "CHN"},
@@ -151,7 +151,7 @@ namespace DRATETIAIntegrator
 
             if (addressCount > 0)
             {
-                returnRealm.address = new Address[addressCount];
+                returnRealm.address = new Address[irm.CompanyAddress != null ? 2 : addressCount];
 
                 returnRealm.address[0] = new Address();
             }
@@ -180,10 +180,10 @@ namespace DRATETIAIntegrator
                 returnRealm.address[1].address3 = address3.Trim();
                 returnRealm.address[1].country = getCountryCode(irm.CompanyAddress.Country);
                 // Only the lines and country come from CompanyAddress; city, state and postal code
-                // are taken from LegalAddress.
-                returnRealm.address[1].cityOrLocality = irm.LegalAddress.city;
-                returnRealm.address[1].stateOrProvince = irm.LegalAddress.state;
-                returnRealm.address[1].postalCode = irm.LegalAddress.Zip;
+                // are taken from LegalAddress when it is present.
+                returnRealm.address[1].cityOrLocality = irm.LegalAddress == null ? null : irm.LegalAddress.city;
+                returnRealm.address[1].stateOrProvince = irm.LegalAddress == null ? null : irm.LegalAddress.state;
+                returnRealm.address[1].postalCode = irm.LegalAddress == null ? null : irm.LegalAddress.Zip;
                 returnRealm.address[1].id = irm.CompanyAddressID;
             }
 
