@@ -708,14 +708,18 @@ namespace DRATETIAIntegrator
                     if (offeringIdDictionary == null)
                     {
                         GrantList grantlist = null;
-                        // create a new dictionary object
-                        offeringIdDictionary = new Dictionary<string, string>();
                         // Now initiate a call to the server ot get the grants
                         grantlist = m_ixroRel.LookUpGrants(gs.offeringId, gs.realmId);
+                        // create a new dictionary object; a lookup that gave nothing back is
+                        // not cached, so the next lookup asks the server again
+                        if (grantlist != null)
+                        {
+                            offeringIdDictionary = new Dictionary<string, string>();
+                        }
                         // Every grant in the response is cached, not only the requested offering,
                         // so a later payroll lookup in the same sync can be answered from the
                         // dictionary without a second call.
-                        if (grantlist.grant != null)
+                        if (grantlist != null && grantlist.grant != null)
                         {
                             // store all the grants received from the 
                             // service, stored in the dictionary
@@ -849,12 +853,11 @@ namespace DRATETIAIntegrator
         {
             try
             {
-                // Clearing the dictionary, rather than setting it to null, leaves it non-null. The
-                // next grant lookup then reads from the empty dictionary and does not call the
-                // server again.
+                // Setting the dictionary to null makes the next grant lookup call the server
+                // again.
                 if (offeringIdDictionary != null)
                 {
-                    offeringIdDictionary.Clear();
+                    offeringIdDictionary = null;
                 }
             }
             catch (Exception exp)
@@ -1015,7 +1018,7 @@ namespace DRATETIAIntegrator
                 // The lookup asks for the new QBDT offering id, but a match on the old QBDT id or
                 // the payroll id also counts. All comparisons ignore case.
                 GrantList grantlist = m_ixroRel.LookUpGrants(QBDT_OFFERING_ID, realmID);
-                if (grantlist != null)
+                if (grantlist != null && grantlist.grant != null)
                 {
                     List<GrantInfo> grantList = new List<GrantInfo>(grantlist.grant);
                     foreach (GrantInfo gInfo in grantList)
@@ -1066,7 +1069,7 @@ namespace DRATETIAIntegrator
             try
             {
                 GrantList grantlist = m_ixroRel.LookUpGrants(QBDT_OFFERING_ID, realmID);
-                if (grantlist != null)
+                if (grantlist != null && grantlist.grant != null)
                 {
                     List<GrantInfo> grantList = new List<GrantInfo>(grantlist.grant);
                     foreach (GrantInfo gInfo in grantList)
@@ -1464,12 +1467,13 @@ namespace DRATETIAIntegrator
                         if(m_ecoNedWrapper != null)
                         {                           
                             IRealm rm = m_ecoNedWrapper.ReadCompanyInfo();
+                            string previousGrantId = m_ecoNedWrapper.GetGrantIdIfExist(DRATETIAGrantProvider.QBDTGrantId.ToString());
                             CreateGrant(rm);
+                            string storedGrantId = m_ecoNedWrapper.GetGrantIdIfExist(DRATETIAGrantProvider.QBDTGrantId.ToString());
 
-                            // Success is judged only by the QBDTGrantId of the realm read just
-                            // before CreateGrant. Nothing in the shown CreateGrant path assigns
-                            // that property on rm.
-                            if(!string.IsNullOrEmpty(rm.QBDTGrantId))
+                            // Success is judged by the QBDT grant id stored in the company file
+                            // being set to a new non-empty value by CreateGrant.
+                            if(!string.IsNullOrEmpty(storedGrantId) && storedGrantId != previousGrantId)
                             {
                                 wasGrantUpdatedOrcreated = 1;
                                 m_ignoreGrantStoredInDB = false;
