@@ -161,8 +161,8 @@ namespace IxroRel
                 phoneNumber = phoneNumber.Replace(" ", "");
                 phoneNumber = phoneNumber.Replace("-", "");
                 phoneNumber = phoneNumber.Replace(",", "");
-                string phoneTrail = phoneNumber.Substring(phoneNumber.Length - 10);
-                string countryCode = phoneNumber.Substring(0, phoneNumber.Length - 10);
+                string phoneTrail = phoneNumber.Substring(Math.Max(0, phoneNumber.Length - 10));
+                string countryCode = phoneNumber.Substring(0, Math.Max(0, phoneNumber.Length - 10));
                 if (string.IsNullOrEmpty(countryCode) || countryCode == "1" || countryCode == "+1" || countryCode == "001" || countryCode == "01")
                 {
                     phoneNumber = phoneTrail;
