@@ -40,8 +40,8 @@ namespace Intuit.Jalrato.Authorization.CefSharp
 
         static CefSharpWebBrowser()
         {
-            // This flag is read only once, when the static constructor runs, so it has to be set
-            // before the type is first touched; changing it later has no effect.
+            // The handler checks this flag each time it is called, so the flag takes effect when it
+            // is set before the runtime assembly is resolved.
             if (UseCefSharpAssemblyResolver)
             {
                 AppDomain.CurrentDomain.AssemblyResolve += CefSharpResolveEventHandler;
@@ -54,6 +54,9 @@ namespace Intuit.Jalrato.Authorization.CefSharp
         /// </summary>
         private static Assembly CefSharpResolveEventHandler(object sender, ResolveEventArgs args)
         {
+            if (!UseCefSharpAssemblyResolver)
+                return null;
+
             string currentDirectory = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
 
             if (args.Name.StartsWith("CefSharp.Core.Runtime"))
