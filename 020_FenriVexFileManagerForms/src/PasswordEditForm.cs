@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using QfmController;
@@ -37,6 +38,7 @@ namespace FenriVexFileManager.Forms
         private IPasswordController _controller;
         private string[] _gridBindings;
         private bool _hasCellChanged;
+        private readonly HashSet<FileLoginInfo> _passwordEditedRows = new HashSet<FileLoginInfo>();
         private string[] _initialSelectedFiles;
         private bool _isClientLevel;
         private Color _backgroundHighlight = Color.WhiteSmoke;
@@ -767,6 +769,7 @@ namespace FenriVexFileManager.Forms
                 // with its own numeric argument.
                 info.HiddenPassword = info.HiddenPasswordSHA2 = text;
                 info.Password = _controller.MaskString(text);
+                _passwordEditedRows.Add(info);
             }
         }
 
@@ -835,18 +838,18 @@ namespace FenriVexFileManager.Forms
                 }
             }
 
-            // Only non-empty, changed rows are hashed, so rows loaded and left unedited are saved
-            // as they were.
+            // Only non-empty rows whose password was typed are hashed, so loaded passwords are
+            // saved as they were.
             if (VaryRadio.Checked)
             {
                 for (var count = 0; count < _bindingList.Count; count++)
                 {
-                    if (!string.IsNullOrEmpty(_bindingList[count].HiddenPassword) && _bindingList[count].HasChanged)
+                    if (!string.IsNullOrEmpty(_bindingList[count].HiddenPassword) && _passwordEditedRows.Contains(_bindingList[count]))
                     {
                         _bindingList[count].HiddenPassword = FenriVexSecureContentEngine.HashFenriVexCompanyFilePassword(_bindingList[count].HiddenUserName,
                                     _bindingList[count].HiddenPassword, 27);
                     }
-                    if (!string.IsNullOrEmpty(_bindingList[count].HiddenPasswordSHA2) && _bindingList[count].HasChanged)
+                    if (!string.IsNullOrEmpty(_bindingList[count].HiddenPasswordSHA2) && _passwordEditedRows.Contains(_bindingList[count]))
                     {
                         _bindingList[count].HiddenPasswordSHA2 = FenriVexSecureContentEngine.HashFenriVexCompanyFilePassword(_bindingList[count].HiddenUserName,
                                     _bindingList[count].HiddenPasswordSHA2, 28);
