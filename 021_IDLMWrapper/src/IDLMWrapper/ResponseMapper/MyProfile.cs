@@ -59,9 +59,9 @@ namespace IDLMWrapper.ResponseMapper
                 {
                     dynamic node = edge.node;
                     dynamic account = node.account;
-                    // The type is read from node.account.accountType, but the realm id comes from
-                    // node.accountId, one level up; nodes without an account are skipped.
-                    if (account != null && account.accountType == "ORGANIZATION")
+                    // The type is read from node.accountType and the realm id from node.accountId,
+                    // both on the node itself; nodes without an account are skipped.
+                    if (account != null && node.accountType == "ORGANIZATION")
                     {
                         IxroRel.Realm realm = new IxroRel.Realm
                         {
