@@ -49,10 +49,10 @@ namespace IDLMWrapper.Utils
         {
             Uri grantURI = new Uri("https://grants.api.example/v1/realms/bulk_lookup_realm_grants");
             // Checks Dynamic config for any Override
-            string grantUrlString = ((string)qbEnvironment.ReadBaseURLForKey("GrantURL") + "/v1/realms/bulk_lookup_realm_grants");
+            string grantUrlString = (string)qbEnvironment.ReadBaseURLForKey("GrantURL");
             if (!string.IsNullOrEmpty(grantUrlString) && grantUrlString.Length > 0)
             {
-                grantURI = new Uri(grantUrlString);
+                grantURI = new Uri(grantUrlString + "/v1/realms/bulk_lookup_realm_grants");
             }
 
             return grantURI;
