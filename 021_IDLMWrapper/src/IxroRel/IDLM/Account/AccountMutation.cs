@@ -85,7 +85,7 @@ namespace IxroRel.IDLM.Account
                     {
                         email = new Email(),
                         realmId = realmId,
-                        displayName = companyName.Split(new char[] { }),
+                        displayName = new string[] { companyName },
                     };
                     realm.email.address = email;
                     return realm;
