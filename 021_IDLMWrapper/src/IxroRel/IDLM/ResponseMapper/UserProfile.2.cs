@@ -42,9 +42,10 @@ namespace IxroRel.IDLM.ResponseMapper
                 {
                     user.pseudonymID = (string)accountProfile.pseudonymId;
                 }
-                // digitalIdentity is read without its own check, so a missing digitalIdentity can
-                // throw, which skips all later fields and leaves the user partly filled.
-                if (Helper.IsHealthy(account.data.digitalIdentity.username, "UserProfileToUser", "username"))
+                // digitalIdentity is checked before its username is read, so a missing digitalIdentity
+                // only leaves username unset.
+                if (Helper.IsHealthy(account.data.digitalIdentity, "UserProfileToUser", "digitalIdentity")
+                    && Helper.IsHealthy(account.data.digitalIdentity.username, "UserProfileToUser", "username"))
                 {
                     user.username = (string)account.data.digitalIdentity.username;
                 }
