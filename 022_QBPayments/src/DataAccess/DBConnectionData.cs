@@ -37,8 +37,8 @@ namespace QBPayments.DataAccess
         /// <param name="Con">Connection string to be parsed</param>
         private void ProcessConnection(string con, bool callFromQb)
         {
-            // A part is matched by a substring anywhere in it, case-insensitively. Only the text
-            // between the first and second '=' is kept, so a value that contains '=' is cut short.
+            // A part is matched by a substring anywhere in it, case-insensitively. All the text
+            // after the first '=' is kept, so a value may itself contain '='.
             // A key with no '=' throws an index error.
             string[] parts = con.Split(';');
             string strQuote = '\"'.ToString();
@@ -47,19 +47,19 @@ namespace QBPayments.DataAccess
             {
                 if (part.ToUpper().Contains("UID="))
                 {
-                    Uid = part.Split('=')[1].Replace(strQuote, "");
+                    Uid = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
                 else if (part.ToUpper().Contains("PWD="))
                 {
-                    Password = part.Split('=')[1].Replace(strQuote, "");
+                    Password = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
                 else if (part.ToUpper().Contains("ENG=") || part.ToUpper().Contains("SERVERNAME"))
                 {
-                    DataEngine = part.Split('=')[1].Replace(strQuote, "");
+                    DataEngine = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
                 else if (part.ToUpper().Contains("DBF="))
                 {
-                    FileName = part.Split('=')[1].Replace(strQuote, "");
+                    FileName = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
             }
 
