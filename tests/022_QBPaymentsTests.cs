@@ -246,7 +246,7 @@ namespace Tests
                 using (var service = new DocumentService(url, new ROAHelper.ConfigHelper.QBEnvironment().ReadBaseURLForKey("SIGNIN")))
                 {
                     string result, docUri;
-                    Assert.True(DocumentServiceInteraction.Instance.UploadFileToDocService(pdf, "T-1", "A-1", out result, out docUri));
+                    Assert.False(DocumentServiceInteraction.Instance.UploadFileToDocService(pdf, "T-1", "A-1", out result, out docUri));
                     Assert.Equal("", docUri);
                     Assert.Empty(service.Documents);
 

@@ -182,9 +182,13 @@ namespace QBPayments
                         retVal = false;
                     }
                     // The event is tracked only when headers were obtained; if
-                    // GetWebRequestHeaders fails, the method returns true with an empty result and
+                    // GetWebRequestHeaders fails, the method returns false with an empty result and
                     // empty docUri.
                     TrackPaymentsEvent(result, string.Format("Upload payment receipt completed with status = {0}", retVal));
+                }
+                else
+                {
+                    retVal = false;
                 }
             }
             catch (Exception ex)
