@@ -295,13 +295,19 @@ namespace QBPayments.EMVParameterDownload
 
                     // update capkInfo
                     this.EmvProcessor.UpdateCapkInfo(capkToUpdate);
-                    waitHandle.WaitOne(WAIT_TIME);
+                    bool capkUpdateResponded = waitHandle.WaitOne(WAIT_TIME);
 
                     // waitHandle timedout or device is busy
                     if (listener.IsDeviceBusy)
                     {
                         Logger.Info("EMV device is busy processing a transaction. Parameter download will be stopped and rescheduled.");
                         return UpdateStatus.DEVICE_BUSY;
+                    }
+
+                    if (!capkUpdateResponded)
+                    {
+                        Logger.Error("No response from EMV device to CAPK update.\n" + formatted_device_info);
+                        return UpdateStatus.UPDATE_FAILED;
                     }
                 }
 
