@@ -103,7 +103,7 @@ namespace QBExpenseTracker.Controls
                 QBAllIncomeTransactionEntity item;
                 // Enter does nothing in the first column or in the ACTION column. The Header is
                 // checked for null before ToString is called on it.
-                if (this.CurrentCell.Column.DisplayIndex != 0 && this.CurrentCell.Column.Header != null && !this.CurrentCell.Column.Header.ToString().Equals("ACTION"))
+                if (this.CurrentCell.Column != null && this.CurrentCell.Column.DisplayIndex != 0 && this.CurrentCell.Column.Header != null && !this.CurrentCell.Column.Header.ToString().Equals("ACTION"))
                 {
                     item = (QBAllIncomeTransactionEntity)this.SelectedItem;
                     if (item != null)
