@@ -191,7 +191,7 @@ namespace Tests
                 Execute(connection, order, 250, 200, 0);
                 Execute(connection, order, 300, null, 0);
                 Execute(connection, order, 900, 900, 1);
-                // Bills: one overdue with an inventory line (counted once per branch of the SQL), one due in a year.
+                // Bills: one overdue with an inventory line, one due in a year; each counts once, by its open balance.
                 string bill = "INSERT INTO abmc_bill_lineitem VALUES (1, ?, ?, ?, ?, '101', 9, 0, 1, 0, 0)";
                 Execute(connection, bill, 7, 100, 40, DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
                 Execute(connection, bill, 8, 60, 60, DateTime.Today.AddYears(1).ToString("yyyy-MM-dd"));
@@ -206,7 +206,7 @@ namespace Tests
             ExpenseTrackerHost.Open("<AllTxnList/>", "<AllVendorData/>");
 
             TransactionAmountCounts blocks = Repository.TransAmtCnt;
-            Assert.Equal(new[] { "3 ESTIMATES", "100.00", "2 PURCHASE ORDERS", "500.00", "3 OPEN BILLS", "200.00", "2 OVERDUE", "140.00", "2 PAID LAST 30 DAYS", "100.00" },
+            Assert.Equal(new[] { "3 ESTIMATES", "100.00", "2 PURCHASE ORDERS", "500.00", "2 OPEN BILLS", "100.00", "1 OVERDUE", "40.00", "2 PAID LAST 30 DAYS", "100.00" },
                 new[] { blocks.DisplayEstimateCount, blocks.EstimateAmount, blocks.DisplayPurchaseOrderCount, blocks.SalesOrderAmount, blocks.DisplayInvoiceCount,
                     blocks.InvoiceAmount, blocks.DisplayOverDueInvoicesCount, blocks.OverDueInvoicesAmount, blocks.DisplayPaidItemCount, blocks.PaiditemAmount });
         }

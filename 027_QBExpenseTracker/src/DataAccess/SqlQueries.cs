@@ -53,10 +53,9 @@ namespace QBExpenseTracker.DataAccess
     ) AS EstimateData";
 
         /// <summary>
-        /// The first branch also joins the inventory line table on target_id, so a line item with
-        /// several matching inventory rows is counted once per match. The second branch, over the
-        /// same line items, has no such join. Both branches require a non-null value, so COUNT of
-        /// that column equals the row count.
+        /// Neither branch joins the inventory line table, so each line item is counted at most once.
+        /// The first branch requires a non-null open balance, so its COUNT equals the row count; the
+        /// second counts line items with no open balance by their full amount.
         /// </summary>
         public static string InvoiceDataQuery = @"SELECT sum(count), sum(amount) FROM
     (     
@@ -66,7 +65,6 @@ namespace QBExpenseTracker.DataAccess
   SUM(abmc_bill_lineitem.open_balance_amt) as amount
 FROM
   abmc_bill_lineitem,
-  abmc_bill_inventory_lineitem,
   abmc_bill_header   
 WHERE
   abmc_bill_lineitem.open_balance_amt IS NOT NULL
@@ -93,9 +91,6 @@ WHERE
     abmc_bill_header.transaction_id = abmc_bill_lineitem.transaction_id
   ) 
   AND (
-    abmc_bill_inventory_lineitem.target_id = abmc_bill_lineitem.target_id
-  ) 
-  AND (
     abmc_bill_lineitem.is_memorized_transaction_bool = '0'
   ) 
   AND (
@@ -113,7 +108,7 @@ FROM
   abmc_bill_lineitem,
   abmc_bill_header   
 WHERE
-  abmc_bill_lineitem.amount_amt IS NOT NULL
+  abmc_bill_lineitem.open_balance_amt IS NULL
   AND
   (
     (
@@ -157,7 +152,6 @@ WHERE
   SUM(abmc_bill_lineitem.open_balance_amt) as amount
 FROM
   abmc_bill_lineitem,
-  abmc_bill_inventory_lineitem,
   abmc_bill_header   
 WHERE
   abmc_bill_lineitem.open_balance_amt IS NOT NULL
@@ -186,9 +180,6 @@ WHERE
     abmc_bill_header.transaction_id = abmc_bill_lineitem.transaction_id
   ) 
   AND (
-    abmc_bill_inventory_lineitem.target_id = abmc_bill_lineitem.target_id
-  ) 
-  AND (
     abmc_bill_lineitem.is_memorized_transaction_bool = '0'
   ) 
   AND (
@@ -206,7 +197,7 @@ FROM
   abmc_bill_lineitem,
   abmc_bill_header   
 WHERE
-  abmc_bill_lineitem.amount_amt IS NOT NULL
+  abmc_bill_lineitem.open_balance_amt IS NULL
   AND
   abmc_bill_lineitem.due_date < CURRENT DATE 
   AND
