@@ -166,7 +166,7 @@ namespace QBExpenseTracker.Model
 
         public string DueDateAsString
         {
-            get { return DateTimeConverterUtil.Convert(_DueDate.Value); }
+            get { return _DueDate.HasValue ? DateTimeConverterUtil.Convert(_DueDate.Value) : string.Empty; }
             set
             {
                 DateTime? parsedDate = DateTimeConverterUtil.TryParse(value);
