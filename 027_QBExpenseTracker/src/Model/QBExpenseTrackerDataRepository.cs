@@ -1837,13 +1837,15 @@ namespace QBExpenseTracker.Model
                         _Fromdate = new DateTime(DateTime.Today.Year, startingmonth - 12, 1);
                     else if (startingmonth >= 11)
                     {
-                        // The previous quarter started in November or December, and today is in
-                        // the first three calendar months, so that quarter began last year.
-                        if (DateTime.Today.Month <= 3)
+                        // The previous quarter started in November or December, and today is
+                        // earlier in the calendar year, so that quarter began last year.
+                        if (DateTime.Today.Month < startingmonth)
                             _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, startingmonth, 1);
                         else
                             _Fromdate = new DateTime(DateTime.Today.Year, startingmonth, 1);
                     }
+                    else if (startingmonth > DateTime.Today.Month)
+                        _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, startingmonth, 1);
                     else
                         _Fromdate = new DateTime(DateTime.Today.Year, startingmonth, 1);
                     break;
@@ -1865,11 +1867,13 @@ namespace QBExpenseTracker.Model
                         _Fromdate = new DateTime(DateTime.Today.Year, startingmonth - 12, 1);
                     else if (startingmonth >= 11)
                     {
-                        if (DateTime.Today.Month <= 3)
+                        if (DateTime.Today.Month < startingmonth)
                             _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, startingmonth, 1);
                         else
                             _Fromdate = new DateTime(DateTime.Today.Year, startingmonth, 1);
                     }
+                    else if (startingmonth > DateTime.Today.Month)
+                        _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, startingmonth, 1);
                     else
                         _Fromdate = new DateTime(DateTime.Today.Year, startingmonth, 1);
                     break;
@@ -1915,6 +1919,8 @@ namespace QBExpenseTracker.Model
                         _Fromdate = new DateTime(DateTime.Today.AddYears(1).Year, startingmonth - 12, 1);
                     else if (startingmonth > 12)
                         _Fromdate = new DateTime(DateTime.Today.Year, startingmonth - 12, 1);
+                    else if (startingmonth <= DateTime.Today.Month)
+                        _Fromdate = new DateTime(DateTime.Today.AddYears(1).Year, startingmonth, 1);
                     else
                         _Fromdate = new DateTime(DateTime.Today.Year, startingmonth, 1);
                     break;
@@ -1928,16 +1934,16 @@ namespace QBExpenseTracker.Model
 
                     break;
                 case DateFilter.Filter_By_LastFiscalYear:
-                    // Uses a strict greater-than, unlike the this-fiscal-year case. When today's
-                    // month equals the fiscal start month, the start lands two years back.
-                    if (DateTime.Today.Month > fiscalbegin)
+                    // Uses greater-than-or-equal, like the this-fiscal-year case. When today's
+                    // month equals the fiscal start month, the start lands one year back.
+                    if (DateTime.Today.Month >= fiscalbegin)
                         _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, fiscalbegin, 1);
                     else
                         _Fromdate = new DateTime(DateTime.Today.AddYears(-2).Year, fiscalbegin, 1);
 
                     break;
                 case DateFilter.Filter_By_LastFiscalYeartodate:
-                    if (DateTime.Today.Month > fiscalbegin)
+                    if (DateTime.Today.Month >= fiscalbegin)
                         _Fromdate = new DateTime(DateTime.Today.AddYears(-1).Year, fiscalbegin, 1);
                     else
                         _Fromdate = new DateTime(DateTime.Today.AddYears(-2).Year, fiscalbegin, 1);
