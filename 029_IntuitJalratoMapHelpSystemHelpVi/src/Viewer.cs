@@ -460,16 +460,13 @@ namespace Intuit.Jalrato.Map.HelpSystem.HelpViewerPlugin
 
                                 if (bPositionWasChanged || bSizeWasChanged)
                                 {
-                                    // The frame's own current bounds are passed, not the requested
-                                    // ones, so this call only re-applies the existing geometry and
-                                    // shows the window without activating it or changing the Z
-                                    // order. mPluginViewerBase cannot be null here, so the
-                                    // fallbacks never apply.
+                                    // The requested bounds are applied, and the window is shown
+                                    // without activating it or changing the Z order.
                                     Win32.SetWindowPos(mPluginViewerBase.Handle,
-                                        (System.IntPtr)0, (mPluginViewerBase != null) ? mPluginViewerBase.Left : left,
-                                        (mPluginViewerBase != null) ? mPluginViewerBase.Top : top,
-                                        (mPluginViewerBase != null) ? mPluginViewerBase.Width : width,
-                                        (mPluginViewerBase != null) ? mPluginViewerBase.Height : height,
+                                        (System.IntPtr)0, left,
+                                        top,
+                                        width,
+                                        height,
                                         0x0054u /* SWP_NOZORDER | SWP_NOACTIVATE | SWP_SHOWWINDOW */);
                                 }
 
