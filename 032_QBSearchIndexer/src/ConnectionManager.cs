@@ -57,8 +57,9 @@ namespace QBSearchIndexer
             {                
                 string connStr = _proxyToQb.GetDbConnectionString();
                 connStr += ";Pooling=false";
-                _serverConnection = new SAConnection(connStr);
-                _serverConnection.Open();
+                SAConnection conn = new SAConnection(connStr);
+                conn.Open();
+                _serverConnection = conn;
             }
             return _serverConnection;
         }
