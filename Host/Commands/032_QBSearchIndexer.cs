@@ -124,7 +124,12 @@ namespace Host.Commands
                 {
                     while (results.MoveNext(type))
                     {
-                        found.Add((Hashtable)results.Current);
+                        // a record that can't be read back comes as null and is left out
+                        var item = (Hashtable)results.Current;
+                        if (item != null)
+                        {
+                            found.Add(item);
+                        }
                     }
                 }
             }

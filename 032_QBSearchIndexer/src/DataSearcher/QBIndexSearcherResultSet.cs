@@ -101,6 +101,7 @@ namespace QBSearchIndexer.DataSearcher
                 {
                     Logger.Log("Exception raised in reading the current element from result set in QBIndexSearcherResultSet");
                     Logger.Log(ex);
+                    ret = null;
                 }
                 return ret;
             }
