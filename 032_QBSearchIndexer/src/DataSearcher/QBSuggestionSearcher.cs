@@ -103,11 +103,12 @@ namespace QBSearchIndexer.DataSearcher
                 {
                     Lucene.Net.Search.Query query = _parser.Parse(text);
 
+                    _resultSetIterator = new QBSuggestionSearcherResultSet(_reader);
                     _resultSetIterator.SuggestionResultDocs = _searcher.Search(query, count);
                     if (_resultSetIterator.SuggestionResultDocs.TotalHits > 0)
                     {
-                        // Doc ids are appended to the existing list, so results from earlier calls
-                        // on the same instance stay in front of new ones.
+                        // Each search fills a new result set, so neither the doc ids nor the read
+                        // position of earlier calls on the same instance carry over.
                         foreach (var scoreDoc in _resultSetIterator.SuggestionResultDocs.ScoreDocs)
                         {
                             _resultSetIterator.ResultDocIdList.Add(scoreDoc.Doc);
