@@ -6,6 +6,7 @@ using Lucene.Net.QueryParsers;
 using Lucene.Net.Store;
 using QBSearchIndexer.DataModel;
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace QBSearchIndexer
@@ -129,7 +130,7 @@ namespace QBSearchIndexer
             Int32 eType = (Int32)oldDoc.entity_type;
             // The payload is type,id,date as yyyyMMddHHmmss.fff,amount,text, encrypted as a whole;
             // the text itself may contain commas.
-            string cipherText = eType.ToString() + "," + oldDoc.entity_id.ToString() + "," + oldDoc.transaction_date.ToString("yyyyMMddHHmmss.fff") + "," + oldDoc.amount_amt.ToString() + "," + searchStoreData;
+            string cipherText = eType.ToString() + "," + oldDoc.entity_id.ToString() + "," + oldDoc.transaction_date.ToString("yyyyMMddHHmmss.fff") + "," + oldDoc.amount_amt.ToString(CultureInfo.InvariantCulture) + "," + searchStoreData;
             try
             {
                 Int32 n;
