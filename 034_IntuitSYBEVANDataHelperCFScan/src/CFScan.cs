@@ -52,7 +52,7 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
 				finder.SetStartTime(startTime);
 				// Keep the finders list, because the timer callback and CancelScan go over every
 				// finder it holds.
-				finders.Add(finder);	// Add finder to ArrayList.
+				lock (finders) finders.Add(finder);	// Add finder to ArrayList.
 				finder.StartScanning();
                 // Only one timer runs at a time: each folder disposes of the one before, and the
                 // shared state always points at the newest.
@@ -95,6 +95,7 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             bool fAlive = false;
             // One running finder ends the loop with fAlive false. fAlive becomes true only when no
             // finder is running, and it stays false when the list is empty.
+            lock (finders)
             foreach (CFFinder finder in finders)
             {
                 if (finder.ScanAlive())
