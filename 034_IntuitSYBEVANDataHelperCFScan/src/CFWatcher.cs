@@ -192,8 +192,17 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             if (Directory.Exists(DirName))
             {
                 // The recursive delete removes the whole index folder with its contents; an
-                // exception here propagates out of the event handler.
-                Directory.Delete(DirName, true);
+                // I/O failure here is logged and the folder is left in place.
+                try
+                {
+                    Directory.Delete(DirName, true);
+                }
+                catch (IOException ex)
+                {
+                    Logger.WriteToLog(
+                        string.Format("Monitor could not delete SearchIndex Directory for {0}. Error {1}", fileName, ex.Message));
+                    return;
+                }
 
                 Logger.WriteToLog(
                     string.Format("Monitor deleted  SearchIndex Directory for {0}.", fileName));
