@@ -292,6 +292,8 @@ namespace PelsaLin
             // description.
             DataView dv = m_masterCtrl.GetOLBAccountAssociationView(GetName());
             BindingSource binding = new BindingSource { DataSource = dv };
+            if (binding.Count == 0)
+                return "";
 
             // get QB account name 
             return ((DataRowView)binding[0])[UIData.strQBLongAccountName].ToString();
