@@ -292,9 +292,17 @@ namespace PelsaLin
 
             GetAddNewAccountData(strOLBECAccountType, addNewData);
 
-            String strNewElememtXML = GenerateAddNewXML(addNewData);
+            try
+            {
+                String strNewElememtXML = GenerateAddNewXML(addNewData);
 
-            strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+                strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!String.IsNullOrEmpty(strNewCreatedQBName))
             {
                 try
