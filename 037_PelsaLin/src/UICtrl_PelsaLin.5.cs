@@ -759,6 +759,7 @@ namespace PelsaLin
             }
             catch (Exception e)
             {
+                m_bProcessing = false;
                 if (OLBUIUtility.IsXMLInvalidCharacterException(e))
                 {
                     m_MasterController.ShowMessageBoxNonPrintableCharacters();
