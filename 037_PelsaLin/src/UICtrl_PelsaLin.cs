@@ -125,7 +125,10 @@ namespace PelsaLin
                     {
                         if (m_CurrentDepositOpenInvoiceGridCellForTabbing == null)
                         {
-                            m_CurrentDepositOpenInvoiceGridCellForTabbing = m_ctrlDeposit.m_DataGridViewOpenInvoices.Rows[0].Cells[0];
+                            if (m_ctrlDeposit.m_DataGridViewOpenInvoices.Rows.Count > 0)
+                            {
+                                m_CurrentDepositOpenInvoiceGridCellForTabbing = m_ctrlDeposit.m_DataGridViewOpenInvoices.Rows[0].Cells[0];
+                            }
                         }
                         else
                         {
@@ -147,7 +150,10 @@ namespace PelsaLin
                     {
                         if (m_CurrentDepositUndepositedFundsGridCellForTabbing == null)
                         {
-                            m_CurrentDepositUndepositedFundsGridCellForTabbing = m_ctrlDeposit.m_DataGridViewUndepositedFunds.Rows[0].Cells[0];
+                            if (m_ctrlDeposit.m_DataGridViewUndepositedFunds.Rows.Count > 0)
+                            {
+                                m_CurrentDepositUndepositedFundsGridCellForTabbing = m_ctrlDeposit.m_DataGridViewUndepositedFunds.Rows[0].Cells[0];
+                            }
                         }
                         else
                         {
@@ -525,6 +531,11 @@ namespace PelsaLin
         {
             bool functionReturnValue = true;
 
+            if (m_CurrentDepositOpenInvoiceGridCellForTabbing == null)
+            {
+                return false;
+            }
+
             string LastColumnName = m_ctrlDeposit.m_DataGridViewOpenInvoices.Columns[m_CurrentDepositOpenInvoiceGridCellForTabbing.ColumnIndex].Name;
             int iSelectedRow = m_CurrentDepositOpenInvoiceGridCellForTabbing.RowIndex;
             int iSelectedColumn = m_CurrentDepositOpenInvoiceGridCellForTabbing.ColumnIndex;
@@ -595,6 +606,11 @@ namespace PelsaLin
         private bool GetNextDepositUndepositedFundsTabbingCell(bool bForward)
         {
             bool functionReturnValue = true;
+
+            if (m_CurrentDepositUndepositedFundsGridCellForTabbing == null)
+            {
+                return false;
+            }
 
             string LastColumnName = m_ctrlDeposit.m_DataGridViewUndepositedFunds.Columns[m_CurrentDepositUndepositedFundsGridCellForTabbing.ColumnIndex].Name;
             int iSelectedRow = m_CurrentDepositUndepositedFundsGridCellForTabbing.RowIndex;
@@ -819,14 +835,19 @@ namespace PelsaLin
         private Control GetFirstFormCtrlEnabledAndVisible(bool bForward, ListOfControls controlsList, Control ctrl)
         {
             // The start control itself is never returned unless the list leads back to it. The
-            // loop skips only controls that are both hidden and disabled, so a control that is
-            // either visible or enabled ends the search.
+            // loop skips every control that is hidden or disabled, so only a control that is
+            // both visible and enabled ends the search; when the walk comes round to a control
+            // it has passed, no such control is in the list and null is returned.
+            System.Collections.Generic.List<Control> passed = new System.Collections.Generic.List<Control>();
             if (bForward)
             {
                 do
                 {
                     ctrl = controlsList.GetNext(ctrl);
-                } while (!(ctrl.Visible) && !(ctrl.Enabled));
+                    if (passed.Contains(ctrl))
+                        return null;
+                    passed.Add(ctrl);
+                } while (!(ctrl.Visible) || !(ctrl.Enabled));
                 return ctrl;
             }
             else
@@ -834,7 +855,10 @@ namespace PelsaLin
                 do
                 {
                     ctrl = controlsList.GetPrevious(ctrl);
-                } while (!(ctrl.Visible) && !(ctrl.Enabled));
+                    if (passed.Contains(ctrl))
+                        return null;
+                    passed.Add(ctrl);
+                } while (!(ctrl.Visible) || !(ctrl.Enabled));
                 return ctrl;
             }
         }
