@@ -59,7 +59,7 @@ namespace PelsaLin.WPF.Controls
             {
                 ThreadPool.QueueUserWorkItem((state) =>
                                                 {
-                                                    SetSelectedText();
+                                                    embeddedComboQB.Invoke(new Action(() => SetSelectedText()));
                                                     Thread.Sleep(100);
                                                     // The fill is sent back through the combo's Invoke
                                                     // so the control's items are changed on its own
