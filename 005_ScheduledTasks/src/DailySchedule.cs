@@ -128,10 +128,11 @@ namespace ScheduledTasks
                     TimeSpan   timeDifference = currentTime.Value.Subtract((DateTime)(StartDateTime));
                     currentScheduledTime = currentTime.Value.AddHours( -timeDifference.Hours );
                 }
-                // Minutes and seconds are cleared so the occurrence falls on the hour; any minutes
-                // in StartDateTime are dropped, and milliseconds are not cleared here.
+                // Minutes, seconds and milliseconds are cleared so the occurrence falls on the hour;
+                // any minutes in StartDateTime are dropped.
                 currentScheduledTime = currentScheduledTime.Value.AddMinutes( -currentScheduledTime.Value.Minute );
                 currentScheduledTime = currentScheduledTime.Value.AddSeconds( -currentScheduledTime.Value.Second );
+                currentScheduledTime = currentScheduledTime.Value.AddMilliseconds( -currentScheduledTime.Value.Millisecond );
             }
             else
             {
