@@ -148,9 +148,10 @@ namespace QBProActiveView.Alerts.ViewModel {
         }
 
         /// <summary>
-        /// A null action throws here; callers pass alert fields unchecked.
+        /// A null action, as from an alert with no Action or no link, is ignored without error.
         /// </summary>
         void ExecuteQbCommand(String action) {
+            if (action == null) return;
             // Any string containing "qbw:" is run as a host command; everything else opens in the
             // host's browser.
             if (action.Contains("qbw:")) {
