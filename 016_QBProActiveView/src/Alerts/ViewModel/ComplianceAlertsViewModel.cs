@@ -201,8 +201,12 @@ namespace QBProActiveView.Alerts.ViewModel
         private void ExecuteQbCommand(string action)
         {
             // Any action containing "qbw:" anywhere is run as an in-application command;
-            // everything else goes to the built-in browser. A null action throws here, so
-            // templates must supply Action, ActionLink or AdditionalContentLink.
+            // everything else goes to the built-in browser. A null action, as from a template
+            // with no Action, ActionLink or AdditionalContentLink, is ignored.
+            if (action == null)
+            {
+                return;
+            }
             if (action.Contains("qbw:"))
             {
                 proxyToQb.ExecQBCommand(action);
