@@ -246,10 +246,14 @@ namespace QBProActiveView.DashBoard.ViewModel
 
         /// <summary>
         /// Any action containing "qbw:" is run as a command in the product. Everything else opens
-        /// in its browser. A null action throws.
+        /// in its browser. A null action, as from an alert with no Action or no link, is ignored.
         /// </summary>
         internal static void ExecuteQbCommand(string action)
         {
+            if (action == null)
+            {
+                return;
+            }
             if (action.Contains("qbw:"))
             {
                 proxyToQb.ExecQBCommand(action);
