@@ -274,10 +274,12 @@ namespace QBProActiveView.DashBoard.ViewModel
         
         /// <summary>
         /// Strings containing "qbw:" anywhere run as product commands; everything else opens in the
-        /// browser. A null action fails at Contains.
+        /// browser. A null action, as from an alert with no Action or no link, is ignored.
         /// </summary>
         private void ExecuteQbCommand(string action)
         {
+        	if (action == null)
+        		return;
         	if (action.Contains("qbw:")) 
     			proxyToQb.ExecQBCommand(action);
 		    else
