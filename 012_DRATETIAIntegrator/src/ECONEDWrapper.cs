@@ -808,8 +808,6 @@ namespace ECONEDWrapper
                 // ReadCompanyInfo creates it only when a TaxId exists.
                 if (!String.IsNullOrEmpty(taxIdentifierId) && String.IsNullOrEmpty(irm.taxIdentifier[0].taxIdentifierId))
                 {
-                    irm.taxIdentifier = new IRealm._taxIdentifier[1];
-                    irm.taxIdentifier[0] = new IRealm._taxIdentifier();
                     irm.taxIdentifier[0].taxIdentifierId = taxIdentifierId;
                     // Saved under "TaxIdentifierID", the key ReadCompanyInfo reads. This differs
                     // in case from TAX_IDENTIFIER_ID, which is the dictionary key.
