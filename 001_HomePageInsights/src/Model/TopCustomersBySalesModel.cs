@@ -60,6 +60,7 @@ namespace HomePageInsights.Model
 			// ignored.
 			if (string.Compare(propertyChangedEventArgs.PropertyName, "FinishedLoading", StringComparison.Ordinal) == 0)
 			{
+				base.NotifyPropertyChanged("TopCustomersFilterText");
 				FinishedLoading();
 			}
 		}
