@@ -55,9 +55,9 @@ namespace IxroRel
 
             if (addressCount > 0)
             {
-                // Slot 0 is always allocated here, so with only CompanyAddress set the array has
-                // length 1 and writing slot 1 below is out of range.
-                rSave.address = new Address[addressCount];
+                // Slot 0 is always allocated here, and with CompanyAddress set the array holds
+                // two slots, so slot 1 below is in range.
+                rSave.address = new Address[irm.CompanyAddress != null ? 2 : addressCount];
                 rSave.address[0] = new Address();
             }
 
@@ -84,11 +84,11 @@ namespace IxroRel
                 string temp = irm.CompanyAddress.AddressLine3 + " " + irm.CompanyAddress.AddressLine4;
                 rSave.address[1].address3 = temp.Trim();
                 rSave.address[1].country = irm.CompanyAddress.Country;
-                // The city, state and postal code of the second address come from LegalAddress, so
-                // this block throws if CompanyAddress is set without LegalAddress.
-                rSave.address[1].cityOrLocality = irm.LegalAddress.city;
-                rSave.address[1].stateOrProvince = irm.LegalAddress.state;
-                rSave.address[1].postalCode = irm.LegalAddress.Zip;
+                // The city, state and postal code of the second address come from LegalAddress
+                // when it is present.
+                rSave.address[1].cityOrLocality = irm.LegalAddress == null ? null : irm.LegalAddress.city;
+                rSave.address[1].stateOrProvince = irm.LegalAddress == null ? null : irm.LegalAddress.state;
+                rSave.address[1].postalCode = irm.LegalAddress == null ? null : irm.LegalAddress.Zip;
                 rSave.address[1].id = irm.CompanyAddressID;
             }
 
@@ -249,8 +249,8 @@ namespace IxroRel
                         }
 
                         // The tax ID is recorded only when it is longer than one character, and
-                        // only element 0 is checked.
-                        if (rSave.taxIdentifier != null && rSave.taxIdentifier[0].taxIdentifierId.Length > 1)
+                        // only element 0 is checked; an empty array is skipped.
+                        if (rSave.taxIdentifier != null && rSave.taxIdentifier.Length > 0 && rSave.taxIdentifier[0].taxIdentifierId.Length > 1)
                         {
                             string taxIdentifierId = rSave.taxIdentifier[0].taxIdentifierId;
                             dicRealmInfo.Add("TaxIdentifierId", taxIdentifierId);
@@ -377,7 +377,7 @@ namespace IxroRel
                     dicRealmInfo.Add("CompanyAddressID", companyAddressId);
                 }
 
-                if (rRealm.taxIdentifier != null && rRealm.taxIdentifier[0].taxIdentifierId.Length > 1)
+                if (rRealm.taxIdentifier != null && rRealm.taxIdentifier.Length > 0 && rRealm.taxIdentifier[0].taxIdentifierId.Length > 1)
                 {
                     string taxIdentifierId = rRealm.taxIdentifier[0].taxIdentifierId;
                     dicRealmInfo.Add("TaxIdentifierId", taxIdentifierId);
