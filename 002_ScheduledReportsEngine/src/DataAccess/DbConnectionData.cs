@@ -35,22 +35,23 @@ namespace ScheduledReports.Engine.DataAccess
             foreach (var temp in separator)
             {
                 // Matching is by substring, not by key, so order matters: a part is claimed by the
-                // first test it passes. Only the text between the first and second '=' is kept.
+                // first test it passes. All the text after the first '=' is kept, so a value may
+                // itself contain '='.
                 if (temp.ToUpper().Contains("UID="))
                 {
-                    Uid = temp.Split('=')[1].Replace(DBCon, "");
+                    Uid = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
                 }
                 else if (temp.ToUpper().Contains("PWD="))
                 {
-                    Password = temp.Split('=')[1].Replace(DBCon, "");
+                    Password = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
                 }
                 else if (temp.ToUpper().Contains("ENG=") || temp.ToUpper().Contains("SERVERNAME"))
                 {
-                    DataEngine = temp.Split('=')[1].Replace(DBCon, "");
+                    DataEngine = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
                 }
                 else if (temp.ToUpper().Contains("DBF="))
                 {
-                    FileName = temp.Split('=')[1].Replace(DBCon, "");
+                    FileName = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
                 }
             }
             // Set whenever parsing finishes, whether or not any key was found.
