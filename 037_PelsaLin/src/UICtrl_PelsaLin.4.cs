@@ -141,9 +141,17 @@ namespace PelsaLin
             // the new item before the XML is built.
             GetAddNewAccountData(strOLBECAccountType, addNewData);
 
-            String strNewElememtXML = GenerateAddNewXML(addNewData);
+            try
+            {
+                String strNewElememtXML = GenerateAddNewXML(addNewData);
 
-            strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+                strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!String.IsNullOrEmpty(strNewCreatedQBName))
             {
                 try
@@ -208,9 +216,17 @@ namespace PelsaLin
 
             GetAddNewAccountData(strOLBECAccountType, addNewData);
 
-            String strNewElememtXML = GenerateAddNewXML(addNewData);
+            try
+            {
+                String strNewElememtXML = GenerateAddNewXML(addNewData);
 
-            strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+                strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!String.IsNullOrEmpty(strNewCreatedQBName))
             {
                 try
@@ -388,9 +404,17 @@ namespace PelsaLin
 
             GetAddNewAccountData(strOLBECAccountType, addNewData);
 
-            String strNewElememtXML = GenerateAddNewXML(addNewData);
+            try
+            {
+                String strNewElememtXML = GenerateAddNewXML(addNewData);
 
-            strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+                strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!String.IsNullOrEmpty(strNewCreatedQBName))
             {
                 try
@@ -457,9 +481,17 @@ namespace PelsaLin
 
             GetAddNewAccountData(strOLBECAccountType, addNewData);
 
-            String strNewElememtXML = GenerateAddNewXML(addNewData);
+            try
+            {
+                String strNewElememtXML = GenerateAddNewXML(addNewData);
 
-            strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+                strNewCreatedQBName = m_MasterController.AddNewQBAccount(strNewElememtXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!String.IsNullOrEmpty(strNewCreatedQBName))
             {
                 try
