@@ -24,8 +24,16 @@ namespace PelsaLin
             // stays empty, so the else branch below clears the edit text with no selection.
             if (IsValidVendor(ctrl.GetUserTypedTextForAddNew()))
             {
-                string strAddNewXML = PrepareForAddNew(ctrl, out strUserInput, out strAddNewName);
-                strAddNewQBNameResult = m_MasterController.AddNewQBName(strAddNewXML);
+                try
+                {
+                    string strAddNewXML = PrepareForAddNew(ctrl, out strUserInput, out strAddNewName);
+                    strAddNewQBNameResult = m_MasterController.AddNewQBName(strAddNewXML);
+                }
+                catch
+                {
+                    m_bAddNewForAddMultipleEntered = false;
+                    throw;
+                }
             }
             // A null or empty result is taken to mean the add was cancelled or failed. In that
             // case the typed text is put back in the box instead of selecting a new entry.
@@ -191,8 +199,17 @@ namespace PelsaLin
             m_bAddNewForAddMultipleEntered = true;
             string strUserInput;
             string strAddNewName;
-            string strAddNewXML = PrepareForAddNew(ctrl, out strUserInput, out strAddNewName);
-            string strAddNewQBNameResult = m_MasterController.AddNewQBName(strAddNewXML);
+            string strAddNewQBNameResult;
+            try
+            {
+                string strAddNewXML = PrepareForAddNew(ctrl, out strUserInput, out strAddNewName);
+                strAddNewQBNameResult = m_MasterController.AddNewQBName(strAddNewXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!string.IsNullOrEmpty(strAddNewQBNameResult))
             {
                 try
@@ -478,8 +495,17 @@ namespace PelsaLin
             m_bAddNewForAddMultipleEntered = true;
             string strUserInput;
             string strAddNewName;
-            string strAddNewXML = PrepareForAddNew(ctrl, out strUserInput, out strAddNewName);
-            string strAddNewQBNameResult = m_MasterController.AddNewQBName(strAddNewXML);
+            string strAddNewQBNameResult;
+            try
+            {
+                string strAddNewXML = PrepareForAddNew(ctrl, out strUserInput, out strAddNewName);
+                strAddNewQBNameResult = m_MasterController.AddNewQBName(strAddNewXML);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
             if (!string.IsNullOrEmpty(strAddNewQBNameResult))
             {
                 try
