@@ -388,9 +388,18 @@ namespace PelsaLin
 
             string strInitialEditText;
             string strAllUpperCased;
-            string strNewName = PrepareForAddNew(ctrl, out strInitialEditText, out strAllUpperCased);
+            string strSelectedName;
+            try
+            {
+                string strNewName = PrepareForAddNew(ctrl, out strInitialEditText, out strAllUpperCased);
 
-            string strSelectedName = m_MasterController.AddNewQBName(strNewName);
+                strSelectedName = m_MasterController.AddNewQBName(strNewName);
+            }
+            catch
+            {
+                m_bAddNewForAddMultipleEntered = false;
+                throw;
+            }
 
             if (!string.IsNullOrEmpty(strSelectedName))
             {
