@@ -23,6 +23,11 @@ namespace Tests
             Assert.True(At("daily", "2024-01-01 09:00", "1", "2024-03-05 10:30", "Success", "0", "2024-03-04 09:10").IsDue());
             Assert.False(At("daily", "2024-01-01 09:00", "1", "2024-03-05 10:30", "Success", "0", "2024-03-05 09:10").IsDue());
             Assert.False(At("weekly", "2024-01-01 09:00", "1", "2024-03-05 10:30", "Success", "0", "2024-03-04 09:10").IsDue());
+            // a run that succeeded within the first second of its slot is not due again later in the period
+            Assert.False(At("daily", "2024-01-01 09:00", "1", "2024-03-05 10:30:00.500", "Success", "0", "2024-03-05 09:00:00.300").IsDue());
+            Assert.False(At("weekly", "2024-01-01 09:00", "1", "2024-03-04 10:30:00.500", "Success", "0", "2024-03-04 09:00:00.300").IsDue());
+            // a monthly schedule started years ago is due in February, when a period counts 29 days
+            Assert.True(At("monthly", "2021-01-15 09:00", "1", "2024-02-20 10:30", "Idle").IsDue());
             // a failed schedule stays due up to and including the fifth retry
             Assert.True(At("monthly", "2024-01-01 09:00", "1", "2024-03-05 10:30", "Fail", "5").IsDue());
             Assert.False(At("monthly", "2024-01-01 09:00", "1", "2024-03-05 10:30", "Fail", "6").IsDue());
@@ -41,6 +46,7 @@ namespace Tests
             Assert.Equal(new DateTime(2024, 2, 29, 9, 0, 0), At("monthly", "2024-01-31 09:00", "1", "2024-02-10 10:30").NextOccurence());
             Assert.Equal(new DateTime(2024, 7, 15, 9, 0, 0), At("monthly", "2024-01-15 09:00", "3", "2024-05-20 10:30").NextOccurence());
             Assert.Equal(new DateTime(2024, 6, 1, 9, 0, 0), At("monthly", "2024-06-01 09:00", "1", "2024-05-20 10:30").NextOccurence());
+            Assert.Equal(new DateTime(2024, 3, 15, 9, 0, 0), At("monthly", "2021-01-15 09:00", "1", "2024-02-20 10:30").NextOccurence());
         }
 
         [Fact]

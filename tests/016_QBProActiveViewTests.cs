@@ -104,6 +104,9 @@ namespace Tests
 
             viewModel.DoAlertActionCommand.Execute(items[1]);
             viewModel.DoOpenAddContentLinkCommand.Execute(items[1]);
+            // an alert the configuration doesn't define has no link: nothing is opened
+            var unknown = new AlertsViewModel(new AlertsModel(new List<string> { "not_configured" }));
+            unknown.DoOpenAddContentLinkCommand.Execute(unknown.AlertsModel.UrgentAlertsCollection.Single());
             viewModel.RemindAlertLaterCommand.Execute(items[0]);
             viewModel.IgnoreAlertCommand.Execute(items[0]);
             viewModel.DoAlertActionCommand.Execute("not an alert");

@@ -154,6 +154,16 @@ namespace Tests
             Assert.Equal(Hex(SHA1.Create(), "alices3cret"), file.Password);
             Assert.Equal(Hex(SHA256.Create(), "alices3cret"), file.PasswordSHA2);
             Assert.Null(saved.Files[0].UserName);
+
+            // the user name edited again without the password: the saved hashes stay as they are
+            using (var form = Open())
+            {
+                EditCell(Get<DataGridView>(form, "PasswordGridView"), 1, 3, "alice");
+                Get<Button>(form, "ButtonOk").PerformClick();
+            }
+            file = Vault.Open(m_vaultPath).FindClient("Harbor & Co").Files[1];
+            Assert.Equal(Hex(SHA1.Create(), "alices3cret"), file.Password);
+            Assert.Equal(Hex(SHA256.Create(), "alices3cret"), file.PasswordSHA2);
         }
 
         [Theory]

@@ -57,8 +57,9 @@ namespace Tests
         public void IdlmWrapperCreatesUpdatesAndListsCompanyAccounts()
         {
             string user = TestHost.SignInNewUser();
-            Realm created = new Account(null) { companyName = "Beta", email = "beta@x.example" }.CreateCompanyAccount();
+            Realm created = new Account(null) { companyName = "Beta Tools", email = "beta@x.example" }.CreateCompanyAccount();
             Assert.False(string.IsNullOrEmpty(created.realmId));
+            Assert.Equal(new[] { "Beta Tools" }, created.displayName);
             Assert.Equal(created.realmId, new Profile().GetCompanyAccountList().realm.Single().realmId);
 
             Realm updated = new Account(null).UpdateCompanyAccount(new Realm

@@ -92,6 +92,21 @@ namespace Tests
         {
             Assert.Equal(new[] { "bakery", "bayshore" }, SearchIndexerCommands.Suggest(m_index.CompanyFile, "ba", 10).OrderBy(word => word));
             Assert.Single(SearchIndexerCommands.Suggest(m_index.CompanyFile, "ba", 1));
+
+            // type-ahead on one searcher: each search gives its own words, whatever was read of the last one
+            var searcher = new QBSuggestionSearcher(m_index.CompanyFile);
+            searcher.InitializeComponents();
+            try
+            {
+                Assert.True(searcher.SearchSuggestions("ba*", 10));
+                Assert.True(searcher.GetEnumerator().MoveNext());
+                Assert.True(searcher.SearchSuggestions("fl*", 10));
+                Assert.Equal(new[] { "flour" }, searcher.Cast<string>().ToArray());
+            }
+            finally
+            {
+                searcher.ReleaseComponents();
+            }
         }
 
         [Fact]

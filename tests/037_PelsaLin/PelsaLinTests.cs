@@ -148,6 +148,18 @@ namespace Tests.PelsaLinTests
                 Assert.Equal(99, w.List.Columns["Date"].Width);
                 Assert.Contains("T3", w.ListedIDs);
             }
+            // a renamed transaction whose payee has no account association is left out, and the window still closes
+            using (var w = new BankFeedsWindow())
+            {
+                File.Delete(Path.Combine(w.Folder, "GetAccountAssociationsForQBName.xml"));
+                w.Answers.Enqueue("Yes");
+                w.Answers.Enqueue("Yes");
+                w.Ctrl.DoClosePelsaLinDialog();
+                Application.DoEvents();
+                Assert.Equal(2, w.Messages.Count);
+                Assert.DoesNotContain("CreateMultipleTransactions", w.HostLog);
+                Assert.False(w.Form.Visible);
+            }
         }
     
         [Fact]
@@ -244,6 +256,12 @@ namespace Tests.PelsaLinTests
                 Assert.True(w.Ctrl.m_BtnAcceptAddToQB.Focused);
                 Assert.True(w.Tab(false));
                 Assert.True(txn.m_ComboBoxAccounts.Focused);
+                // a disabled control is passed over
+                w.Ctrl.m_BtnAcceptAddToQB.Enabled = false;
+                Assert.True(w.Tab());
+                Assert.False(txn.m_ComboBoxAccounts.Focused);
+                w.Ctrl.m_BtnAcceptAddToQB.Enabled = true;
+                txn.m_ComboBoxAccounts.Focus();
 
                 w.Select("T5");
                 w.Ctrl.m_ctrlTransactionOptions.SetSelection(2);
