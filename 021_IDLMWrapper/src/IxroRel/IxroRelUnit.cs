@@ -755,7 +755,7 @@ namespace IxroRel
                 }
             }
 
-            Persona personas = null;
+            Persona persona = null;
 
             try
             {
@@ -780,7 +780,7 @@ namespace IxroRel
                 // returned. Otherwise only the first persona in the list is used.
                 if (!(jObject.Count == 0)) //Checking whether the response is empty or not
                 {
-                    personas = m_jSeralizer.Deserialize<PersonaList>(strResp).persona[0];
+                    persona = m_jSeralizer.Deserialize<PersonaList>(strResp).persona[0];
                 }
             }
             catch (WebException wex)
@@ -799,7 +799,7 @@ namespace IxroRel
                         throw new IxroRelException(response.StatusCode, response.StatusDescription);
                     }
                     // This call passes only realmId and authID along with the next depth.
-                    personas = this.GetPersona(realmId, authID, callDepth: (short)(callDepth + 1));
+                    persona = this.GetPersona(realmId, authID, callDepth: (short)(callDepth + 1));
                 }
             }
 
@@ -807,7 +807,7 @@ namespace IxroRel
             {
                 ManagedCommon.Utils.Tracing.TraceMessage.Info("DRATETIA : Exiting GetPersona");
             }
-            return personas;
+            return persona;
         }
 
         /**
@@ -1449,14 +1449,13 @@ namespace IxroRel
             {
                 // Pages are numbered from 1, and callSeqNumber rises once for each full page.
                 int callSeqNumber = 1;
-                bool endOfResults = true;
-                // The flag name reads backwards: true means "fetch another page". Each pass first
-                // clears it and sets it again only when the page came back full. For example, 120
-                // matching realms take calls 1, 2 and 3, which return 50, 50 and 20; the third,
-                // partial page ends the loop.
-                while (endOfResults)
+                bool hasMoreResults = true;
+                // Each pass first clears the flag and sets it again only when the page came back
+                // full. For example, 120 matching realms take calls 1, 2 and 3, which return 50,
+                // 50 and 20; the third, partial page ends the loop.
+                while (hasMoreResults)
                 {
-                    endOfResults = false;
+                    hasMoreResults = false;
                     String ariUri = m_strDRATETIAServer + USER_API + authId + "/bulk_lookup_realms?realmIdRealmFilter=" + realmIdRealmFilter +
                         "&offeringIdGrantFilter=" + offeringIdFilter + "&grantStatusGrantFilter=" + grantStatusFilter + "&maxNbrOfRealmsPerCall=" +
                         MAX_NO_OF_REALMS_TO_BE_FETCHED.ToString() + "&callSeqNumber=" + callSeqNumber.ToString();
@@ -1482,7 +1481,7 @@ namespace IxroRel
                             // one extra call is made, and it returns fewer realms or none.
                             if (realm_ary.Length == MAX_NO_OF_REALMS_TO_BE_FETCHED)
                             {
-                                endOfResults = true;
+                                hasMoreResults = true;
                                 ++callSeqNumber;
                             }
                             for (int i = 0; i < realm_ary.Length; i++)

@@ -79,10 +79,10 @@ namespace IxroRel
             request.Headers.Add(m_oAuth2Headers);
             request.Headers.Add("intuit_originatingip", 
                                         IDLMWrapper.Utils.Utils.GetLocalIPAddress());
-            var versionString = new ProxyToQb();
+            var proxyToQb = new ProxyToQb();
             // The user agent is built from the host application's version string, label and active
             // SKU.
-            request.UserAgent = versionString.GetVersionString() + " " + versionString.GetQBLabel() + " " + versionString.GetActiveSku();
+            request.UserAgent = proxyToQb.GetVersionString() + " " + proxyToQb.GetQBLabel() + " " + proxyToQb.GetActiveSku();
             request.Method = "GET";
             // The offering id header is sent only on request; it is never sent by ExecuteWriteAPI.
             if (bAppendOfferingID)
@@ -118,8 +118,8 @@ namespace IxroRel
             request.Method = put_or_post;
             request.Headers.Add("intuit_originatingip",
                                        IDLMWrapper.Utils.Utils.GetLocalIPAddress());
-            var versionString = new ProxyToQb();
-            request.UserAgent = versionString.GetVersionString() + " " + versionString.GetQBLabel() + " " + versionString.GetActiveSku();
+            var proxyToQb = new ProxyToQb();
+            request.UserAgent = proxyToQb.GetVersionString() + " " + proxyToQb.GetQBLabel() + " " + proxyToQb.GetActiveSku();
             // Encoding.UTF8.GetBytes throws ArgumentNullException when data is null.
             Byte[] buff = System.Text.Encoding.UTF8.GetBytes(data);
             // ContentLength is set from the byte count rather than the character count. For

@@ -65,14 +65,14 @@ namespace IxroRel
             };
 
             NameValueCollection headerCollection = DRATETIAHelper.GetOAuth2Header(dratetiaOptions);
-            string richardAuthHeader = headerCollection?.Get("Authorization");
+            string authorizationHeader = headerCollection?.Get("Authorization");
             // A missing Authorization header means setup failed; the client is kept but carries no
             // sign-in token.
-            if (richardAuthHeader == null)
+            if (authorizationHeader == null)
             {
                 return false;
             }
-            this.httpClient.DefaultRequestHeaders.Add("Authorization", richardAuthHeader);
+            this.httpClient.DefaultRequestHeaders.Add("Authorization", authorizationHeader);
             return true;
         }
         public bool InitializeAuthHeader(WebHeaderCollection webHeaders)
@@ -114,13 +114,13 @@ namespace IxroRel
             // Unlike the other variants, the token is fetched before any headers are added, so on
             // failure the client has none.
             NameValueCollection headerCollection = DRATETIAHelper.GetOAuth2Header(dratetiaOptions);
-            string richardAuthHeader = headerCollection?.Get("Authorization");
-            if (richardAuthHeader == null)
+            string authorizationHeader = headerCollection?.Get("Authorization");
+            if (authorizationHeader == null)
             {
                 TraceMessage.Error("InitializeUpdateRealmAuthHeader: AuthHeader Is Null for realmId=" + realmId);
                 return false;
             }
-            httpClient.DefaultRequestHeaders.Add("Authorization", richardAuthHeader);
+            httpClient.DefaultRequestHeaders.Add("Authorization", authorizationHeader);
             httpClient.DefaultRequestHeaders.Add("intuit_originatingip", Utils.GetLocalIPAddress());
             httpClient.DefaultRequestHeaders.Add("intuit_tid", Guid.NewGuid().ToString());
             httpClient.DefaultRequestHeaders.Add("intuit_realmid", realmId);

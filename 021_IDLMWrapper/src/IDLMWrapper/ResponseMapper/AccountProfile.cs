@@ -221,7 +221,7 @@ namespace IDLMWrapper.ResponseMapper
             catch (Exception ex)
             {
                 // Errors are logged, not rethrown, so callers never see a failure here. A failure
-                // after line 185 can leave realm with a partly filled taxIdentifier entry.
+                // after the taxIdentifier array is made can leave realm with a partly filled entry.
                 TraceMessage.Error("Exception while parsing UpdateRealmTaxIdentifierInfo exception=" + ex.Message);
             }
         }

@@ -43,7 +43,7 @@ namespace IxroRel.IDLM.ResponseMapper
         /// </summary>
         public static User ProfileInfoToUser(dynamic profileInfo)
         {
-            User profile = new User();
+            User user = new User();
             try
             {
                 // With dynamic, each member access is resolved at run time, so a response lacking
@@ -52,12 +52,12 @@ namespace IxroRel.IDLM.ResponseMapper
                 {
                     return null;
                 }
-                profile.profileStatus = profileInfo.data.profile.profileStatus;
+                user.profileStatus = profileInfo.data.profile.profileStatus;
                 // The service's accountId is stored as the user's userId.
-                profile.userId = profileInfo.data.profile.accountId;
+                user.userId = profileInfo.data.profile.accountId;
                 // displayName is wrapped in a one-element array; a missing name still yields one
                 // null element.
-                profile.displayName = new string[] { profileInfo.data.profile.displayName };
+                user.displayName = new string[] { profileInfo.data.profile.displayName };
 
 
             }
@@ -66,7 +66,7 @@ namespace IxroRel.IDLM.ResponseMapper
                 TraceMessage.Error("Exception while parsing ProfileInfoToUser exception={0}" + ex.Message);
                 return null;
             }
-            return profile;
+            return user;
 
         }
 

@@ -20,10 +20,10 @@ namespace IxroRel.IDLM.ResponseMapper
                     {
                         if (Helper.IsHealthy(contactInfo.emails[i].variation, "UserProfileToUser", "contactInfo.emails.variation"))
                         {
-                            string tempv = contactInfo.emails[i].variation.ordinal;
+                            string ordinal = contactInfo.emails[i].variation.ordinal;
                             // CompareTo is culture-sensitive and case-sensitive, so only an exact
                             // "PRIMARY" matches; "primary" is skipped.
-                            if (Helper.IsHealthy(tempv, "UserProfileToUser", "contactInfo.emails.variation.ordinal") && tempv.CompareTo("PRIMARY") == 0)
+                            if (Helper.IsHealthy(ordinal, "UserProfileToUser", "contactInfo.emails.variation.ordinal") && ordinal.CompareTo("PRIMARY") == 0)
                             {
                                 if (Helper.IsHealthy(contactInfo.emails[i].email, "UserProfileToUser", "contactInfo.emails.email"))
                                 {
