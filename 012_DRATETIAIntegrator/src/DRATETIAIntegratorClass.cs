@@ -824,9 +824,9 @@ namespace DRATETIAIntegrator
         /// <summary>
         /// Check whether the given realm is part of the realms fetched or not
         /// </summary>
-        /// <param name="relampa"></param>
+        /// <param name="realmId"></param>
         /// <returns></returns>
-        public bool CheckWhetherCurrentRealmIspartOfRealmOrNot(String relampa)
+        public bool CheckWhetherCurrentRealmIspartOfRealmOrNot(String realmId)
         {
             // Just initialize as false
             bool bIsCurrentRealmMatched = false;
@@ -836,7 +836,7 @@ namespace DRATETIAIntegrator
             {
                 foreach (RealmInfo rInfo in realmList.realm)
                 {
-                    if (rInfo.realmId == relampa)
+                    if (rInfo.realmId == realmId)
                     {
                         bIsCurrentRealmMatched = true;
                         break;

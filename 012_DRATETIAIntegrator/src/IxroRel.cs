@@ -476,8 +476,8 @@ namespace IxroRel
 
             try
             {
-                short personaId = (short)0;
-                persona = ixroRelUnit.GetPersona(realmId, authID, personaId, intuit_tid);
+                short callDepth = 0;
+                persona = ixroRelUnit.GetPersona(realmId, authID, callDepth, intuit_tid);
             }
             catch (IxroRelException e)
             {
