@@ -114,11 +114,11 @@ namespace QBProActiveView.Alerts.ViewModel
            
             // Removal is skipped silently when no shared active-alerts model exists; the event has
             // already been raised by then.
-            ActiveAlertsModel a = QBProActiveView.Alerts.Model.ActiveAlertsModel.GetActiveAlertsModel();
+            ActiveAlertsModel activeAlertsModel = QBProActiveView.Alerts.Model.ActiveAlertsModel.GetActiveAlertsModel();
 
-            if (a != null)
+            if (activeAlertsModel != null)
             {
-                a.RemoveAlertFromAlertListAndNotifyListeners(alert);
+                activeAlertsModel.RemoveAlertFromAlertListAndNotifyListeners(alert);
             }
             
         }
