@@ -311,22 +311,22 @@ namespace FenriVexFileManager.Forms
         }
 
         /// <summary>
-        /// Runs on the worker thread. TimeSpan(0, secs, 0) means hours, minutes, seconds, so
+        /// Runs on the worker thread. TimeSpan(0, minutes, 0) means hours, minutes, seconds, so
         /// InitialTime is taken as minutes. A setting of 20 is cut to 15 and saved, and the reveal
         /// then lasts 15 minutes.
         /// </summary>
         private void ViewBackgroundWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             _hasExpired = false;
-            var secs = Settings.Default.InitialTime;
+            var minutes = Settings.Default.InitialTime;
 
             // The cap is saved, so later openings read the capped value.
-            if (secs > 15)
+            if (minutes > 15)
             {
-                secs = Settings.Default.InitialTime = 15;
+                minutes = Settings.Default.InitialTime = 15;
                 Settings.Default.Save();
             }
-            Thread.Sleep(new TimeSpan(0, secs, 0));
+            Thread.Sleep(new TimeSpan(0, minutes, 0));
             _hasExpired = true;
         }
 
@@ -559,14 +559,13 @@ namespace FenriVexFileManager.Forms
                         _currentEditColumn = PasswordGridView.CurrentCell.ColumnIndex;
                         _currentEditRow = PasswordGridView.CurrentCell.RowIndex;
 
-                        // 4, 5 and 3 are the password, confirm and user name column indexes.
                         // Columns 0 to 2 are read-only in the designer and never reach here.
-                        if (PasswordGridView.CurrentCell.ColumnIndex == 4 || PasswordGridView.CurrentCell.ColumnIndex == 5)
+                        if (PasswordGridView.CurrentCell.ColumnIndex == _passwordColumnIndex || PasswordGridView.CurrentCell.ColumnIndex == _confirmColumnIndex)
                         {
                             t.MaxLength = _passwordColumnMaxLength;
-                            t.PasswordChar = '*';
+                            t.PasswordChar = _passwordCharacter;
                         }
-                        else if (PasswordGridView.CurrentCell.ColumnIndex == 3)
+                        else if (PasswordGridView.CurrentCell.ColumnIndex == _userNameColumnIndex)
                         {
                             t.MaxLength = _userNameColumnMaxLength;
                         }
