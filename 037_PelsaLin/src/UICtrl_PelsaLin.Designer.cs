@@ -11,36 +11,36 @@ public partial class UICtrl_PelsaLin : UserControl
 {
     private string GetCurrentHostedPaneName()
     {
-        var text = m_MasterController.GetCurrentRHSPaneType();
-        if (text.Equals(OLB_Aliases.Resource.StrExpense) || text.Equals(OLB_Aliases.Resource.StrRecognizedTransactionMoneyOut) || text.Equals(OLB_Aliases.Resource.StrJournalMoneyIn) || text.Equals(OLB_Aliases.Resource.StrJournalMoneyOut))
+        string CurrentPaneName = m_MasterController.GetCurrentRHSPaneType();
+        if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrExpense) || CurrentPaneName.Equals(OLB_Aliases.Resource.StrRecognizedTransactionMoneyOut) || CurrentPaneName.Equals(OLB_Aliases.Resource.StrJournalMoneyIn) || CurrentPaneName.Equals(OLB_Aliases.Resource.StrJournalMoneyOut))
         {
-            text = OLB_Aliases.Resource.StrExpenseDetails;
+            CurrentPaneName = OLB_Aliases.Resource.StrExpenseDetails;
         }
-        else if (text.Equals(OLB_Aliases.Resource.StrDeposit))
+        else if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrDeposit))
         {
-            text = OLB_Aliases.Resource.StrDepositWithLinkableTransactions;
+            CurrentPaneName = OLB_Aliases.Resource.StrDepositWithLinkableTransactions;
         }
-        else if (text.Equals(OLB_Aliases.Resource.StrRecognizedTransactionMoneyIn))
+        else if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrRecognizedTransactionMoneyIn))
         {
-            text = OLB_Aliases.Resource.StrDepositWithLinkableTransactions;
+            CurrentPaneName = OLB_Aliases.Resource.StrDepositWithLinkableTransactions;
         }
-        else if (text.Equals(OLB_Aliases.Resource.StrCreditCardCredit))
+        else if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrCreditCardCredit))
         {
-            text = OLB_Aliases.Resource.StrCreditCardCreditDetails;
+            CurrentPaneName = OLB_Aliases.Resource.StrCreditCardCreditDetails;
         }
-        else if (text.Equals(OLB_Aliases.Resource.StrRecognizedTransactionCCCredit))
+        else if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrRecognizedTransactionCCCredit))
         {
-            text = OLB_Aliases.Resource.StrCreditCardCreditDetails;
+            CurrentPaneName = OLB_Aliases.Resource.StrCreditCardCreditDetails;
         }
-        else if (text.Equals(OLB_Aliases.Resource.StrCreditCardCharge))
+        else if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrCreditCardCharge))
         {
-            text = OLB_Aliases.Resource.StrCreditCardChargeDetails;
+            CurrentPaneName = OLB_Aliases.Resource.StrCreditCardChargeDetails;
         }
-        else if (text.Equals(OLB_Aliases.Resource.StrRecognizedTransactionCCCharge))
+        else if (CurrentPaneName.Equals(OLB_Aliases.Resource.StrRecognizedTransactionCCCharge))
         {
-            text = OLB_Aliases.Resource.StrCreditCardChargeDetails;
+            CurrentPaneName = OLB_Aliases.Resource.StrCreditCardChargeDetails;
         }
-        return text;
+        return CurrentPaneName;
     }
 
     private System.Windows.Forms.Control GetCurrentControlInFocus()
@@ -50,8 +50,7 @@ public partial class UICtrl_PelsaLin : UserControl
         {
             if (ActiveControl != null)
             {
-                control = GetCurrentControlInFocus(ActiveControl);
-                return control;
+                return GetCurrentControlInFocus(ActiveControl);
             }
             return null;
         }
@@ -87,14 +86,14 @@ public partial class UICtrl_PelsaLin : UserControl
                 }
             }
         }
-        foreach (Control control2 in parentControl.Controls)
+        foreach (Control childControl in parentControl.Controls)
         {
-            if (control2.Visible && control2.Enabled)
+            if (childControl.Visible && childControl.Enabled)
             {
-                Control control3 = GetCurrentControlInFocus(control2);
-                if (control3 != null)
+                Control focusedControl = GetCurrentControlInFocus(childControl);
+                if (focusedControl != null)
                 {
-                    return control3;
+                    return focusedControl;
                 }
             }
         }
@@ -107,7 +106,7 @@ public partial class UICtrl_PelsaLin : UserControl
 
     private bool IsMatchingOptionsControl(System.Windows.Forms.Control ctrl)
     {
-        if ((object)ctrl == m_LinkShowOptions || (object)ctrl == m_ctrlTransactionOptions.m_RadioButton1 || (object)ctrl == m_ctrlTransactionOptions.m_RadioButton2 || (object)ctrl == m_ctrlTransactionOptions.m_RadioButton3 || (object)ctrl == m_ctrlTransactionOptions.m_RadioButton4)
+        if (ctrl == m_LinkShowOptions || ctrl == m_ctrlTransactionOptions.m_RadioButton1 || ctrl == m_ctrlTransactionOptions.m_RadioButton2 || ctrl == m_ctrlTransactionOptions.m_RadioButton3 || ctrl == m_ctrlTransactionOptions.m_RadioButton4)
         {
             return true;
         }
@@ -137,8 +136,7 @@ public partial class UICtrl_PelsaLin : UserControl
 
     private ListOfControls GetHostedPanelsControlList()
     {
-        string key = GetCurrentHostedPaneName();
-        return m_MapCtrlLists[key] as ListOfControls;
+        return m_MapCtrlLists[GetCurrentHostedPaneName()] as ListOfControls;
     }
 
     private ListOfControls GetCurrentPanelsControlList()
