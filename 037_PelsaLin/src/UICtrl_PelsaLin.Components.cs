@@ -12,8 +12,7 @@ namespace PelsaLin
     /// </summary>
     public partial class UICtrl_PelsaLin : UserControl
     {
-        private const short _VK_RETURN = 0x0D;
-        private const short _VK_CAPITAL = 0x14;
+        private const short _ScreenMargin = 20;
 
         #region Controls
         private System.ComponentModel.IContainer components = null;

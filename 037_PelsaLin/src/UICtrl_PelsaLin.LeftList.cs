@@ -536,7 +536,7 @@ namespace PelsaLin
             }
             try
             {
-                m_ProxyQBOLB.SendTrackingMsgInt16(_VK_RETURN);
+                m_ProxyQBOLB.SendTrackingMsgInt16(13);
                 m_MasterController.RunAliasMgmtUI();
             }
             catch (Exception e)

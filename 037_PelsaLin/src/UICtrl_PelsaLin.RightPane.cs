@@ -552,7 +552,7 @@ namespace PelsaLin
         
         /// <summary>
         /// Fits the control to the primary screen. A dimension larger than the screen is shrunk by
-        /// _VK_CAPITAL but never below MinimumSize, and that side is then not anchored, so the main
+        /// _ScreenMargin pixels but never below MinimumSize, and that side is then not anchored, so the main
         /// panel does not stretch with it.
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
@@ -567,14 +567,14 @@ namespace PelsaLin
 
             if (desktopBounds.Width < width)
             {
-                width = desktopBounds.Width - _VK_CAPITAL;
+                width = desktopBounds.Width - _ScreenMargin;
                 if (MinimumSize.Width > width)
                     width = MinimumSize.Width;
                 bWidthAdjusted = false;
             }
             if (desktopBounds.Height < height)
             {
-                height = desktopBounds.Height - _VK_CAPITAL;
+                height = desktopBounds.Height - _ScreenMargin;
                 if (MinimumSize.Height > height)
                     height = MinimumSize.Height;
                 bHeightAdjusted = false;
