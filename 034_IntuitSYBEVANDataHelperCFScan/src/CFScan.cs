@@ -92,15 +92,15 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
             TimerState ts = (TimerState)state;
 
             ArrayList alteredFiles = new ArrayList();
-            bool fAlive = false;
-            // One running finder ends the loop with fAlive false. fAlive becomes true only when no
+            bool fAllDone = false;
+            // One running finder ends the loop with fAllDone false. fAllDone becomes true only when no
             // finder is running, and it stays false when the list is empty.
             lock (finders)
             foreach (CFFinder finder in finders)
             {
                 if (finder.ScanAlive())
                 {
-                    fAlive = false;
+                    fAllDone = false;
                     break;
                 }
                 else
@@ -129,11 +129,11 @@ namespace Intuit.SYBEVAN.DataHelper.CFScan
                     // Altered files are gathered from every finder on each tick, but they are
                     // handed on only when the scans are over.
                     alteredFiles.AddRange(finder.GetQBAlteredFiles());
-                    fAlive = true;
+                    fAllDone = true;
                 }
             }
 
-            if (fAlive)
+            if (fAllDone)
             {
                 // Disposing of the timer and setting it to null stops later ticks, so ScanDone is
                 // raised once for this timer.
