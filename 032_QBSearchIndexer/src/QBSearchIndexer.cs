@@ -145,8 +145,8 @@ namespace QBSearchIndexer
 
                 // Uses the server connection, so it must run before that connection is closed
                 // below.
-                int s = ClearIndexingLock();
-                Logger.Log("Removed Indexing lock no " + s);                
+                int removedLocks = ClearIndexingLock();
+                Logger.Log("Removed Indexing lock no " + removedLocks);                
                 // close for the indexing process
                 ConnectionManager.Instance.CloseSearchIndexDBConnection();
             }

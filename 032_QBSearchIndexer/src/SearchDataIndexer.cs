@@ -130,7 +130,7 @@ namespace QBSearchIndexer
             Int32 eType = (Int32)oldDoc.entity_type;
             // The payload is type,id,date as yyyyMMddHHmmss.fff,amount,text, encrypted as a whole;
             // the text itself may contain commas.
-            string cipherText = eType.ToString() + "," + oldDoc.entity_id.ToString() + "," + oldDoc.transaction_date.ToString("yyyyMMddHHmmss.fff") + "," + oldDoc.amount_amt.ToString(CultureInfo.InvariantCulture) + "," + searchStoreData;
+            string plainText = eType.ToString() + "," + oldDoc.entity_id.ToString() + "," + oldDoc.transaction_date.ToString("yyyyMMddHHmmss.fff") + "," + oldDoc.amount_amt.ToString(CultureInfo.InvariantCulture) + "," + searchStoreData;
             try
             {
                 Int32 n;
@@ -152,7 +152,7 @@ namespace QBSearchIndexer
                 doc.Add(new Field("cumulative_search_data", searchIndexData, Field.Store.NO, Field.Index.ANALYZED));
                 // The only stored field. If encryption fails it holds an empty string, and the
                 // document is still added.
-                doc.Add(new Field("search_data", DataSecurity.Instance.Encrypt(cipherText), Field.Store.YES, Field.Index.NO));
+                doc.Add(new Field("search_data", DataSecurity.Instance.Encrypt(plainText), Field.Store.YES, Field.Index.NO));
             }
             catch (ParseException ex)
             {

@@ -67,7 +67,7 @@ namespace QBSearchIndexer.DataModel
 
         public string[] PrepareNameForIndex()
         {
-            string[] arrr = new string[5];
+            string[] returnValue = new string[5];
             // Starts at 1 so IS_JOB is skipped, and stops before IS_HIDDEN at 42; SearchData must
             // hold at least 42 entries.
             for (int index = 1; index < 42; index++)
@@ -77,26 +77,26 @@ namespace QBSearchIndexer.DataModel
                 {
                     // Values are concatenated without a separator after trimming trailing spaces;
                     // a null entry throws.
-                    arrr[0] += SearchData[index].TrimEnd();
+                    returnValue[0] += SearchData[index].TrimEnd();
                 }
                 else if (FullNameFields.Contains(currentLoop))
                 {
-                    arrr[1] += SearchData[index].TrimEnd();
+                    returnValue[1] += SearchData[index].TrimEnd();
                 }
                 else if (PhoneFields.Contains(currentLoop))
                 {
-                    arrr[2] += SearchData[index].TrimEnd();
+                    returnValue[2] += SearchData[index].TrimEnd();
                 }
                 else if (EmailFields.Contains(currentLoop))
                 {
-                    arrr[3] += SearchData[index].TrimEnd();
+                    returnValue[3] += SearchData[index].TrimEnd();
                 }
                 else
                 {
-                    arrr[4] += SearchData[index].TrimEnd();
+                    returnValue[4] += SearchData[index].TrimEnd();
                 }
             }
-            return arrr;
+            return returnValue;
         }
     }
 }

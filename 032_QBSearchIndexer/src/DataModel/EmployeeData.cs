@@ -50,7 +50,7 @@ namespace QBSearchIndexer.DataModel
 
         public string[] PrepareNameForIndex()
         {
-            string[] arrr = new string[5];
+            string[] returnValue = new string[5];
             // Covers NAME through COMPANY_NAME and skips IS_HIDDEN at 29; SearchData needs at
             // least 29 entries.
             for (int index = 0; index < 29; index++)
@@ -58,26 +58,26 @@ namespace QBSearchIndexer.DataModel
                 Fields currentLoop = (Fields)Enum.Parse(typeof(Fields), index.ToString());
                 if (NameFields.Contains(currentLoop))
                 {
-                    arrr[0] += SearchData[index].TrimEnd();
+                    returnValue[0] += SearchData[index].TrimEnd();
                 }
                 else if (FullNameFields.Contains(currentLoop))
                 {
-                    arrr[1] += SearchData[index].TrimEnd();
+                    returnValue[1] += SearchData[index].TrimEnd();
                 }
                 else if (PhoneFields.Contains(currentLoop))
                 {
-                    arrr[2] += SearchData[index].TrimEnd();
+                    returnValue[2] += SearchData[index].TrimEnd();
                 }
                 else if (EmailFields.Contains(currentLoop))
                 {
-                    arrr[3] += SearchData[index].TrimEnd();
+                    returnValue[3] += SearchData[index].TrimEnd();
                 }
                 else
                 {
-                    arrr[4] += SearchData[index].TrimEnd();
+                    returnValue[4] += SearchData[index].TrimEnd();
                 }
             }
-            return arrr;
+            return returnValue;
         }
     }
 }

@@ -45,33 +45,33 @@ namespace QBSearchIndexer.DataModel
 
         public string[] PrepareNameForIndex()
         {
-            string[] arrr = new string[5];
+            string[] returnValue = new string[5];
             // Covers indexes 0 to 22 and skips IS_HIDDEN; SearchData needs at least 23 entries.
             for (int index = 0; index < 23; index++)
             {
                 Fields currentLoop = (Fields)Enum.Parse(typeof(Fields), index.ToString());
                 if (NameFields.Contains(currentLoop))
                 {
-                    arrr[0] += SearchData[index].TrimEnd();
+                    returnValue[0] += SearchData[index].TrimEnd();
                 }
                 else if (FullNameFields.Contains(currentLoop))
                 {
-                    arrr[1] += SearchData[index].TrimEnd();
+                    returnValue[1] += SearchData[index].TrimEnd();
                 }
                 else if (PhoneFields.Contains(currentLoop))
                 {
-                    arrr[2] += SearchData[index].TrimEnd();
+                    returnValue[2] += SearchData[index].TrimEnd();
                 }
                 else if (EmailFields.Contains(currentLoop))
                 {
-                    arrr[3] += SearchData[index].TrimEnd();
+                    returnValue[3] += SearchData[index].TrimEnd();
                 }
                 else
                 {
-                    arrr[4] += SearchData[index].TrimEnd();
+                    returnValue[4] += SearchData[index].TrimEnd();
                 }
             }
-            return arrr;
+            return returnValue;
         }
     }
 }
