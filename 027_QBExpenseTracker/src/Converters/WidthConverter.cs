@@ -22,16 +22,16 @@ namespace QBExpenseTracker.Converters
             int value_widthMIN = 0;
             // An integer parameter is a minimum width. A non-integer parameter is taken as a
             // percentage with a trailing suffix character.
-            bool parameter_isMin = (parameter != null && !Int32.TryParse(parameter.ToString(), out value_widthMIN)) ? true : false;
+            bool parameter_isPercent = (parameter != null && !Int32.TryParse(parameter.ToString(), out value_widthMIN)) ? true : false;
 
-            if (parameter_isMin)
+            if (parameter_isPercent)
             {
                 string parameterSTR = parameter.ToString();
                 // Example: "0.5%" becomes 0.5, giving half the ListView width. The number
                 // multiplies the width directly and is not divided by 100.
-                double parameter_isPercent100 = double.Parse(parameterSTR.Substring(0, parameterSTR.Length - 1));
+                double parameter_percent = double.Parse(parameterSTR.Substring(0, parameterSTR.Length - 1));
 
-                return ListView.ActualWidth * parameter_isPercent100;
+                return ListView.ActualWidth * parameter_percent;
             }
             else
             {

@@ -155,7 +155,7 @@ namespace QBExpenseTracker.DataAccess
         /// </summary>
         private void UpdateDataFoundHeader()
         {
-            bool noDataToDisplay = false;
+            bool hasDataToDisplay = false;
 
             switch (QBExpenseTrackerDataRepository.Instance.filterValue)
             {
@@ -163,32 +163,32 @@ namespace QBExpenseTracker.DataAccess
                     // For Estimates.
                     if (QBExpenseTrackerDataRepository.Instance.TransAmtCnt.EstimateCount != 0)
                     {
-                        noDataToDisplay = true;
+                        hasDataToDisplay = true;
                     }
                     break;
                 case (FilterCriteria.FILTER_BY_SALES_ORDER):
                     // For Purchase Orders.
                     if (QBExpenseTrackerDataRepository.Instance.TransAmtCnt.PurchaseOrderCount != 0)
                     {
-                        noDataToDisplay = true;
+                        hasDataToDisplay = true;
                     }
                     break;
                 case (FilterCriteria.FILTER_BY_ALL_INVOICESBLOCK):
                     if (QBExpenseTrackerDataRepository.Instance.TransAmtCnt.InvoiceCount != 0)
                     {
-                        noDataToDisplay = true;
+                        hasDataToDisplay = true;
                     }
                     break;
                 case (FilterCriteria.FILTER_BY_OVERDUE_Txn):
                     if (QBExpenseTrackerDataRepository.Instance.TransAmtCnt.OverDueInvoicesCount != 0)
                     {
-                        noDataToDisplay = true;
+                        hasDataToDisplay = true;
                     }
                     break;
                 case (FilterCriteria.FILTER_BY_PAID_INVOICE):
                     if (QBExpenseTrackerDataRepository.Instance.TransAmtCnt.PaidItemCount != 0)
                     {
-                        noDataToDisplay = true;
+                        hasDataToDisplay = true;
                     }
                     break;
                 case (FilterCriteria.FILTER_BY_ALL_TXN):
@@ -198,7 +198,7 @@ namespace QBExpenseTracker.DataAccess
                         QBExpenseTrackerDataRepository.Instance.TransAmtCnt.PurchaseOrderCount != 0
                         || QBExpenseTrackerDataRepository.Instance.TransAmtCnt.EstimateCount != 0)
                     {
-                        noDataToDisplay = true;
+                        hasDataToDisplay = true;
                     }
                     break;
                 // These filters never set the flag, so they always show the no-data message.
@@ -213,7 +213,7 @@ namespace QBExpenseTracker.DataAccess
                 default:
                     break;
             }
-            if (noDataToDisplay)
+            if (hasDataToDisplay)
             {
                 // These strings are Visibility names, so a binding can convert them directly.
                 QBExpenseTrackerDataRepository.Instance.NoDataFound = "Hidden";

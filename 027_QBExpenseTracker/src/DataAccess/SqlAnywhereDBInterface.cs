@@ -56,8 +56,7 @@ namespace QBExpenseTracker.DataAccess
         public void GetAmountAndCount(ExpenseTrackerView viewType, ref decimal amount, ref int count)
         {
             String dataLookupQuery = String.Empty;
-            ExpenseTrackerView _type = viewType;
-            switch (_type)
+            switch (viewType)
             {
                 case ExpenseTrackerView.ExpenseTracker_Estimate:
 

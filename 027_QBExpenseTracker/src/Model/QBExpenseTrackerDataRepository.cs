@@ -1207,21 +1207,21 @@ namespace QBExpenseTracker.Model
         }
 
         /// <summary>
-        /// isAllChecked is set when an unchecked row is found, so the header check box ends up
+        /// foundUnchecked is set when an unchecked row is found, so the header check box ends up
         /// false. An empty page leaves it true.
         /// </summary>
         public void HeaderCheckBoxSync()
         {
-            bool isAllChecked = false;
+            bool foundUnchecked = false;
             foreach (QBAllIncomeTransactionEntity item in QBAllIncomeTransactionEntityCollectionCacheList)
             {
                 if (item.Isselected == false)
                 {
-                    isAllChecked = true;
+                    foundUnchecked = true;
                     break;
                 }
             }
-            if (isAllChecked)
+            if (foundUnchecked)
                 _selectAll = false;
             else
                 _selectAll = true;
