@@ -939,10 +939,10 @@ namespace QBPayments
                 Logger.Error("EMV: ErrorState:" + errorState.ToString() + " ErrorMessage: " + errorMessage +
                              " State transition:" + EmvWorkFlowState.GetStateTransition());
                 // Copied before ReleaseApiLock, which resets the in-progress operation to None.
-                EmvOperationType inProgressED = _inProgressEmvOperation;
+                EmvOperationType inProgressOperation = _inProgressEmvOperation;
 
                 ReleaseApiLock();
-                _emvEventlListenerCollection.onError(errorState, errorMessage, inProgressED);
+                _emvEventlListenerCollection.onError(errorState, errorMessage, inProgressOperation);
                 // After any other error, the connection mode is recorded as not connected, so
                 // IsConnected returns false.
                 EmvConnectionModeState.Mode = EmvConnectMode.UsbNotConnected;

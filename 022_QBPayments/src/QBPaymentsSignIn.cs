@@ -490,7 +490,6 @@ namespace QBPayments.Deprecated
                 creds.ConsumerKey = consumerKey;
                 creds.ConsumerKeySecret = consumerKeySecret;
 
-                ProxyToQB qbProxys = new ProxyToQB();
                 // The migrated token is written to the database only when auto login is on. If
                 // migration succeeds with auto login off, the else branch still records it as a
                 // service error and false is returned.

@@ -130,16 +130,16 @@ namespace QBPayments.EMVParameterDownload
                     return updateStatus;
                 }
 
-                var ebolistaid = FileParser.GetFallbackDisabledAIDs();
+                var fallbackDisabledAids = FileParser.GetFallbackDisabledAIDs();
 
-                if (ebolistaid != null && ebolistaid.Count > 0)
+                if (fallbackDisabledAids != null && fallbackDisabledAids.Count > 0)
                 {
                     // The AIDs go to the proxy as one comma-separated string, for example
                     // "A0000000031010,A0000000041010".
-                    string isSingleValue = string.Join(",", ebolistaid);
+                    string fallbackDisabledAidsCsv = string.Join(",", fallbackDisabledAids);
 
                     // Call API to set AID No fallback
-                    opeartionSucceeded = QbProxy.SetEMVNoFallbackAIDs(isSingleValue);
+                    opeartionSucceeded = QbProxy.SetEMVNoFallbackAIDs(fallbackDisabledAidsCsv);
 
                     if (!opeartionSucceeded)
                     {
