@@ -114,9 +114,7 @@ namespace Intuit.FenriVex.EventUploader
 
         private static string GetUidPersistFilename()
         {
-            string uid = Path.Combine(EventUploaderContext.CurrentContext.FolderForPersistence, "FactsEngine.UID");
-
-            return uid;
+            return Path.Combine(EventUploaderContext.CurrentContext.FolderForPersistence, "FactsEngine.UID");
         }
 
         private FactsEngineUid()
