@@ -85,12 +85,8 @@ namespace OnlineBackup.Utilities
 
                 // The dates are stored as strings produced by PrepareDateTimeForStorage. The read
                 // path turns them back with ParseDateTime.
-                DateTime scheduleBackupTime = oLBUPersistedSettings.NextBackupTime;
-
                 preferences.ScheduleBackupTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.NextBackupTime);
                 preferences2.ScheduleBackupTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.NextBackupTime);
-
-                DateTime lastSuccessfulBackupTime = oLBUPersistedSettings.LastSuccessfulBackupTime;
 
                 preferences.LastSuccessfulBackupTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.LastSuccessfulBackupTime);
                 preferences2.LastSuccessfulBackupTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.LastSuccessfulBackupTime);
@@ -106,17 +102,11 @@ namespace OnlineBackup.Utilities
                     preferences2.NPSOptOut = false;
                 }
 
-                DateTime activationDate = oLBUPersistedSettings.ActivationDate;
-
                 preferences.ActivationDate = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.ActivationDate);
                 preferences2.ActivationDate = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.ActivationDate);
 
-                DateTime lastSurveyTime = oLBUPersistedSettings.LastSurveyTime;
-
                 preferences.LastSurveyTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.LastSurveyTime);
                 preferences2.LastSurveyTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.LastSurveyTime);
-
-                DateTime lastAttemptedRestoreDate = oLBUPersistedSettings.LastAttemptedRestoreDate;
 
                 preferences.LastRestoreTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.LastAttemptedRestoreDate);
                 preferences2.LastRestoreTime = OLBUPersistedSettings.PrepareDateTimeForStorage(oLBUPersistedSettings.LastAttemptedRestoreDate);

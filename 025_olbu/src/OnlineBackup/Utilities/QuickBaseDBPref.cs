@@ -855,12 +855,12 @@ namespace OnlineBackup.Utilities
             UIntPtr HKEY_LOCAL_MACHINE = (UIntPtr)0x80000002;
             // KEY_WOW64_64KEY makes the key resolve to the 64-bit registry view even from a 32-bit
             // process, so a 32-bit and a 64-bit process on the same computer get the same id.
-            int KEY_WOW641 = 0x0100;
+            int KEY_WOW64_64KEY = 0x0100;
             int STANDARD_RIGHTS_READ = 0x20000;
             int KEY_QUERY_VALUE = 0x0001;
             int KEY_ENUMERATE_SUB_KEYS = 0x0008;
             int KEY_NOTIFY = 0x0010;
-            int flags = KEY_WOW641 | STANDARD_RIGHTS_READ | KEY_QUERY_VALUE | KEY_ENUMERATE_SUB_KEYS | KEY_NOTIFY;
+            int flags = KEY_WOW64_64KEY | STANDARD_RIGHTS_READ | KEY_QUERY_VALUE | KEY_ENUMERATE_SUB_KEYS | KEY_NOTIFY;
             //131353;
             UIntPtr hKey = UIntPtr.Zero;
 
