@@ -196,10 +196,10 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell.Model
 
         private void InitialiseConfigProvider(string experimentName)
         {
-            string level1 = ValueRetriever.GetInstance().GetStringValue("ShellConfig");
-            if (level1 == null)
+            string shellConfig = ValueRetriever.GetInstance().GetStringValue("ShellConfig");
+            if (shellConfig == null)
             {
-                level1 = string.Empty;
+                shellConfig = string.Empty;
             }
 
             string JsBridgeLocalPath = string.Empty;
@@ -211,7 +211,7 @@ namespace Intuit.Jalrato.Map.HelpSystem.QBHelpNativeShell.Model
             // The JS bridge is fetched from the CDN URL and stored under the local major-version
             // folder.
             nativeConfigProvider = ConfigProviderFactory.GetNativeConfigProvider(
-                level1,
+                shellConfig,
                 new DelegateLogger(qbHelpNativeProvider.TraceMessage),
                 JsBridgeCDNURL, 
                 GetDTShellJSBridgeLocalPath(),
