@@ -731,7 +731,7 @@ namespace HomePageInsights.Model
             // A saved filter name is read back per user, and an empty value falls back to Last
             // Fiscal Year. A stored name that is not in the display dictionary would throw on the
             // lookup below.
-            string filterSelection = QBProxy.ReadUserDBPreferences((uint)StaticConstants.InsightBHBusinessGrowthFilterProperty, 0);
+            string filterSelection = QBProxy.ReadUserDBPreferences(StaticConstants.InsightBHBusinessGrowthFilterProperty, 0);
             this._filterViewSelection = filterSelection != string.Empty ? filterSelection : InsightsRepository.Instance.BizHealthDateComparisonFilterDisplayDictionary.First(key => key.Value == BizHealthDateComparisonFilterEnum.Compared_To_Last_Fiscal_Year).Key;
             BizHealthDateComparisonFilterEnum filterEnumVal = InsightsRepository.Instance.BizHealthDateComparisonFilterDisplayDictionary[_filterViewSelection];
             this._filterSelection = InsightsRepository.Instance.BizHealthDateComparisonFilterDictionary.First(key => key.Value == filterEnumVal).Key;
@@ -778,7 +778,7 @@ namespace HomePageInsights.Model
                     InsightsRepository.Instance.TrackCarouselFilterChanged(this._filterViewSelection);
                     BizHealthDateComparisonFilterEnum filterEnumVal = InsightsRepository.Instance.BizHealthDateComparisonFilterDisplayDictionary[_filterViewSelection];
                     this._filterSelection =InsightsRepository.Instance.BizHealthDateComparisonFilterDictionary.First(key => key.Value == filterEnumVal).Key;
-                    QBProxy.WriteUserDBPreferences((uint)StaticConstants.InsightBHBusinessGrowthFilterProperty, this._filterViewSelection);
+                    QBProxy.WriteUserDBPreferences(StaticConstants.InsightBHBusinessGrowthFilterProperty, this._filterViewSelection);
                     InsightsRepository.Instance.MarkWidgetDirty(1008);
                     InsightsRepository.Instance.RefreshDirtyWidgets();
                     NotifyPropertyChanged("NetSalesView");

@@ -24,8 +24,8 @@ namespace HomePageInsights.Model
 
                 var ct = ExpenseTrackerData.DonutParts.Count;
 
-                string oldNames1 = DisplayStringResources.ZeroStateExpenseTrackerCategoryName1o2;
-                string oldNames4 = DisplayStringResources.ZeroStateExpenseTrackerCategory4Name;
+                string zeroStateName1 = DisplayStringResources.ZeroStateExpenseTrackerCategoryName1o2;
+                string zeroStateName4 = DisplayStringResources.ZeroStateExpenseTrackerCategory4Name;
 
                 for (int i = 0; i < ct; i++)
                 {
@@ -33,7 +33,7 @@ namespace HomePageInsights.Model
                     // Data counts as placeholder only when every part's name starts with the first
                     // zero-state name or equals the fourth. One real account name ends the loop.
                     // With no parts at all the result stays true.
-                    if (!(acctname.StartsWith(oldNames1) || acctname.Equals(oldNames4)))
+                    if (!(acctname.StartsWith(zeroStateName1) || acctname.Equals(zeroStateName4)))
                     {
                         retVal = false;
                         break;

@@ -111,8 +111,7 @@ namespace HomePageInsights.Model
 			// The data model receives the task before GetData is registered to run when the query
 			// succeeds.
 			_topCustomersBySalesDataModel.SetTask(queryKeyValuePair);
-			Action getDataAction = _topCustomersBySalesDataModel.GetData;
-			InsightsRepository.Instance.RegisterSucceededHandler(queryKeyValuePair.Key, queryKeyValuePair.Value, getDataAction);
+			InsightsRepository.Instance.RegisterSucceededHandler(queryKeyValuePair.Key, queryKeyValuePair.Value, _topCustomersBySalesDataModel.GetData);
 		}
 
 		public object SelectedCustomerBarKey

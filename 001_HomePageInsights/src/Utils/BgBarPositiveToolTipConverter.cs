@@ -23,13 +23,13 @@ namespace HomePageInsights.Utils
                         // Unlike the margin converter, the part after '$' is the period label
                         // itself with line breaks turned into spaces, so a multi-line axis label
                         // shows on one line.
-                        string thisPeriodNetIncome = InsightsRepository.Instance.BusinessGrowthModelInstance.CurrentPeriodText.Replace(Environment.NewLine, " ");
-                        return (string.Format("{0}${1}", InsightsRepository.Instance.BusinessGrowthModelInstance.DisplayThisPeriodTotalIncome, thisPeriodNetIncome));
+                        string thisPeriodLabel = InsightsRepository.Instance.BusinessGrowthModelInstance.CurrentPeriodText.Replace(Environment.NewLine, " ");
+                        return (string.Format("{0}${1}", InsightsRepository.Instance.BusinessGrowthModelInstance.DisplayThisPeriodTotalIncome, thisPeriodLabel));
                     }
                     else if (InsightsRepository.Instance.BusinessGrowthModelInstance.PrevPeriodText.Equals((string)value))
                     {
-                        string lastPeriodNetIncome = InsightsRepository.Instance.BusinessGrowthModelInstance.PrevPeriodText.Replace(Environment.NewLine, " ");
-                        return (string.Format("{0}${1}", InsightsRepository.Instance.BusinessGrowthModelInstance.DisplayLastPeriodTotalIncome, lastPeriodNetIncome));
+                        string lastPeriodLabel = InsightsRepository.Instance.BusinessGrowthModelInstance.PrevPeriodText.Replace(Environment.NewLine, " ");
+                        return (string.Format("{0}${1}", InsightsRepository.Instance.BusinessGrowthModelInstance.DisplayLastPeriodTotalIncome, lastPeriodLabel));
                     }
                 }
             }

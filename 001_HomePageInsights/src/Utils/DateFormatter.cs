@@ -16,18 +16,18 @@ namespace HomePageInsights.Utils
 		/// except that a last date short of its month end keeps "dd MMM" to show a partial month.
 		/// An empty list returns an empty list.
 		/// </summary>
-		public static List<string> GetProcessedDate(List<DateTime> datiList)
+		public static List<string> GetProcessedDate(List<DateTime> dates)
 		{
 			List<string> displayList = new List<string>();
-			int count = datiList.Count;
+			int count = dates.Count;
 
 			if (count > 0)
 			{
 				bool isSameMonth = true;
 				for (int i = 1; i < count; i++)
 				{
-					var tempDate = datiList[i];
-					if (tempDate.Month != datiList[i - 1].Month)
+					var tempDate = dates[i];
+					if (tempDate.Month != dates[i - 1].Month)
 					{
 						isSameMonth = false;
 						break;
@@ -36,19 +36,19 @@ namespace HomePageInsights.Utils
 
 				if (isSameMonth)
 				{
-					foreach (DateTime dt in datiList)
+					foreach (DateTime dt in dates)
 						displayList.Add(dt.ToString(DateFormatDDMMM));
 				}
 				else
 				{
-					foreach (DateTime dt in datiList)
+					foreach (DateTime dt in dates)
 						displayList.Add(dt.ToString(DateFormatMMM));
 
-					int day = datiList[count - 1].Day;
-					int daysInMonth = DateTime.DaysInMonth(datiList[count - 1].Year, datiList[count - 1].Month);
+					int day = dates[count - 1].Day;
+					int daysInMonth = DateTime.DaysInMonth(dates[count - 1].Year, dates[count - 1].Month);
 					if (daysInMonth != day)
 					{
-						displayList[count - 1] = datiList[count - 1].ToString(DateFormatDDMMM);
+						displayList[count - 1] = dates[count - 1].ToString(DateFormatDDMMM);
 					}
 				}
 			}
