@@ -30,28 +30,28 @@ namespace ScheduledReports.Engine.DataAccess
         {
             // Splits on every ';', so a quoted value that itself holds a semicolon is cut in two.
             // A null string throws here.
-            string[] separator = con.Split(';');
-            string DBCon = '\"'.ToString();
-            foreach (var temp in separator)
+            string[] parts = con.Split(';');
+            string strQuote = '\"'.ToString();
+            foreach (var part in parts)
             {
                 // Matching is by substring, not by key, so order matters: a part is claimed by the
                 // first test it passes. All the text after the first '=' is kept, so a value may
                 // itself contain '='.
-                if (temp.ToUpper().Contains("UID="))
+                if (part.ToUpper().Contains("UID="))
                 {
-                    Uid = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
+                    Uid = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
-                else if (temp.ToUpper().Contains("PWD="))
+                else if (part.ToUpper().Contains("PWD="))
                 {
-                    Password = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
+                    Password = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
-                else if (temp.ToUpper().Contains("ENG=") || temp.ToUpper().Contains("SERVERNAME"))
+                else if (part.ToUpper().Contains("ENG=") || part.ToUpper().Contains("SERVERNAME"))
                 {
-                    DataEngine = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
+                    DataEngine = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
-                else if (temp.ToUpper().Contains("DBF="))
+                else if (part.ToUpper().Contains("DBF="))
                 {
-                    FileName = temp.Split(new[] { '=' }, 2)[1].Replace(DBCon, "");
+                    FileName = part.Split(new[] { '=' }, 2)[1].Replace(strQuote, "");
                 }
             }
             // Set whenever parsing finishes, whether or not any key was found.
