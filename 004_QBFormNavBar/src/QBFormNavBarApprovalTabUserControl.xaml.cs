@@ -66,7 +66,7 @@ namespace QBFormNavBar
                         DisableApprovalPanel(Visibility.Visible);
 
                         // Parsed once outside the loop and reused for every name and time brush.
-                        Color colorRed=(Color)ColorConverter.ConvertFromString("#FF8B8989");
+                        Color nameTimeColor=(Color)ColorConverter.ConvertFromString("#FF8B8989");
 
                         // Entries are appended in array order, so the display follows the order
                         // the data arrives in. Each call adds to the existing children without
@@ -104,7 +104,7 @@ namespace QBFormNavBar
                             nameText.TextWrapping = System.Windows.TextWrapping.Wrap;
                             nameText.VerticalAlignment = VerticalAlignment.Top;
                             nameText.FontWeight = System.Windows.FontWeights.Bold;
-                            nameText.Foreground = new SolidColorBrush(colorRed);
+                            nameText.Foreground = new SolidColorBrush(nameTimeColor);
                             nameText.FontSize = 11;
                             Grid.SetRowSpan(nameText, 2);
                             nameText.FontFamily = new FontFamily("Arial");
@@ -122,7 +122,7 @@ namespace QBFormNavBar
                             timeText.TextWrapping = System.Windows.TextWrapping.Wrap;
                             timeText.VerticalAlignment = VerticalAlignment.Top;
                             timeText.FontWeight = System.Windows.FontWeights.Bold;
-                            timeText.Foreground = new SolidColorBrush(colorRed);
+                            timeText.Foreground = new SolidColorBrush(nameTimeColor);
                             timeText.FontSize = 11;
                             Grid.SetRowSpan(timeText, 2);
                             timeText.FontFamily = new FontFamily("Arial");
