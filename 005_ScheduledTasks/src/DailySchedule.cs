@@ -254,8 +254,7 @@ namespace ScheduledTasks
             else
             {
                 //retry one hour later
-                DateTime? ct = currentTime.Value.AddHours(1);
-                nextRetry = ct;
+                nextRetry = currentTime.Value.AddHours(1);
             }
             // Retry times are rounded down to the hour. For example, a failure at 10:42 gives a
             // retry at 11:00, not 11:42.

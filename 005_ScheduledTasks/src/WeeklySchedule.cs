@@ -106,7 +106,7 @@ namespace ScheduledTasks
                 }
                 else
                 {
-                    TimeSpan scheduledTime = currentTime.Value.Subtract(StartDateTime.Value);
+                    TimeSpan elapsed = currentTime.Value.Subtract(StartDateTime.Value);
                     int days = 0;
                     int hours = 0;
                     // With WeekRecurrence zero or negative the modulo would divide by zero or give
@@ -114,8 +114,8 @@ namespace ScheduledTasks
                     // truncated to the hour.
                     if (recurrenceDays > 0)
                     {
-                        days = scheduledTime.Days % recurrenceDays;
-                        hours = scheduledTime.Hours;
+                        days = elapsed.Days % recurrenceDays;
+                        hours = elapsed.Hours;
                     }
                     else
                     {
@@ -170,8 +170,8 @@ namespace ScheduledTasks
                 }
                 else
                 {
-                    TimeSpan scheduledTime = currentTime.Value.Subtract(this.StartDateTime.Value);
-                    int days = scheduledTime.Days;
+                    TimeSpan elapsed = currentTime.Value.Subtract(this.StartDateTime.Value);
+                    int days = elapsed.Days;
                     int diff = 0;
                     // When WeekRecurrence is not positive, recurrenceDays is 0 or negative and
                     // diff stays 0, so the result is at or before the current time.
@@ -185,7 +185,7 @@ namespace ScheduledTasks
                     }
 
                     nextOccurrence = currentTime.Value.AddDays(recurrenceDays - diff);
-                    nextOccurrence = nextOccurrence.Value.AddHours(-scheduledTime.Hours);
+                    nextOccurrence = nextOccurrence.Value.AddHours(-elapsed.Hours);
                 }
                 nextOccurrence = nextOccurrence.Value.AddMinutes(-nextOccurrence.Value.Minute);
                 nextOccurrence = nextOccurrence.Value.AddSeconds(-nextOccurrence.Value.Second);
@@ -307,14 +307,14 @@ namespace ScheduledTasks
             var weekday = this.StartDateTime.Value.DayOfWeek.ToString();
 
             var scheduledHour = this.StartDateTime.Value.Hour;
-            var scheduledTime = scheduledHour < 12 ? AM : PM;
+            var amPm = scheduledHour < 12 ? AM : PM;
             // 12-hour clock: hour 0 becomes 12 am and hour 12 becomes 12 pm.
             scheduledHour %= 12;
             if (scheduledHour == 0)
             {
                 scheduledHour = 12;
             }
-            return string.Format("{0}, on {1}s {2}:00 {3}", recurrence, weekday, scheduledHour, scheduledTime.ToLower());
+            return string.Format("{0}, on {1}s {2}:00 {3}", recurrence, weekday, scheduledHour, amPm.ToLower());
         }
 
         public override int GetMaxRetries()
