@@ -71,8 +71,8 @@ namespace Intuit.FenriVex.FactsEngine.Interfaces
         }
 
         /// <summary>
-        /// Parameters here share the property names, so this. is required on lines 64-66 to assign
-        /// the properties rather than the parameters. This overload performs no null checks, so any
+        /// Parameters here share the property names, so this. is required below to assign the
+        /// properties rather than the parameters. This overload performs no null checks, so any
         /// argument may be null.
         /// </summary>
         public FactDefinition(string identifierName, string sourceTypeName, string IdentifierDescription,
