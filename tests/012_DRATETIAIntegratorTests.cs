@@ -29,6 +29,7 @@ namespace Tests
                     " 'Address': { 'address1': '1 Main St', 'city': 'Springfield', 'state': 'IL', 'country': 'US', 'Zip': '62701' }," +
                     " 'CompanyAddress': { 'AddressLine1': '1 Main St', 'Country': 'US' }, 'Phone': { 'FullNumber': '217-555-0100' }, 'Fax': { 'FullNumber': '' } }"),
                 ["InstallationInfo"] = JObject.Parse("{ 'VersionYear': '2024', 'Release': 'R5', 'EOC': '123-456', 'LicenseNumber': '1234-5678' }"),
+                ["UserInfo"] = JObject.Parse("{ 'Email': 'ana@acme.example', 'FirstName': 'Ana', 'LastName': 'Lopez' }"),
                 ["BankAccountsInfo"] = JObject.Parse("{ 'BankAccounts': [] }"),
                 ["UserPermission"] = true
             }.ToString());
@@ -68,6 +69,10 @@ namespace Tests
             Assert.Equal("Springfield", irm.LegalAddress.city);
             Assert.Equal("EIN", irm.taxIdentifier.Single().taxIdentifierType);
             Assert.Equal("1234-5678", irm.LicenseNumber);
+            // The user kept in the company file: the last name is the family name.
+            IxroRel.FullName name = new ECONEDWrapper.ECONEDWrapper().ReadUserInfo().fullName.Single();
+            Assert.Equal("Ana", name.givenName);
+            Assert.Equal("Lopez", name.surName);
 
             // The server check resolves a public host name, which fails offline: nothing is sent.
             Assert.False(integrator.CanWriteToDRATETIAServer());

@@ -150,7 +150,7 @@ namespace ECONEDWrapper
                 user.fullName = new IxroRel.FullName[1];
                 user.fullName[0] = new IxroRel.FullName();
                 user.fullName[0].givenName = userData.FirstName;
-                user.fullName[0].suffix = userData.LastName;
+                user.fullName[0].surName = userData.LastName;
             }
 
             return user;

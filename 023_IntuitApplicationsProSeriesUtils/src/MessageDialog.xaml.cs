@@ -32,10 +32,10 @@ namespace Intuit.Applications.ProSeries.Utils.UI
 
             ButtonSelectorChoice = buttonSelectorChoice;
             TitleText = titleText;
+            UpdateView(messageContent);
             // The XAML binds Title and the message text to this window's own properties, so
             // DataContext must be itself.
             DataContext = this;
-            UpdateView(messageContent);
         }
 
         public void DisplayMessageDialog()
@@ -50,8 +50,8 @@ namespace Intuit.Applications.ProSeries.Utils.UI
 
         private void UpdateView(string messageContent)
         {
-            // Message raises no change notification, so it has to be set before the window is
-            // shown.
+            // Message raises no change notification, so it has to be set before DataContext,
+            // when the bindings read it.
             Message = messageContent;
         }
 

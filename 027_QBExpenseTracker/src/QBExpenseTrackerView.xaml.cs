@@ -157,7 +157,7 @@ namespace QBExpenseTracker
                         timeDiff = (DateTime.Now - startTime);
 
                         string log = "Time spent on Income Tracker = ";
-                        log += Convert.ToString(timeDiff.Milliseconds);
+                        log += Convert.ToString(timeDiff.TotalMilliseconds);
 
                         proxyToQb.TrackTimeSpentOnIncomeTracker(log);
                         // Unhook in case loading is still in progress, so the static handler does
